@@ -1,0 +1,36 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Fancy {
+	/// <summary>
+	///     处理文字
+	/// </summary>
+	public static class TextUtilities {
+		/// <summary>
+		///    按文字内容调整自身高度
+		/// </summary>
+		public static void AdjustTransformHeightToFitText(Text txt) {
+			RectTransform selfTransform = txt.GetComponent<RectTransform>();
+
+			float selfWidth = selfTransform.rect.width;
+			int fontSize = txt.fontSize;
+	
+			// Characters per line are estimated as width / fontSize. Width must be at least
+			// fontSize, or number is 0 and the next line divides by it. Example: width 300, size
+			// 30, 25 characters gives 3 lines, height (35*3)+18 = 123.
+			int number = (int)selfWidth / fontSize;
+			
+			int height = txt.text.Length / number + 1;
+
+			float ss = (fontSize + 5) * height;
+			ss += fontSize * 0.6f;
+			selfTransform.sizeDelta = new Vector2(selfTransform.sizeDelta.x, ss);
+			
+			
+		}
+
+
+	}
+
+
+}

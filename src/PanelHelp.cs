@@ -1,0 +1,31 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PanelHelp : MonoBehaviour
+{
+
+	/// <summary>
+	/// 父中心初始化进入
+	/// </summary>
+	internal void In ()
+	{
+		gameObject.SetActive (true);
+		transform.localPosition = new Vector3 (SceneParentsCenter.screenW, 0, 0);
+		BTool.Move (transform, Vector3.zero, 0.2f, false, MoveEnd);
+	}
+	private void MoveEnd ()
+	{
+		SceneParentsCenter.instance.panelMainMenu.Out ();
+	}
+	internal void Out ()
+	{
+		gameObject.SetActive (false);
+		SceneParentsCenter.instance.panelMainMenu.In ();
+	}
+
+	public void Close ()
+	{
+		SoundPlayer.Play (SceneParentsCenter.instance.btnSound);
+		Out ();
+	}
+}
