@@ -193,7 +193,7 @@ public class ChildTimeLock : MonoBehaviour
 	public static void Lock() {
 		if (_instance != null) { 
 			_instance.LockInternal ();
-			Application.LoadLevel ("Lock");
+			MainAppManager.GetInstanse().LoadSceneAssetBundle("baike_Lock");
 		}
 	}
 	
@@ -201,14 +201,14 @@ public class ChildTimeLock : MonoBehaviour
 		if (_instance != null) { 
 			_instance.UnlockInternal ();
 			timeIsUp = false;
-			Application.LoadLevel ("MainMenu");
+			MainAppManager.GetInstanse().LoadSceneAssetBundle("baike_MainMenu");
 		}
 	}
 	
 	static void PlayTimeIsUp() {
 		timeIsUp = true;
-		// During a game the lock is deferred; timeIsUp stays set for others to act on.
-		if (isPlayingGame) {
+		// In a game or the parents' area the lock is deferred; timeIsUp stays set for others to act on.
+		if (isPlayingGame || currSceneIsParentscenterOrLock) {
 			return;
 		}
 		Lock ();

@@ -287,7 +287,7 @@ public class FindCardsControl : MonoBehaviour {
 
     private void Button_Exit_ST2Click(GameObject go) {
         if (go == Button_Exit_ST2.gameObject) {
-            Application.LoadLevel("MainMenu");
+            MainAppManager.GetInstanse().LoadSceneAssetBundle("baike_MainMenu");
         }
     }
 

@@ -40,7 +40,7 @@ public class GameOver : MonoBehaviour
 
     public void OnBack()
     {
-        Application.LoadLevel("MainMenu");
+        MainAppManager.GetInstanse().LoadSceneAssetBundle("baike_MainMenu");
     }
 
     public void OnSetup()

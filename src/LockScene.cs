@@ -27,7 +27,7 @@ public class LockScene : MonoBehaviour {
 	
 	public void OnBtnParentsCenterCli() {
 
-		Application.LoadLevel ("ParentsCenter");
+		MainAppManager.GetInstanse().LoadSceneAssetBundle("baike_ParentsCenter");
 	}
 	
 }

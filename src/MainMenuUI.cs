@@ -25,6 +25,7 @@ public class MainMenuUI : MonoBehaviour {
     /// </summary>
     void Start()
     {
+        ChildTimeLock.Create(); // the play-time lock runs from the baike app's first menu on
         if (MusicPlayer.GetInstanc () != null) 
         {
 			MusicPlayer.GetInstanc ().PlayMenuMusic ();

@@ -61,6 +61,7 @@ public class MainPlayController : MonoBehaviour {
 				Invoke ("GotoMainMenu", 1);
 			}
 		}
+		defaultShowActive = false; // the menu's request is used up, or the next scan opens activation again
 	}
 	
 	private void GotoMainMenu() {
@@ -101,9 +102,10 @@ public class MainPlayController : MonoBehaviour {
 	IEnumerator FinishVuforiaStart() {
 		yield return new WaitForEndOfFrame();
 		if (defaultShowActive) {
-			// Runs the Play to Activation transition directly; _state stays Init here, so a later
-			// SetState(Play) will run the Init to Play branch.
+			// Runs the Play to Activation transition directly and records the Activation state, so
+			// closing the activation page runs the Activation to Play branch.
 			DoStateTransition(State.Play, State.Activation);
+			_state = State.Activation;
 		} else {
 			SetState(State.Play);
 		}

@@ -46,7 +46,7 @@ public class SoundManager : MonoBehaviour
     /// <summary>
     /// Unknown names are ignored. loop is set before playing.
     /// </summary>
-    public void Play(string name, bool loop)
+    public void Play(string name, bool loop = false)
     {
         if (audioDict.ContainsKey(name))
         {

@@ -135,14 +135,14 @@ namespace ZalveNix
         public readonly Card[] cards;
 
         /// <summary>
-        /// The five counts must add up to cards.Length: 14+18+19+20+25 = 96. A mismatch makes a
+        /// The five counts must add up to cards.Length: 14+18+19+20+26 = 97. A mismatch makes a
         /// slice run short or past the end.
         /// </summary>
         public const int kRedCardCount = 14;
         public const int kBlueCardCount = 18;
         public const int kGreenCardCount = 19;
         public const int kPurpleCardCount = 20;
-        public const int kYellowCardCount = 25;
+        public const int kYellowCardCount = 26;
         public Card[] GetRedCards()
         {
             return GetSubCards(0, kRedCardCount);
@@ -173,7 +173,7 @@ namespace ZalveNix
         }
 
         /// <summary>
-        /// Start = 14+18+19+20 = 71. Adding 25 yellow cards ends at index 95, the last entry.
+        /// Start = 14+18+19+20 = 71. Adding 26 yellow cards ends at index 96, the last entry.
         /// </summary>
         public Card[] GetYellowCards()
         {
