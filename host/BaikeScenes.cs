@@ -221,10 +221,7 @@ namespace Host
 
 		static GameObject SceneryPrefab(string name)
 		{
-			GameObject go = Obj(name, null, typeof(MeshRenderer));
-			if (name == "Sea") Obj("Bubble", go, typeof(Bubble));
-			if (name == "Forest") Obj("Cloud", go, typeof(Cloud));
-			return go;
+			return Obj(name, null, typeof(MeshRenderer));
 		}
 
 		// a card's model: the root (moved to the target by ModelControl.PutModelAtCenter), the model
@@ -247,7 +244,10 @@ namespace Host
 		static GameObject AnimalPrefab(Card card)
 		{
 			GameObject go = Obj(card.name, null, typeof(Rigidbody), typeof(BoxCollider), typeof(Animal));
-			Obj("model", go, typeof(Animator), typeof(SkinnedMeshRenderer));
+			// the model's toon material has an outline colour, clear until the animal flashes it
+			Material toon = Art<Material>(card.name + "_toon");
+			toon.SetColor("_OutlineColor", new Color(1f, 1f, 0f, 0f));
+			Obj("model", go, typeof(Animator), typeof(SkinnedMeshRenderer)).GetComponent<SkinnedMeshRenderer>().material = toon;
 			Animal animal = go.GetComponent<Animal>();
 			animal.nameEn = card.name;
 			animal.chineseNameAudio = Clip(card.chineseName);

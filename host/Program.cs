@@ -26,11 +26,14 @@ namespace Host
 				return 2;
 			}
 			int d = Array.IndexOf(args, "--data");
-			Start(args[0], d >= 0 && d + 1 < args.Length ? args[d + 1] : Path.Combine(Directory.GetCurrentDirectory(), ".hostdata"));
+			Commands.Start(args[0], d >= 0 && d + 1 < args.Length ? args[d + 1] : Path.Combine(Directory.GetCurrentDirectory(), ".hostdata"));
 			if (Console.IsInputRedirected)
 			{
 				string line;
-				while (!Engine.QuitRequested && (line = Console.ReadLine()) != null && Command(line)) { }
+				while (!Engine.QuitRequested && (line = Console.ReadLine()) != null && Commands.Command(line)) { }
+				// piped input ends in an instant of real time: give requests still being sent in the
+				// background (Http.Post) a moment before the process ends
+				Thread.Sleep(1000);
 				return 0;
 			}
 			// typed at a terminal: frames keep running while the user types
@@ -39,12 +42,16 @@ namespace Host
 			while (!Engine.QuitRequested && !lines.IsCompleted)
 			{
 				string line;
-				if (lines.TryTake(out line, 33)) { if (!Command(line)) break; }
+				if (lines.TryTake(out line, 33)) { if (!Commands.Command(line)) break; }
 				else Engine.Step(1f / 30f);
 			}
 			return 0;
 		}
+	}
 
+	// the host's typed commands (also used by the tests): Start opens an app, Command runs one line
+	public static class Commands
+	{
 		// sets up the engine and opens the app's entry scene ("baike" or "tuse")
 		public static void Start(string app, string dataDir)
 		{
@@ -66,19 +73,24 @@ namespace Host
 		{
 			string[] w = (line ?? "").Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 			if (w.Length == 0) return true;
+			GameObject go;
+			int n;
+			int need;
+			if (MinArgs.TryGetValue(w[0], out need) && w.Length - 1 < need) { Console.WriteLine("Missing argument: " + line); return true; }
 			try
 			{
 				switch (w[0])
 				{
 					case "quit": return false;
 					case "load": MainAppManager.GetInstanse().LoadSceneAssetBundle(w[1]); break;
-					case "click": Click(Need(w[1])); break;
+					case "click": Click(Need(w, 1, out n, w.Length)); break;
 					case "send":
-						if (w.Length > 3) Need(w[1]).SendMessage(w[2], Arg(string.Join(" ", w.Skip(3))));
-						else Need(w[1]).SendMessage(w[2]);
+						go = Need(w, 1, out n, w.Length - 1);
+						if (w.Length > n + 1) go.SendMessage(w[n], Arg(string.Join(" ", w.Skip(n + 1))));
+						else go.SendMessage(w[n]);
 						break;
-					case "type": Type(Need(w[1]), string.Join(" ", w.Skip(2))); break;
-					case "track": case "lose": Track(w[1], w[0] == "track"); break;
+					case "type": go = Need(w, 1, out n, w.Length); Type(go, string.Join(" ", w.Skip(n))); break;
+					case "track": case "lose": Track(string.Join(" ", w.Skip(1)), w[0] == "track"); break;
 					case "tap": Engine.Tap(F(w[1]), F(w[2])); break;
 					case "drag": Engine.Drag(F(w[1]), F(w[2]), F(w[3]), F(w[4]), w.Length > 5 ? int.Parse(w[5]) : 1); break;
 					case "pinch": Engine.Pinch(F(w[1]), F(w[2]), F(w[3]), F(w[4])); break;
@@ -86,14 +98,29 @@ namespace Host
 					case "wait": Engine.Run(F(w[1])); break;
 					case "texts": Texts(); break;
 					case "prefs": Prefs(); break;
-					case "objects": foreach (GameObject go in Active()) Console.WriteLine(PathOf(go)); break;
+					case "objects": foreach (GameObject g in Active()) Console.WriteLine(PathOf(g)); break;
 					default: Console.WriteLine("Unknown command: " + w[0]); return true;
 				}
 			}
-			catch (IndexOutOfRangeException) { Console.WriteLine("Missing argument: " + line); return true; }
 			catch (HostException e) { Console.WriteLine(e.Message); return true; }
+			catch (FormatException e) { Console.WriteLine("Bad argument: " + line + " (" + e.Message + ")"); return true; }
+			catch (ArgumentException e) when (w[0] == "key") { Console.WriteLine("Bad argument: " + line + " (" + e.Message + ")"); return true; }
+			catch (Exception e) { LogException(e); }
 			Frames(3);
 			return !Engine.QuitRequested;
+		}
+
+		static readonly System.Collections.Generic.Dictionary<string, int> MinArgs = new System.Collections.Generic.Dictionary<string, int>
+		{
+			{ "load", 1 }, { "click", 1 }, { "send", 2 }, { "type", 1 }, { "track", 1 }, { "lose", 1 },
+			{ "tap", 2 }, { "drag", 4 }, { "pinch", 4 }, { "key", 1 }, { "wait", 1 },
+		};
+
+		// an exception thrown by the game's code goes to the log, as the player does
+		static void LogException(Exception e)
+		{
+			if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
+			Engine.Log("Error: " + e.GetType().Name + ": " + e.Message + Environment.NewLine + e.StackTrace);
 		}
 
 		class HostException : Exception { public HostException(string m) : base(m) { } }
@@ -134,28 +161,40 @@ namespace Host
 				?? all.FirstOrDefault(g => bare(PathOf(g)) == want || bare(PathOf(g)).EndsWith("/" + want));
 		}
 
-		static GameObject Need(string nameOrPath)
+		// the object named by words w[start..end) (names may hold spaces: the longest run that names
+		// an active object wins); next is the index of the first word after the name
+		static GameObject Need(string[] w, int start, out int next, int end)
 		{
-			GameObject go = Find(nameOrPath);
-			if (go == null) throw new HostException("No active object: " + nameOrPath);
-			return go;
+			for (next = end; next > start; next--)
+			{
+				GameObject go = Find(string.Join(" ", w, start, next - start));
+				if (go != null) return go;
+			}
+			throw new HostException("No active object: " + string.Join(" ", w.Skip(start)));
 		}
 
 		// a UI click: the Button's onClick when interactable, and every pointer-click handler
 		public static void Click(GameObject go)
 		{
 			Button b = go.GetComponent<Button>();
-			if (b != null && b.interactable) b.onClick.Invoke();
+			if (b != null && b.interactable)
+			{
+				try { b.onClick.Invoke(); } catch (Exception e) { LogException(e); }
+			}
 			foreach (Component c in go.GetComponents<Component>())
 			{
 				IPointerClickHandler h = c as IPointerClickHandler;
-				if (h != null && go != null) h.OnPointerClick(new PointerEventData(EventSystem.current));
+				if (h == null || go == null) continue;
+				try { h.OnPointerClick(new PointerEventData(EventSystem.current)); } catch (Exception e) { LogException(e); }
 			}
 		}
 
-		// what the user types into an input field (the activation code, the feedback form)
+		// what the user types into an input field (the activation code, the feedback form), or the
+		// value a slider is dragged to (the bunny game's difficulty)
 		static void Type(GameObject go, string text)
 		{
+			Slider s = go.GetComponent<Slider>();
+			if (s != null) { s.value = F(text); return; }
 			InputField f = go.GetComponent<InputField>();
 			if (f == null) throw new HostException("No InputField on " + PathOf(go));
 			f.text = text;

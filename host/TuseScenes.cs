@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -48,7 +49,7 @@ namespace Host
 			foreach (string code in BookCodes)
 			{
 				string c = code;
-				Prefabs[BookPath(c)] = () => Obj("Book" + c, null, typeof(Book));
+				Prefabs[BookPath(c)] = () => New("Book" + c, null, typeof(Book));
 			}
 		}
 
@@ -61,12 +62,25 @@ namespace Host
 
 		// ---------------------------------------------------------------- common parts
 
+		// an object placed in its parent as a scene file places it: at the parent's origin, unscaled
+		static GameObject New(string name, GameObject parent = null, params Type[] components)
+		{
+			GameObject go = Obj(name, null, components);
+			if (parent != null) go.transform.SetParent(parent.transform, false);
+			return go;
+		}
+
+		static T NewComp<T>(string name, GameObject parent = null) where T : Component
+		{
+			return New(name, parent, typeof(T)).GetComponent<T>();
+		}
+
 		static GameObject UICamera()
 		{
-			GameObject cam = Obj("Main Camera", null, typeof(Camera));
+			GameObject cam = New("Main Camera", null, typeof(Camera));
 			cam.tag = "MainCamera";
 			cam.transform.position = new Vector3(0, 0, -10);
-			Obj("EventSystem", null, typeof(EventSystem));
+			New("EventSystem", null, typeof(EventSystem));
 			return cam;
 		}
 
@@ -82,7 +96,7 @@ namespace Host
 		// a UI element: RectTransform plus the components
 		static GameObject UI(string name, GameObject parent, params Type[] components)
 		{
-			GameObject go = Obj(name, parent, typeof(RectTransform));
+			GameObject go = New(name, parent, typeof(RectTransform));
 			foreach (Type t in components)
 				if (go.GetComponent(t) == null) go.AddComponent(t);
 			return go;
@@ -115,10 +129,10 @@ namespace Host
 		// SoundManager registers its children marked with SoundLable by name
 		static SoundManager Sounds(params string[] names)
 		{
-			GameObject sm = Obj("SoundManager");
+			GameObject sm = New("SoundManager");
 			foreach (string n in names)
 			{
-				GameObject s = Obj(n, sm, typeof(SoundLable), typeof(AudioSource));
+				GameObject s = New(n, sm, typeof(SoundLable), typeof(AudioSource));
 				s.GetComponent<AudioSource>().clip = Art<AudioClip>(n);
 			}
 			return sm.AddComponent<SoundManager>();
@@ -126,14 +140,14 @@ namespace Host
 
 		static AudioSource Source(string name, GameObject parent)
 		{
-			AudioSource a = Comp<AudioSource>(name, parent);
+			AudioSource a = NewComp<AudioSource>(name, parent);
 			a.clip = Art<AudioClip>(name);
 			return a;
 		}
 
 		static GameObject FingerInput(string name)
 		{
-			return Obj(name, null, typeof(FingerDownDetector), typeof(FingerUpDetector));
+			return New(name, null, typeof(FingerDownDetector), typeof(FingerUpDetector));
 		}
 
 		// ---------------------------------------------------------------- tuse_MainMenuScene_v002
@@ -204,10 +218,10 @@ namespace Host
 			lg = mgr.AddComponent<LanguageSelectionController>();
 			lg.LGSelectUIGrp = new[] { lgSign, lgButtons[0], lgButtons[1], lgButtons[2] };
 
-			BGANManager bgan = Comp<BGANManager>("BGANManager");
+			BGANManager bgan = NewComp<BGANManager>("BGANManager");
 			bgan.UIBGPanel = bg;
 			bgan.cloudObj = cloud;
-			Obj("ChildLockTimeManager", null, typeof(ChildLockTimeManager));
+			New("ChildLockTimeManager", null, typeof(ChildLockTimeManager));
 		}
 
 		// ---------------------------------------------------------------- tuse_BookContent
@@ -228,10 +242,10 @@ namespace Host
 			}
 			Btn("btnPlay", canvas, click, 0, -400);
 			Btn("btnBack", canvas, click, -860, 450);
-			bc = Comp<BookContentManager>("BookContentManager");
+			bc = NewComp<BookContentManager>("BookContentManager");
 			bc.bookPages = pages;
 			Fill(bc);
-			Obj("ChildLockTimeManager", null, typeof(ChildLockTimeManager));
+			New("ChildLockTimeManager", null, typeof(ChildLockTimeManager));
 		}
 
 		// ---------------------------------------------------------------- the play-scene loader
@@ -242,7 +256,7 @@ namespace Host
 			GameObject canvas = UICanvas();
 			Img("LoadingBG", canvas);
 			Txt("LoadingText", canvas, "Loading...");
-			Obj("LoadPSSceneManager", null, typeof(LoadPSSceneManager));
+			New("LoadPSSceneManager", null, typeof(LoadPSSceneManager));
 		}
 
 		// ---------------------------------------------------------------- the four play scenes
@@ -256,7 +270,7 @@ namespace Host
 
 			// BookStore resolves a book index through NMMUIManager.allBooks; a play scene opened
 			// without the menu holds the same book list on a disabled NMMUIManager
-			GameObject shelf = Obj("BookShelf");
+			GameObject shelf = New("BookShelf");
 			NMMUIManager books = shelf.AddComponent<NMMUIManager>();
 			books.enabled = false;
 			books.allBooks = BookAssets();
@@ -264,23 +278,23 @@ namespace Host
 			Fill(books);
 
 			// the AR camera (Vuforia's) and the camera the page is captured from
-			GameObject arCamera = Obj("ARCamera", null, typeof(Camera), typeof(VuforiaBehaviour));
+			GameObject arCamera = New("ARCamera", null, typeof(Camera), typeof(VuforiaBehaviour));
 			arCamera.tag = "MainCamera";
 			PageOutOfView(arCamera.transform);
-			GameObject arpPos = Obj("ARPPos", arCamera);
+			GameObject arpPos = New("ARPPos", arCamera);
 			arpPos.transform.localPosition = new Vector3(0, 0, 135);
-			GameObject arpPosOffset = Obj("ARPPosOffset", arpPos);
-			Camera androidCamera = Comp<Camera>("AndroidCamera", arCamera);
+			GameObject arpPosOffset = New("ARPPosOffset", arpPos);
+			Camera androidCamera = NewComp<Camera>("AndroidCamera", arCamera);
 
 			// the region capture over the page: its four corners and the red check quad
-			GameObject region = Obj("RegionCapture", null, typeof(RegionCapture.Region_Capture));
+			GameObject region = New("RegionCapture", null, typeof(RegionCapture.Region_Capture));
 			GameObject[] corners = new GameObject[4];
-			for (int i = 0; i < 4; i++) corners[i] = Obj("TrackPoint" + (i + 1), region);
+			for (int i = 0; i < 4; i++) corners[i] = New("TrackPoint" + (i + 1), region);
 			corners[0].transform.localPosition = new Vector3(0.5f, 0, -0.32f);
 			corners[1].transform.localPosition = new Vector3(-0.5f, 0, -0.32f);
 			corners[2].transform.localPosition = new Vector3(0.5f, 0, 0.32f);
 			corners[3].transform.localPosition = new Vector3(-0.5f, 0, 0.32f);
-			Obj("CheckQuad", region, typeof(MeshRenderer));
+			New("CheckQuad", region, typeof(MeshRenderer));
 			FitPointHandle fitPoints = region.AddComponent<FitPointHandle>();
 			fitPoints.orientationObjGrp = new[] { arCamera };
 			fitPoints.pointGrp = corners;
@@ -289,43 +303,43 @@ namespace Host
 			// one image target per page of the book and one for the scene card
 			foreach (string target in models.Concat(new[] { code + "SceneAll" }))
 			{
-				GameObject it = Obj("ImageTarget_" + target, null, typeof(ImageTargetBehaviour),
+				GameObject it = New("ImageTarget_" + target, null, typeof(ImageTargetBehaviour),
 					typeof(DefaultTrackableEventHandler), typeof(TuseARCameraPose));
 				it.GetComponent<ImageTargetBehaviour>().TrackableName = "painting_" + target;
 			}
 
 			// the page's floor: points a tap can walk the character to (ProtagonistMoveManager
 			// scales their local position by 10 into the character's space, which is 1/10 of the page)
-			GameObject floor = Obj("FloorGrp");
-			Obj("Floor", floor, typeof(MeshRenderer));
-			GameObject floorPoints = Obj("FloorPointGrp", floor);
+			GameObject floor = New("FloorGrp");
+			New("Floor", floor, typeof(MeshRenderer));
+			GameObject floorPoints = New("FloorPointGrp", floor);
 			int p = 0;
 			for (int iz = -1; iz <= 1; iz++)
 				for (int ix = -2; ix <= 2; ix++)
 				{
-					GameObject pt = Obj("FloorPoint" + (++p), floorPoints, typeof(BoxCollider));
+					GameObject pt = New("FloorPoint" + (++p), floorPoints, typeof(BoxCollider));
 					pt.transform.localPosition = new Vector3(0.2f * ix, 0, 0.2133f * iz);
 					pt.GetComponent<BoxCollider>().size = new Vector3(0.2f, 0.01f, 0.2133f);
 				}
-			GameObject haicao = Obj("haicaoGrp");
+			GameObject haicao = New("haicaoGrp");
 			Decorations(sceneNum, floor, haicao);
 
 			// the characters, one per page
-			GameObject pGrp = Obj("ProtagonistObjGrp");
+			GameObject pGrp = New("ProtagonistObjGrp");
 			pGrp.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
-			GameObject pmr = Obj("ProtagonistMR", pGrp);
-			GameObject pOffset = Obj("PObjOffset", pmr);
+			GameObject pmr = New("ProtagonistMR", pGrp);
+			GameObject pOffset = New("PObjOffset", pmr);
 			pOffset.transform.localScale = new Vector3(0.75f, 0.75f, 0.75f);
-			GameObject rota = Obj("rotaObj", pGrp);
+			GameObject rota = New("rotaObj", pGrp);
 			rota.SetActive(false);
 			List<GameObject> paintMeshes = new List<GameObject>();
 			GameObject[] characters = models.Select(m => Character(m, pOffset, paintMeshes)).ToArray();
 
 			// the scene card's big scene
-			GameObject sceneAll = Obj("SceneAllGrp");
+			GameObject sceneAll = New("SceneAllGrp");
 			GameObject[] bigMods = BigScene(sceneNum, sceneAll);
 
-			PSceneManager ps = Comp<PSceneManager>("PSceneManager");
+			PSceneManager ps = NewComp<PSceneManager>("PSceneManager");
 			ps.sceneNum = sceneNum;
 			ps.FloorGrp = floor;
 			ps.RegionCaptureObj = region;
@@ -340,7 +354,7 @@ namespace Host
 			ps.trackPointGrp = trackPoints;
 			Fill(ps);
 
-			BigSceneShowModManager bs = Comp<BigSceneShowModManager>("BigSceneShowModManager");
+			BigSceneShowModManager bs = NewComp<BigSceneShowModManager>("BigSceneShowModManager");
 			bs.BigSceneSoundsGrp = new[] { Source("BigSceneSound", bs.gameObject) };
 			bs.BigSceneModGrp = bigMods;
 
@@ -348,10 +362,10 @@ namespace Host
 			pm.ProtagonistMRObj = pmr;
 			pm.rotaObj = rota;
 
-			TakeTextureManager tt = Comp<TakeTextureManager>("TakeTextureManager");
+			TakeTextureManager tt = NewComp<TakeTextureManager>("TakeTextureManager");
 			tt.AndroidCamera = androidCamera;
 			tt.RegionObjGrp = region;
-			tt.testMod = Obj("testMod", tt.gameObject, typeof(MeshRenderer));
+			tt.testMod = New("testMod", tt.gameObject, typeof(MeshRenderer));
 			tt.trackPointGrp = trackPoints;
 
 			// the play UI
@@ -380,7 +394,7 @@ namespace Host
 			Txt("NoActivateText", noAct, "本书尚未激活");
 			Btn("btnConfirm", noAct, click, 0, -200);
 
-			GameObject uiMgr = Obj("PSUIManager");
+			GameObject uiMgr = New("PSUIManager");
 			psui = uiMgr.AddComponent<PSUIManager>();
 			psui.UIPanelGrp = new[] { top, scan, play, share, noAct };
 			psui.UIPhotoImage = photoImage;
@@ -389,7 +403,7 @@ namespace Host
 			PSFitUIPosHandle fit = canvas.AddComponent<PSFitUIPosHandle>();
 			fit.UIScaleGrp = new[] { back1, frame, photo, reget, back2, read };
 
-			Obj("ChildLockTimeManager", null, typeof(ChildLockTimeManager));
+			New("ChildLockTimeManager", null, typeof(ChildLockTimeManager));
 		}
 
 		// the camera's pose while no page is before it: level, the page below and behind it
@@ -410,20 +424,20 @@ namespace Host
 		// events, the tappable <model>body and the painted <model>PaintMesh
 		static GameObject Character(string model, GameObject parent, List<GameObject> paintMeshes)
 		{
-			GameObject ch = Obj(model, parent);
-			GameObject an = Obj(model + "_AN", ch, typeof(Animator));
-			GameObject body = Obj(model + "body", an, typeof(MeshRenderer), typeof(BoxCollider));
+			GameObject ch = New(model, parent);
+			GameObject an = New(model + "_AN", ch, typeof(Animator));
+			GameObject body = New(model + "body", an, typeof(MeshRenderer), typeof(BoxCollider));
 			body.GetComponent<BoxCollider>().center = new Vector3(0, 1, 0);
 			body.GetComponent<BoxCollider>().size = new Vector3(2, 2, 2);
-			paintMeshes.Add(Obj(model + "PaintMesh", an, typeof(MeshRenderer)));
-			GameObject props = Obj("PropsGrp", an, typeof(Animation), typeof(MeshRenderer));
+			paintMeshes.Add(New(model + "PaintMesh", an, typeof(MeshRenderer)));
+			GameObject props = New("PropsGrp", an, typeof(Animation), typeof(MeshRenderer));
 			props.SetActive(false);
-			GameObject props1 = Obj("An1PropsGrp", an, typeof(Animation), typeof(MeshRenderer));
+			GameObject props1 = New("An1PropsGrp", an, typeof(Animation), typeof(MeshRenderer));
 			props1.SetActive(false);
 			AnEventController ev = an.AddComponent<AnEventController>();
 			ev.PropsGrp = props;
 			ev.An1PropsGrp = props1;
-			ev.FXCopyGrp = Obj("FXCopyGrp", an);
+			ev.FXCopyGrp = New("FXCopyGrp", an);
 			ev.AnFX1Grp = new[] { Effect("AnFX1", an) };
 			ev.AnFX2Grp = new[] { Effect("AnFX2", an) };
 			ev.AnFX3Grp = new[] { Effect("AnFX3", an) };
@@ -438,7 +452,7 @@ namespace Host
 		// an effect template: copies live DTime frames
 		static GameObject Effect(string name, GameObject parent)
 		{
-			GameObject fx = Obj(name, parent, typeof(FXController), typeof(MeshRenderer));
+			GameObject fx = New(name, parent, typeof(FXController), typeof(MeshRenderer));
 			fx.SetActive(false);
 			return fx;
 		}
@@ -448,14 +462,14 @@ namespace Host
 			if (sceneNum == 1)
 			{
 				// flowing water on the sea floor and swaying seaweed
-				GameObject water = Obj("water", floor, typeof(MeshRenderer));
+				GameObject water = New("water", floor, typeof(MeshRenderer));
 				TexOffsetController flow = water.AddComponent<TexOffsetController>();
 				flow.isFlow = true;
 				flow.isColFlow = true;
 				flow.flowSpeed = 0.05f;
 				for (int i = 1; i <= 3; i++)
 				{
-					GameObject weed = Obj("haicao" + i, haicao, typeof(MeshRenderer), typeof(Animation));
+					GameObject weed = New("haicao" + i, haicao, typeof(MeshRenderer), typeof(Animation));
 					weed.transform.localPosition = new Vector3(-0.4f + 0.4f * (i - 1), 0, 0.25f);
 					weed.AddComponent<haicaoAnimationSpeedController>().AnSpeed = 0.5f + 0.25f * i;
 				}
@@ -464,7 +478,7 @@ namespace Host
 			{
 				for (int i = 1; i <= 3; i++)
 				{
-					GameObject decor = Obj("decor" + i, haicao, typeof(MeshRenderer));
+					GameObject decor = New("decor" + i, haicao, typeof(MeshRenderer));
 					decor.transform.localPosition = new Vector3(-0.4f + 0.4f * (i - 1), 0, 0.25f);
 				}
 			}
@@ -477,22 +491,22 @@ namespace Host
 			GameObject[] mods = new GameObject[8];
 			for (int i = 0; i < 8; i++)
 			{
-				mods[i] = Obj("BS_" + models[i], sceneAll, typeof(MeshRenderer));
+				mods[i] = New("BS_" + models[i], sceneAll, typeof(MeshRenderer));
 				mods[i].transform.localPosition = new Vector3(-0.35f + 0.1f * i, 0, (i % 2 == 0) ? -0.15f : 0.15f);
 			}
 			if (sceneNum == 3)
 			{
 				// the pterosaur flies between waypoints; ATOGrp[0] is the heading probe
-				GameObject sky = Obj("PterosaurSky", sceneAll);
+				GameObject sky = New("PterosaurSky", sceneAll);
 				mods[6].transform.parent = sky.transform;
 				mods[6].transform.localPosition = new Vector3(0, 0.3f, 0);
 				pterosaurMoveController fly = mods[6].AddComponent<pterosaurMoveController>();
 				GameObject[] ato = new GameObject[8];
-				ato[0] = Obj("ATOProbe", sky);
+				ato[0] = New("ATOProbe", sky);
 				ato[0].SetActive(false);
 				for (int i = 1; i < 8; i++)
 				{
-					ato[i] = Obj("ATO" + i, sky);
+					ato[i] = New("ATO" + i, sky);
 					float a = i * Mathf.PI * 2 / 7;
 					ato[i].transform.localPosition = new Vector3(0.4f * Mathf.Cos(a), 0.3f + 0.05f * (i % 3), 0.25f * Mathf.Sin(a));
 				}
@@ -501,17 +515,17 @@ namespace Host
 			if (sceneNum == 4)
 			{
 				// the airplane circles and rolls
-				GameObject airplaneAn = Obj("airplaneAn", mods[3], typeof(MeshRenderer));
+				GameObject airplaneAn = New("airplaneAn", mods[3], typeof(MeshRenderer));
 				mods[3].AddComponent<airplaneController>().airplaneAnObj = airplaneAn;
 
 				// road cars of the flags btnTTPic1, 2, 3 and 5
-				GameObject road = Obj("Road", sceneAll);
+				GameObject road = New("Road", sceneAll);
 				int[] carSlots = { 0, 1, 2, 4 };
 				RndCreateTTManager cars = road.AddComponent<RndCreateTTManager>();
 				cars.RoadCarGrp = carSlots.Select(s => Template("RoadCar_" + models[s], road, typeof(RoadCarMoveController))).ToArray();
-				GameObject rail = Obj("Rail", sceneAll);
+				GameObject rail = New("Rail", sceneAll);
 				rail.AddComponent<RndCreatTrainManager>().TrainMoveObj = Template("TrainMove", rail, typeof(TrainMoveController));
-				GameObject sea = Obj("Sea", sceneAll);
+				GameObject sea = New("Sea", sceneAll);
 				sea.AddComponent<RndCteateShipManager>().MoveObj = Template("ShipMove", sea, typeof(ShipMoveController));
 			}
 			return mods;
@@ -519,7 +533,7 @@ namespace Host
 
 		static GameObject Template(string name, GameObject parent, Type mover)
 		{
-			GameObject t = Obj(name, parent, typeof(MeshRenderer), mover);
+			GameObject t = New(name, parent, typeof(MeshRenderer), mover);
 			t.SetActive(false);
 			return t;
 		}
@@ -548,17 +562,20 @@ namespace Host
 			GameObject left = Btn("btnLeft", canvas, click, -900, 0);
 			GameObject right = Btn("btnRight", canvas, click, 900, 0);
 
-			GameObject mgr = Obj("HelpUIManager");
+			GameObject mgr = New("HelpUIManager");
 			hu = mgr.AddComponent<HelpUIManager>();
 			hu.UIGrp = new[] { helpBG, pages };
 			hu.UIsignGrp = dot;
 			hu.UIBtnGrp = new[] { left, right };
 			Fill(hu, ("signSpriteGrp", 2));
+			// the scene opens on page 1: its dot shows the current-page sprite, signSpriteGrp[1]
+			dot[0].GetComponent<Image>().sprite = hu.signSpriteGrp[1];
+			dot[1].GetComponent<Image>().sprite = hu.signSpriteGrp[0];
 			HelpFitUIPosHandle fit = canvas.AddComponent<HelpFitUIPosHandle>();
 			fit.UIScaleGrp = new[] { topBar, title, bottomBar, version.gameObject, back, left, right };
 			HelpManager hm = FingerInput("HelpManager").AddComponent<HelpManager>();
-			Fill(hm);
-			Obj("ChildLockTimeManager", null, typeof(ChildLockTimeManager));
+			typeof(HelpManager).GetField("versionText", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(hm, version);
+			New("ChildLockTimeManager", null, typeof(ChildLockTimeManager));
 		}
 
 		// ---------------------------------------------------------------- tuse_RewardWall_v002
@@ -608,7 +625,7 @@ namespace Host
 			GameObject btfx = UI("BTFX", tabs, typeof(Image), typeof(BTFXContorller));
 			btfx.SetActive(false);
 
-			GameObject mgr = Obj("NRWUIManager");
+			GameObject mgr = New("NRWUIManager");
 			rw = mgr.AddComponent<NRWUIManager>();
 			rw.BtnSignObj = btnSign;
 			rw.EPFX = epfx;
@@ -621,7 +638,7 @@ namespace Host
 			rw.ElementPartsBtnGrp = tabButtons;
 			NRWFitUIPosHandle fit = canvas.AddComponent<NRWFitUIPosHandle>();
 			fit.UIScaleGrp = new[] { bg, back, names, tabs, title, parts };
-			Obj("ChildLockTimeManager", null, typeof(ChildLockTimeManager));
+			New("ChildLockTimeManager", null, typeof(ChildLockTimeManager));
 		}
 
 		// ---------------------------------------------------------------- tuse_ParentsCenter_v001
@@ -708,7 +725,7 @@ namespace Host
 			Btn("btnNo", callConfirm, click, 150, -100);
 			GameObject msg = Img("MessageBox", callPanel);
 
-			GameObject mgr = Obj("PCUIManager");
+			GameObject mgr = New("PCUIManager");
 			pc = mgr.AddComponent<PCUIManager>();
 			pc.content = content;
 			pc.contact = contact;
@@ -762,12 +779,12 @@ namespace Host
 			Btn("QuitNo", quit, click, 150, -100);
 			quit.SetActive(false);
 
-			GameObject mgr = Obj("LockSceneUIManager");
+			GameObject mgr = New("LockSceneUIManager");
 			ls = mgr.AddComponent<LockSceneUIManager>();
 			ls.QuitAppPanel = quit;
 			LSFitUIPosHandle fit = canvas.AddComponent<LSFitUIPosHandle>();
 			fit.UIScaleGrp = new[] { back };
-			LSStarFXManager fx = Comp<LSStarFXManager>("LSStarFXManager");
+			LSStarFXManager fx = NewComp<LSStarFXManager>("LSStarFXManager");
 			fx.LSStarFX = star;
 			fx.LSStarFXii = trail;
 			fx.DelegateObj = stars;

@@ -10,12 +10,12 @@ using System.Collections.Generic;
 /// </summary>
 public static class BTool
 {
-    internal static bool IsNetWorkOK
+    public static bool IsNetWorkOK
     {
         get { return Application.internetReachability != NetworkReachability.NotReachable; }
     }
 
-    internal static Canvas CreateCanvas(float width, float height)
+    public static Canvas CreateCanvas(float width, float height)
     {
         GameObject go = new GameObject("Canvas");
         Canvas canvas = go.AddComponent<Canvas>();
@@ -28,12 +28,12 @@ public static class BTool
     }
 
     #region 移动
-    internal static void Move(Transform t, Vector3 to, float time, bool worldSpace, BTween.EaseType ease)
+    public static void Move(Transform t, Vector3 to, float time, bool worldSpace, BTween.EaseType ease)
     {
         Move(t, to, time, worldSpace, BTween.GetEase(ease), null);
     }
 
-    internal static void Move(Transform t, Vector3 to, float time, bool worldSpace, Action onEnd)
+    public static void Move(Transform t, Vector3 to, float time, bool worldSpace, Action onEnd)
     {
         Move(t, to, time, worldSpace, null, onEnd);
     }
@@ -53,18 +53,18 @@ public static class BTool
     #endregion
 
     #region 缩放
-    internal static void Scale(Transform t, Vector3 to)
+    public static void Scale(Transform t, Vector3 to)
     {
         BTween.Stop(t, "scale");
         t.localScale = to;
     }
 
-    internal static void Scale(Transform t, Vector3 to, float time, BTween.EaseType ease)
+    public static void Scale(Transform t, Vector3 to, float time, BTween.EaseType ease)
     {
         Scale(t, to, time, ease, null);
     }
 
-    internal static void Scale(Transform t, Vector3 to, float time, BTween.EaseType ease, Action onEnd)
+    public static void Scale(Transform t, Vector3 to, float time, BTween.EaseType ease, Action onEnd)
     {
         Vector3 from = t.localScale;
         BTween.Run(t, "scale", time, BTween.GetEase(ease), onEnd, delegate(float k)
@@ -78,7 +78,7 @@ public static class BTool
     /// <summary>
     /// Turns to the given euler angles, each axis the short way round.
     /// </summary>
-    internal static void Rotate(Transform t, Vector3 euler, float time, bool worldSpace)
+    public static void Rotate(Transform t, Vector3 euler, float time, bool worldSpace)
     {
         Vector3 from = worldSpace ? t.eulerAngles : t.localEulerAngles;
         Vector3 delta = new Vector3(DeltaAngle(from.x, euler.x), DeltaAngle(from.y, euler.y), DeltaAngle(from.z, euler.z));
@@ -105,7 +105,7 @@ public static class BTool
     /// <summary>
     /// Sets the alpha of every Graphic under t (t included).
     /// </summary>
-    internal static void Alpha(Transform t, float alpha)
+    public static void Alpha(Transform t, float alpha)
     {
         BTween.Stop(t, "alpha");
         foreach (Graphic g in t.GetComponentsInChildren<Graphic>(true))
@@ -114,12 +114,12 @@ public static class BTool
         }
     }
 
-    internal static void Alpha(Transform t, float alpha, float time)
+    public static void Alpha(Transform t, float alpha, float time)
     {
         Alpha(t, alpha, time, null);
     }
 
-    internal static void Alpha(Transform t, float alpha, float time, BTween.EaseType ease)
+    public static void Alpha(Transform t, float alpha, float time, BTween.EaseType ease)
     {
         Alpha(t, alpha, time, BTween.GetEase(ease));
     }

@@ -50,6 +50,8 @@ namespace UnityEngine
         }
 
         public void SetColor(string propertyName, Color color) { m_Props[propertyName] = color; }
+
+        public Color GetColor(string propertyName) { return m_Props.TryGetValue(propertyName, out object v) ? (Color)v : Color.black; }
     }
 
     public class Renderer : Component

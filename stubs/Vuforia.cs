@@ -30,6 +30,7 @@ namespace Vuforia
         private string mTrackableName = "";
         private Status mStatus = Status.NOT_FOUND;
         private bool mInView;
+        private bool mFindNextFrame;
         private readonly List<ITrackableEventHandler> mHandlers = new List<ITrackableEventHandler>();
 
         // The target's name in the dataset (set by the scene builder).
@@ -69,11 +70,16 @@ namespace Vuforia
             Refresh();
         }
 
-        private void Refresh()
+        private void Refresh(bool mayFind = true)
         {
             bool tracked = mInView
                 && TrackerManager.Instance.GetTracker<ObjectTracker>().IsActive
                 && VuforiaBehaviour.CameraRunning();
+            if (tracked && !mayFind)
+            {
+                mFindNextFrame = true;
+                return;
+            }
             Status newStatus = tracked ? Status.TRACKED : Status.NOT_FOUND;
             if (newStatus == mStatus)
             {
@@ -87,7 +93,9 @@ namespace Vuforia
             }
         }
 
-        // Re-evaluates every shown card after the tracker or the VuforiaBehaviour changed.
+        // Re-evaluates every shown card after the tracker or the VuforiaBehaviour changed: a loss is
+        // reported at once, a card seen again only from the next camera frame (its next Update), as
+        // Vuforia reports what it finds in its frame update, after the caller's own code has run.
         internal static void RefreshAll()
         {
             shown.RemoveAll(t => t == null);
@@ -95,8 +103,17 @@ namespace Vuforia
             {
                 if (t != null)
                 {
-                    t.Refresh();
+                    t.Refresh(false);
                 }
+            }
+        }
+
+        private void Update()
+        {
+            if (mFindNextFrame)
+            {
+                mFindNextFrame = false;
+                Refresh();
             }
         }
     }

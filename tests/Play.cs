@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Host;
+using UnityEngine;
+using UnityEngine.UI;
+
+// Starts an app through the host as a user does and collects the log; every test begins here.
+public sealed class Play : IDisposable
+{
+    public readonly List<string> Log = new List<string>();
+    readonly Action<string> handler;
+
+    public Play(string app = "baike", string dataDir = null)
+    {
+        handler = Log.Add;
+        Engine.Logged += handler;
+        Commands.Start(app, dataDir ?? Directory.CreateTempSubdirectory().FullName);
+    }
+
+    // runs host commands, one per line
+    public Play Do(params string[] lines)
+    {
+        foreach (string l in lines) Commands.Command(l);
+        return this;
+    }
+
+    public bool Logged(string text) { return Log.Any(l => l.Contains(text)); }
+
+    public IEnumerable<string> Errors { get { return Log.Where(l => l.StartsWith("Error:")); } }
+
+    public static GameObject Find(string name) { return GameObject.Find(name); }
+
+    // the texts shown now (Text and BText), as the host's `texts` command lists them
+    public static IEnumerable<string> Texts()
+    {
+        return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.gameObject.activeInHierarchy).Select(t => t.text)
+            .Concat(UnityEngine.Object.FindObjectsOfType<BText>().Where(t => t.gameObject.activeInHierarchy).Select(t => t.text));
+    }
+
+    public void Dispose() { Engine.Logged -= handler; }
+}
