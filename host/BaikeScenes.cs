@@ -391,7 +391,7 @@ namespace Host
 			rl.scoreLayer = UI("ScoreLayer", canvas, typeof(Image));
 			rl.scoreText = Txt("ScoreText", rl.scoreLayer);
 			rl.stars = new Image[] { Img("Star1", rl.scoreLayer), Img("Star2", rl.scoreLayer), Img("Star3", rl.scoreLayer) };
-			Btn("BtnAgain", rl.scoreLayer, rl.StartLevel);
+			Btn("BtnAgain", rl.scoreLayer, rl.PrepareLevel);
 			Btn("BtnBack", rl.scoreLayer, rl.ExitLevelDirectly);
 			rl.startRiddleClip = Clip("start_riddle");
 			rl.nextRiddleClip = Clip("next_riddle");

@@ -708,6 +708,7 @@ namespace Host
 			GameObject babyName = UI("BabyName", menu);
 			GameObject input = UI("InputName", babyName, typeof(Image), typeof(InputField));
 			Text inputText = Txt("Text", input);
+			input.GetComponent<InputField>().textComponent = inputText;
 			GameObject babyBirthday = UI("BabyBirthday", menu);
 			DateSelector dates = babyBirthday.AddComponent<DateSelector>();
 			dates.yearScroll = Wheel("YearScroll", babyBirthday, -300);

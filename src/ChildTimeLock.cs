@@ -209,7 +209,7 @@ public class ChildTimeLock : MonoBehaviour
 		timeIsUp = true;
 		// In a game or the parents' area the lock is deferred; timeIsUp stays set for others to act on.
 		// The flag is also set in the lock scene, which the parents' area opens unlocked once time is up.
-		if (isPlayingGame || currSceneIsParentscenterOrLock) {
+		if (isPlayingGame || currSceneIsParentscenterOrLock && Application.loadedLevelName != "baike_Lock") {
 			return;
 		}
 		Lock ();

@@ -183,11 +183,19 @@ namespace UnityEngine.UI
     public class InputField : Selectable
     {
         private string m_Text = "";
+        [SerializeField] private Text m_TextComponent;
+
+        // the Text child that shows what was typed
+        public Text textComponent
+        {
+            get { return m_TextComponent; }
+            set { m_TextComponent = value; }
+        }
 
         public string text
         {
             get { return m_Text; }
-            set { m_Text = value ?? ""; }
+            set { m_Text = value ?? ""; if (m_TextComponent != null) m_TextComponent.text = m_Text; }
         }
     }
 

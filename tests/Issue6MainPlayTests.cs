@@ -8,6 +8,9 @@ using State = MainPlayController.State;
 // Issue 6: baike AR main play — scanning cards, models, the trial list and activation.
 public class Issue6MainPlayTests
 {
+    // the menu's static request must not leak from a failed test into the next
+    public Issue6MainPlayTests() { MainPlayController.defaultShowActive = false; }
+
     static State Now { get { return MainPlayController.Instance().GetState(); } }
     static bool On(string path) { return Play.Find(path) != null; }
     static bool Enabled(string button) { return Play.Find(button).GetComponent<Button>().interactable; }
@@ -53,6 +56,19 @@ public class Issue6MainPlayTests
             p.Do("lose lion", "track lion");
             Assert.Equal(State.Activation, Now);
         }
+    }
+
+    [Fact]
+    public void EveryTrialCardPlaysWithoutActivation()
+    {
+        using (var p = MainPlay())
+            foreach (string card in new[] { "tiger", "tyrannosaurus", "shark", "space shuttle", "solar system", "zalvenix", "robot", "Labi Baby" })
+            {
+                p.Do("track " + card);
+                Assert.True(On(card + "/" + card + "(Clone)"), card);
+                p.Do("lose " + card);
+                Assert.Equal(State.Play, Now);
+            }
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,14 +11,16 @@ public class Issue8GamesTests
     static string Txt(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
     static bool On(string name) { return GameObject.Find(name) != null; }
     static bool Shown(string panel) { return GameObject.Find(panel).transform.localPosition.y == 0f; }
+    static bool Interactable(string name) { return GameObject.Find(name).GetComponent<Button>().interactable; }
+    static bool MusicOn() { return Object.FindObjectOfType<MusicPlayer>().GetComponent<AudioSource>().isPlaying; }
     static int Count(Play p, string line) { return p.Log.Count(l => l == line); }
 
     // ---------- riddles ----------
-
     static string Answer() { return RiddleStore.instance.riddles.First(r => r.riddleText == Txt("RiddleText")).answer; }
     static string Other(string card) { return card == "tiger" ? "lion" : "tiger"; }
 
     static Play Riddles() { return new Play().Do("load baike_Riddles", "click BtnStart", "wait 2.2"); }
+    static void SkipAll(Play p) { for (int i = 0; i < 5; i++) p.Do("click BtnSkip", "wait 2.2"); }
 
     // answers the riddle shown after `misses` wrong cards (5 misses use up every chance)
     static void Solve(Play p, int misses)
@@ -35,17 +38,18 @@ public class Issue8GamesTests
         {
             Assert.True(On("RulesLayer") && On("BtnStart") && On("BtnBack"));
             Assert.False(On("PlayTitle") || On("ScoreLayer"));
-            Assert.False(Object.FindObjectOfType<MusicPlayer>().GetComponent<AudioSource>().isPlaying);
+            Assert.False(MusicOn());
         }
     }
 
     [Fact]
-    public void Riddles_TimeUp_WaitsInGame_ThenEnterLocks()
+    public void Riddles_TimeUp_WaitsInGame_ThenAgainLocks()
     {
-        using (var p = new Play().Do("load baike_Riddles", "wait 905"))
+        using (var p = Riddles().Do("wait 905"))
         {
             Assert.Equal("baike_Riddles", Engine.CurrentScene);
-            p.Do("load baike_Riddles");
+            SkipAll(p);
+            p.Do("click BtnAgain");
             Assert.Equal("baike_Lock", Engine.CurrentScene);
         }
     }
@@ -56,8 +60,8 @@ public class Issue8GamesTests
         using (var p = Riddles())
         {
             Assert.True(p.Logged("Sound: start_riddle") && p.Logged("Device: ObjectTracker.Stop()"));
-            Assert.True(On("OutlineFrameLayer") && GameObject.Find("BtnSkip").GetComponent<Button>().interactable);
-            var asked = new System.Collections.Generic.List<string>();
+            Assert.True(On("OutlineFrameLayer") && Interactable("BtnSkip"));
+            var asked = new List<string>();
             for (int i = 0; i < 5; i++)
             {
                 asked.Add(Answer());
@@ -66,8 +70,8 @@ public class Issue8GamesTests
             }
             Assert.Equal(5, asked.Distinct().Count());
             Assert.Equal("分数: 0", Txt("ScoreText"));
-            p.Do("click ScoreLayer/BtnBack", "wait 0.5");
-            Assert.Equal("baike_MainMenu", Engine.CurrentScene);
+            p.Do("click BtnAgain");
+            Assert.True(On("RulesLayer") && On("BtnStart") && !On("ScoreLayer"));
         }
     }
 
@@ -76,9 +80,7 @@ public class Issue8GamesTests
     {
         using (var p = Riddles())
         {
-            string sound = "Sound: " + Answer() + "_r";
-            p.Do("click BtnReplay");
-            Assert.Equal(2, Count(p, sound));
+            Assert.Equal(2, Count(p.Do("click BtnReplay"), "Sound: " + Answer() + "_r"));
         }
     }
 
@@ -97,7 +99,7 @@ public class Issue8GamesTests
     }
 
     [Fact]
-    public void Riddles_WrongCards_CostChances_LastOneScoresNothing()
+    public void Riddles_WrongCards_CostChances()
     {
         using (var p = Riddles())
         {
@@ -109,15 +111,14 @@ public class Issue8GamesTests
             Assert.Equal("好可惜啊，没猜对", Txt("ResultText"));
             p.Do("wait 3.5");
             Assert.NotEqual(riddle, Txt("RiddleText"));
-            for (int i = 0; i < 4; i++) p.Do("click BtnSkip", "wait 2.2");
-            Assert.Equal("分数: 0", Txt("ScoreText"));
         }
     }
 
-    // points by chances left (20/16/12/8/4), stars for 30/60/90
+    // points by chances left (20/16/12/8/4, none when all are used), stars for 30/60/90
     [Theory]
     [InlineData(new[] { 0, 1, 2, 3, 4 }, "分数: 60", 2)]
     [InlineData(new[] { 0, 0, 0, 0, 0 }, "分数: 100", 3)]
+    [InlineData(new[] { 5, 5, 5, 5, 4 }, "分数: 4", 0)]
     public void Riddles_End_ScoreAndStars(int[] misses, string score, int stars)
     {
         using (var p = Riddles())
@@ -131,23 +132,20 @@ public class Issue8GamesTests
     }
 
     [Fact]
-    public void Riddles_Exit_CancelResumes_ConfirmGoesToMenu()
+    public void Riddles_Exit_CancelResumes_BackFromScoreGoesToMenu()
     {
         using (var p = new Play().Do("load baike_Riddles", "click BtnBack", "wait 1"))
         {
-            Assert.True(On("GameExit(Clone)"));
-            Assert.Equal(0f, Time.timeScale);
+            Assert.True(On("GameExit(Clone)") && Time.timeScale == 0f);
             p.Do("click BtnCancel", "wait 1.5");
-            Assert.False(On("GameExit(Clone)"));
-            Assert.Equal(1f, Time.timeScale);
-            p.Do("click BtnBack", "wait 1", "click BtnConfirm", "wait 1.5");
-            Assert.True(p.Logged("Sound: button"));
+            Assert.True(!On("GameExit(Clone)") && Time.timeScale == 1f);
+            SkipAll(p.Do("click BtnStart", "wait 2.2"));
+            p.Do("click ScoreLayer/BtnBack", "wait 0.5");
             Assert.Equal("baike_MainMenu", Engine.CurrentScene);
         }
     }
 
     // ---------- find the cards ----------
-
     static Play FindCards(params string[] more) { return new Play().Do("load baike_FindCards").Do(more); }
 
     [Fact]
@@ -158,7 +156,7 @@ public class Issue8GamesTests
             Assert.True(Shown("Panel_ST0") && Shown("Panel_Introduce_Select") && !Shown("Panel_ST1"));
             Assert.Equal("您选择了红色卡片", Txt("LabelExplain"));
             Assert.Equal("14张", Txt("LabelTotal"));
-            Assert.False(Object.FindObjectOfType<MusicPlayer>().GetComponent<AudioSource>().isPlaying);
+            Assert.False(MusicOn());
         }
     }
 
@@ -177,8 +175,8 @@ public class Issue8GamesTests
             Assert.Equal(count + "张", Txt("LabelTotal"));
             Assert.Equal("1/" + count, Txt("TextStep"));
             for (int i = 0; i < 5; i++) Assert.Equal(i == index ? 0 : 1, PlayerPrefs.GetInt("isSelect" + i));
-            Card[] slice = CardStore.Instance.cards.Where(c => (int)c.color == new[] { 0, 4, 1, 2, 3 }[index]).ToArray();
-            Assert.Contains(slice, c => c.name == Txt("LabelTargetEn") && c.chineseName == Txt("LabelTarget"));
+            Card asked = CardStore.Instance.cards.First(c => c.name == Txt("LabelTargetEn"));
+            Assert.Equal(new[] { 0, 4, 1, 2, 3 }[index], (int)asked.color);
         }
     }
 
@@ -195,9 +193,9 @@ public class Issue8GamesTests
             Assert.Equal("1/14", Txt("TextStep"));
             string card = Txt("LabelTargetEn"), chinese = Txt("LabelTarget");
             Assert.Equal(CardStore.Instance.cards.First(c => c.name == card).chineseName, chinese);
-            Assert.False(GameObject.Find("ButtonNext").GetComponent<Button>().interactable);
+            Assert.False(Interactable("ButtonNext"));
             p.Do("wait 3");
-            Assert.True(GameObject.Find("ButtonNext").GetComponent<Button>().interactable);
+            Assert.True(Interactable("ButtonNext"));
             Assert.True(p.Logged("Sound: find_card") && p.Logged("Sound: " + chinese) && p.Logged("Sound: " + card));
         }
     }
@@ -209,8 +207,7 @@ public class Issue8GamesTests
         {
             string card = Txt("LabelTargetEn"), other = card == "tiger" ? "lion" : "tiger";
             p.Do("track " + other);
-            Assert.True(p.Logged("Sound: no"));
-            Assert.True(On(other + "/" + other + "(Clone)"));
+            Assert.True(p.Logged("Sound: no") && On(other + "/" + other + "(Clone)"));
             p.Do("lose " + other);
             Assert.False(On(other + "/" + other + "(Clone)"));
             p.Do("track " + card, "lose " + card, "wait 2.2");
@@ -230,8 +227,7 @@ public class Issue8GamesTests
                 string card = Txt("LabelTargetEn");
                 p.Do("track " + card, "lose " + card, "wait 5.2");
             }
-            Assert.True(Shown("Panel_ST2"));
-            Assert.True(p.Logged("Sound: find_cards_over"));
+            Assert.True(Shown("Panel_ST2") && p.Logged("Sound: find_cards_over"));
             p.Do("click Button_Exit_ST2");
             Assert.Equal("baike_MainMenu", Engine.CurrentScene);
         }
@@ -250,6 +246,8 @@ public class Issue8GamesTests
             Assert.True(On("GameExit(Clone)"));
             p.Do("wait 1", "click BtnCancel", "wait 1.5", "click BtnExit");
             Assert.True(On("GameExit(Clone)"));
+            p.Do("wait 1", "click BtnConfirm", "wait 1.5");
+            Assert.True(p.Logged("Sound: button") && Engine.CurrentScene == "baike_MainMenu");
         }
     }
 

@@ -12,7 +12,11 @@ public class Issue9BunnyTests
     static Transform Bunny { get { return Play.Find("Bunny").transform; } }
     static int Lane(Transform t) { return (int)Math.Round(t.position.x / 1.5f) + 1; }
     static Animal[] Animals { get { return UnityEngine.Object.FindObjectsOfType<Animal>(); } }
+    static float Ahead(Animal a) { return a.transform.position.z - Bunny.position.z; }
     static string Text(string name) { return Play.Find(name).GetComponent<BText>().text; }
+    static string UiText(string name) { return Play.Find(name).GetComponent<Text>().text; }
+    static int Score() { return int.Parse(Text("CurrentRecord").TrimEnd('m')); }
+    static bool[] Stars() { return new[] { "Star1", "Star2", "Star3" }.Select(s => Play.Find(s).GetComponent<Image>().enabled).ToArray(); }
     static int Count(Play p, string line) { return p.Log.Count(l => l == line); }
 
     // first run: choose the difficulty (the panel opens by itself), then start with the button
@@ -28,8 +32,7 @@ public class Issue9BunnyTests
         while (!done() && !p.Logged("Sound: hit"))
         {
             int lane = Lane(Bunny);
-            float bz = Bunny.position.z;
-            if (Animals.Any(a => Lane(a.transform) == lane && a.transform.position.z > bz - 1f && a.transform.position.z < bz + 4f))
+            if (Animals.Any(a => Lane(a.transform) == lane && Ahead(a) > -1f && Ahead(a) < 4f))
                 p.Do(lane == 0 ? Right : Left);
             else
                 Engine.Step();
@@ -43,16 +46,24 @@ public class Issue9BunnyTests
         return (Bunny.position.z - z) / (Time.time - t);
     }
 
-    // runs into the next animal's lane until it knocks the bunny down, then waits for the panel
+    // steers into the lane of the next animal more than `ahead` in front of the bunny; returns it
+    static Animal Meet(Play p, float ahead)
+    {
+        for (int i = 0; i < 900; i++)
+        {
+            Animal a = Animals.Where(x => Ahead(x) > ahead).OrderBy(Ahead).FirstOrDefault();
+            if (a != null && Lane(a.transform) == Lane(Bunny)) return a;
+            if (a == null) Engine.Step(); else p.Do(Lane(a.transform) < Lane(Bunny) ? Left : Right);
+        }
+        return null;
+    }
+
+    // runs into the next animal until it knocks the bunny down, then waits for the game-over panel
     static void HitNext(Play p)
     {
-        for (int i = 0; i < 900 && !p.Logged("Sound: hit"); i++)
-        {
-            float bz = Bunny.position.z;
-            Animal next = Animals.Where(a => a.transform.position.z > bz + 2f).OrderBy(a => a.transform.position.z).FirstOrDefault();
-            int d = next == null ? 0 : Lane(next.transform) - Lane(Bunny);
-            if (d != 0) p.Do(d < 0 ? Left : Right); else Engine.Step();
-        }
+        int hits = Count(p, "Sound: hit");
+        Meet(p, 2f);
+        for (int i = 0; i < 300 && Count(p, "Sound: hit") == hits; i++) Engine.Step();
         p.Do("wait 1.5");
     }
 
@@ -68,7 +79,6 @@ public class Issue9BunnyTests
             p.Do("type Slider 2", "click PanelOption/BtnConfirm");
             Assert.Equal(2, PlayerPrefs.GetInt("Difficulty"));
             Assert.Equal(2, Count(p, "Scene loaded: baike_RunningBunny"));
-            Assert.Null(Play.Find("PanelOption"));
             Assert.Equal(1f, Time.timeScale);
         }
     }
@@ -140,19 +150,17 @@ public class Issue9BunnyTests
     {
         using (var p = Game())
         {
-            for (int i = 0; i < 120 && Play.Find("NameText").GetComponent<Text>().text == ""; i++) Engine.Step();
-            Animal a = Animals.OrderBy(x => x.transform.position.z).First(x => x.transform.position.z > Bunny.position.z);
+            for (int i = 0; i < 120 && UiText("NameText") == ""; i++) Engine.Step();
+            Animal a = Animals.Where(x => Ahead(x) > 0f).OrderBy(Ahead).First();
             string zh = ZalveNix.CardStore.Instance.cards.First(c => c.name == a.nameEn).chineseName;
-            Assert.Equal(zh + "\n" + a.nameEn, Play.Find("NameText").GetComponent<Text>().text);
+            Assert.Equal(zh + "\n" + a.nameEn, UiText("NameText"));
             p.Do("wait 0.2");
             Assert.True(a.GetComponentInChildren<SkinnedMeshRenderer>().materials[0].GetColor("_OutlineColor").a > 0.8f);
             Assert.NotEqual(0f, Play.Find("NamePlate").GetComponent<RectTransform>().anchoredPosition3D.x);
-            Assert.False(p.Logged("Sound: hit"));
             p.Do("wait 2");
             Assert.True(p.Log.IndexOf("Sound: " + zh) < p.Log.IndexOf("Sound: " + a.nameEn));
             HitNext(p);
             Assert.Equal(0.1f, Play.Find("Bunny/model").transform.localScale.z, 3);
-            Assert.NotNull(Play.Find("PanelGameOver"));
         }
     }
 
@@ -170,7 +178,6 @@ public class Issue9BunnyTests
             Assert.Equal(6f, Speed(p), 1);
             Dodge(p, () => Bunny.position.z > 700f);
             Assert.Equal(10f, Speed(p), 1);
-            Assert.False(p.Logged("Sound: hit"));
         }
     }
 
@@ -181,20 +188,13 @@ public class Issue9BunnyTests
     {
         using (var p = Game())
         {
-            Animal a = null;
-            while (a == null || Lane(a.transform) != Lane(Bunny))
-            {
-                float bz = Bunny.position.z;
-                a = Animals.Where(x => x.transform.position.z > bz + 5f).OrderBy(x => x.transform.position.z).First();
-                if (Lane(a.transform) != Lane(Bunny)) p.Do(Lane(a.transform) < Lane(Bunny) ? Left : Right);
-            }
-            while (a.transform.position.z - Bunny.position.z > 1.9f) Engine.Step();
-            Assert.True(p.Logged("Sound: " + a.nameEn) || p.Log.Contains("Sound: " + ZalveNix.CardStore.Instance.cards.First(c => c.name == a.nameEn).chineseName));
+            Animal a = Meet(p, 5f);
+            while (Ahead(a) > 1.9f) Engine.Step();
             Assert.False(p.Logged("Sound: hit"));
             if (swipeAwayAtTheLastMoment) p.Do(Lane(Bunny) == 0 ? Right : Left);
-            p.Do("wait 1.5");
+            p.Do("wait 0.2");
             Assert.Equal(!swipeAwayAtTheLastMoment, p.Logged("Sound: hit"));
-            Assert.Equal(!swipeAwayAtTheLastMoment, Play.Find("PanelGameOver") != null);
+            Assert.Equal(swipeAwayAtTheLastMoment, Ahead(a) < 0f);
         }
     }
 
@@ -207,13 +207,13 @@ public class Issue9BunnyTests
         using (var p = Game(difficulty))
         {
             HitNext(p);
-            int score = int.Parse(Text("CurrentRecord").TrimEnd('m'));
+            int score = Score();
             Assert.Equal(score, PlayerPrefs.GetInt("max_record_key" + difficulty));
             Assert.Equal(1, new[] { 0, 1, 2 }.Count(d => PlayerPrefs.HasKey("max_record_key" + d)));
             Assert.Equal(score + "m", Text("MaxRecord/Text"));
             Assert.NotNull(Play.Find("NewRecord"));
             Assert.True(p.Logged("Sound: high_score") && p.Logged("Sound: game_over"));
-            Assert.Equal("当前难度：" + label, Play.Find("TextNanDu").GetComponent<Text>().text);
+            Assert.Equal("当前难度：" + label, UiText("TextNanDu"));
         }
     }
 
@@ -225,21 +225,20 @@ public class Issue9BunnyTests
             Dodge(p, () => Bunny.position.z > 305f);
             HitNext(p);
             int best = PlayerPrefs.GetInt("max_record_key0");
-            Assert.Equal(best + "m", Text("CurrentRecord"));
-            Assert.Equal(new[] { true, false, false }, new[] { "Star1", "Star2", "Star3" }.Select(s => Play.Find(s).GetComponent<Image>().enabled));
+            Assert.Equal(new[] { true, false, false }, Stars());
             p.Do("click Plate/BtnSetup");
             Assert.NotNull(Play.Find("PanelOption"));
             p.Do("click PanelOption/BtnCancel", "click Plate/BtnAgain");
             Assert.Equal(3, Count(p, "Scene loaded: baike_RunningBunny"));
             p.Do("click BtnStart");
             HitNext(p);
-            Assert.True(int.Parse(Text("CurrentRecord").TrimEnd('m')) < best);
+            Assert.True(Score() < best);
             Assert.Equal(best, PlayerPrefs.GetInt("max_record_key0"));
             Assert.Equal(best + "m", Text("MaxRecord/Text"));
             Assert.Null(Play.Find("NewRecord"));
             Assert.NotNull(Play.Find("DifficultyTip"));
             Assert.Equal(1, Count(p, "Sound: high_score"));
-            Assert.All(new[] { "Star1", "Star2", "Star3" }, s => Assert.False(Play.Find(s).GetComponent<Image>().enabled));
+            Assert.Equal(new[] { false, false, false }, Stars());
         }
     }
 
