@@ -1,12 +1,12 @@
-// Stand-in for UnityEngine's static services: Application, SceneManager, Resources, PlayerPrefs,
+// Stand-in for UnityEngine's static services: Application, Resources, PlayerPrefs,
 // Time, Input (fed by Engine.Key/Tap/Drag/Pinch), Screen, Debug and the Android bridge
-// (AndroidJavaClass, which only logs what the device would be asked).
+// (AndroidJavaClass, which only logs what the device would be asked); the UnityEngine.SceneManagement
+// namespace is there only for a using.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -19,7 +19,6 @@ namespace UnityEngine
     public enum NetworkReachability
     {
         NotReachable = 0,
-        ReachableViaCarrierDataNetwork = 1,
         ReachableViaLocalAreaNetwork = 2
     }
 
@@ -66,7 +65,6 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static int frameCount { get; private set; }
 
@@ -78,7 +76,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = 0f;
+            time = deltaTime = unscaledTime = 0f;
             frameCount = 0;
             s_timeScale = 1f;
         }
@@ -86,7 +84,6 @@ namespace UnityEngine
         internal static void Advance(float dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt;
             unscaledTime += dt;
             deltaTime = dt * s_timeScale;
             time += deltaTime;
@@ -95,7 +92,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         Escape = 27,
         Home = 278
     }
@@ -104,7 +100,6 @@ namespace UnityEngine
     {
         Began = 0,
         Moved = 1,
-        Stationary = 2,
         Ended = 3,
         Canceled = 4
     }
@@ -186,9 +181,7 @@ namespace UnityEngine
     public enum ScreenOrientation
     {
         Portrait = 1,
-        PortraitUpsideDown = 2,
-        LandscapeLeft = 3,
-        LandscapeRight = 4
+        LandscapeLeft = 3
     }
 
     public static class Screen
@@ -212,7 +205,7 @@ namespace UnityEngine
             set
             {
                 s_orientation = value;
-                bool portrait = value == ScreenOrientation.Portrait || value == ScreenOrientation.PortraitUpsideDown;
+                bool portrait = value == ScreenOrientation.Portrait;
                 if (portrait == width > height) { int w = width; width = height; height = w; }
             }
         }
@@ -237,11 +230,6 @@ namespace UnityEngine
         {
             if (path == null) return null;
             if (systemTypeInstance.IsAssignableFrom(typeof(GameObject))) return Prefab(path);
-            if (typeof(Component).IsAssignableFrom(systemTypeInstance))
-            {
-                GameObject go = Prefab(path);
-                return go != null ? go.GetComponent(systemTypeInstance) : null;
-            }
             string key = systemTypeInstance.FullName + ":" + path;
             Object a;
             if (art.TryGetValue(key, out a)) return a;
@@ -264,7 +252,7 @@ namespace UnityEngine
 
         public static AsyncOperation UnloadUnusedAssets()
         {
-            return new AsyncOperation { isDone = true, progress = 1f };
+            return new AsyncOperation { isDone = true };
         }
 
         static GameObject Prefab(string path)
@@ -279,7 +267,7 @@ namespace UnityEngine
             return go;
         }
 
-        // blank art named after the asset
+        // blank art named after the asset (the game loads sprites and sounds)
         static Object Placeholder(Type type, string name)
         {
             Object o;
@@ -289,18 +277,8 @@ namespace UnityEngine
                 tex.name = name;
                 o = Sprite.Create(tex, new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f));
             }
-            else if (type == typeof(Texture) || type == typeof(Texture2D)) o = new Texture2D(4, 4);
             else if (type == typeof(AudioClip)) o = new AudioClip();
-            else
-            {
-                if (type.IsAbstract) return null;
-                ConstructorInfo ctor = type.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    .Where(k => k.GetParameters().All(p => p.ParameterType.IsValueType || p.ParameterType == typeof(string)))
-                    .OrderBy(k => k.GetParameters().Length).FirstOrDefault();
-                if (ctor == null) return null;
-                o = (Object)ctor.Invoke(ctor.GetParameters().Select(p =>
-                    p.ParameterType == typeof(int) ? (object)4 : p.ParameterType == typeof(string) ? name : Activator.CreateInstance(p.ParameterType)).ToArray());
-            }
+            else return null;
             o.name = name;
             return o;
         }
@@ -328,7 +306,6 @@ namespace UnityEngine
                 foreach (Entry e in JsonSerializer.Deserialize<List<Entry>>(File.ReadAllText(f)) ?? new List<Entry>())
                 {
                     if (e.t == "i") values[e.k] = int.Parse(e.v, CultureInfo.InvariantCulture);
-                    else if (e.t == "f") values[e.k] = float.Parse(e.v, CultureInfo.InvariantCulture);
                     else values[e.k] = e.v ?? "";
                 }
             }
@@ -341,7 +318,7 @@ namespace UnityEngine
             List<Entry> list = values.OrderBy(kv => kv.Key, StringComparer.Ordinal).Select(kv => new Entry
             {
                 k = kv.Key,
-                t = kv.Value is int ? "i" : kv.Value is float ? "f" : "s",
+                t = kv.Value is int ? "i" : "s",
                 v = Convert.ToString(kv.Value, CultureInfo.InvariantCulture)
             }).ToList();
             Directory.CreateDirectory(Application.persistentDataPath);
@@ -357,19 +334,12 @@ namespace UnityEngine
         static void Set(string key, object value) { values[key] = value; Save(); }
 
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
 
         public static int GetInt(string key, int defaultValue = 0)
         {
             object v;
             return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            object v;
-            return values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
         }
 
         public static string GetString(string key, string defaultValue = "")
@@ -379,8 +349,6 @@ namespace UnityEngine
         }
 
         public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { if (values.Remove(key)) Save(); }
-        public static void DeleteAll() { values.Clear(); Save(); }
     }
 
     // the Android bridge: the device's part is only logged
@@ -399,16 +367,8 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        internal string m_name;
-        public string name { get { return m_name; } }
-    }
-
+    // Only the namespace is needed: MainMenuUI.cs:2 names it in a using but calls nothing in it.
     public static class SceneManager
     {
-        public static void LoadScene(string sceneName) { Engine.RequestLoad(sceneName, false); }
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return Engine.RequestLoad(sceneName, true); }
-        public static Scene GetActiveScene() { return new Scene { m_name = Engine.CurrentScene ?? "" }; }
     }
 }

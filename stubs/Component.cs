@@ -23,20 +23,11 @@ namespace UnityEngine
         public Collider collider { get { return m_gameObject.GetComponent<Collider>(); } }
         public Renderer renderer { get { return m_gameObject.GetComponent<Renderer>(); } }
 
-        public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
         public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
-        public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return m_gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return m_gameObject.GetComponentInParent<T>(); }
 
-        public void SendMessage(string methodName) { m_gameObject.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { m_gameObject.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, SendMessageOptions options) { m_gameObject.SendMessage(methodName, options); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { m_gameObject.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName) { m_gameObject.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object parameter) { m_gameObject.BroadcastMessage(methodName, parameter); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { m_gameObject.BroadcastMessage(methodName, parameter, options); }
 
         internal virtual void DestroyComponent()
         {
@@ -170,14 +161,12 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Start(routine, null); }
 
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(string methodName)
         {
             foreach (MethodInfo m in Methods(methodName))
             {
                 if (!typeof(IEnumerator).IsAssignableFrom(m.ReturnType)) continue;
-                object[] args = m.GetParameters().Length == 1 ? new[] { value } : null;
+                object[] args = m.GetParameters().Length == 1 ? new object[] { null } : null;
                 IEnumerator e;
                 try { e = (IEnumerator)m.Invoke(this, args); }
                 catch (TargetInvocationException ex) { Engine.Exception(ex.InnerException ?? ex); return null; }
@@ -207,17 +196,6 @@ namespace UnityEngine
                 if (c.owner == this && c.methodName == methodName) c.done = true;
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in Engine.coroutines.ToArray())
-                if (c.owner == this && ReferenceEquals(c.routine, routine)) c.done = true;
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && routine.owner == this) routine.done = true;
-        }
-
         public void StopAllCoroutines() { StopAll(); }
 
         void StopAll()
@@ -237,11 +215,6 @@ namespace UnityEngine
         {
             Engine.invokes.RemoveAll(e => ReferenceEquals(e.target, this));
         }
-
-        public void CancelInvoke(string methodName)
-        {
-            Engine.invokes.RemoveAll(e => ReferenceEquals(e.target, this) && e.method == methodName);
-        }
     }
 
     public class YieldInstruction { }
@@ -257,7 +230,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress { get; internal set; }
     }
 
     public sealed class Coroutine : YieldInstruction
@@ -317,11 +289,6 @@ namespace UnityEngine
                 child.Resume();
             }
             else if (y is AsyncOperation) { AsyncOperation op = (AsyncOperation)y; wait = Wait.Until; until = () => op.isDone; }
-            else if (y != null)
-            {
-                PropertyInfo p = y.GetType().GetProperty("isDone");
-                if (p != null && p.PropertyType == typeof(bool)) { wait = Wait.Until; until = () => (bool)p.GetValue(y); }
-            }
         }
 
         void WaitFor(Coroutine c)
@@ -348,10 +315,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]

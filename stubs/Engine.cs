@@ -84,13 +84,6 @@ namespace UnityEngine
             while (Time.unscaledTime < end - 1e-5f && !QuitRequested) Step();
         }
 
-        // OnApplicationPause(paused) to every behaviour, as when the app goes to / comes from the background
-        public static void Pause(bool paused)
-        {
-            foreach (MonoBehaviour b in behaviours.ToArray())
-                if (b.IsRunning) b.Call("OnApplicationPause", paused, true);
-        }
-
         // --- input feeding ---
 
         public static void Key(KeyCode key)
@@ -264,7 +257,7 @@ namespace UnityEngine
                     pendingLoad = null;
                     pendingAsync = null;
                     LoadScene(name);
-                    if (op != null) { op.progress = 1f; op.isDone = true; }
+                    if (op != null) op.isDone = true;
                 }
             }
             finally { applying = false; }

@@ -1,9 +1,7 @@
-// Stand-in for Unity's UnityEngine.EventSystems (4.6/5.x): EventSystem.current with the selected
-// object, pointer event data, the click handler interface and EventTrigger. No input module runs:
-// the host delivers UI clicks itself (CONTRACT "UI click"), and nothing hit-tests UI rectangles,
+// Stand-in for Unity's UnityEngine.EventSystems (4.6/5.x): EventSystem.current, pointer event data,
+// the click handler interface and EventTrigger. No input module runs: the host delivers UI clicks
+// itself (CONTRACT "UI click"), so nothing is ever selected, and nothing hit-tests UI rectangles,
 // so IsPointerOverGameObject answers false.
-using System.Collections.Generic;
-using UnityEngine.Events;
 
 namespace UnityEngine.EventSystems
 {
@@ -18,7 +16,6 @@ namespace UnityEngine.EventSystems
     public class EventSystem : UIBehaviour
     {
         private static EventSystem s_Current;
-        private GameObject m_CurrentSelected;
 
         // The enabled EventSystem of the scene; null when there is none.
         public static EventSystem current
@@ -28,17 +25,7 @@ namespace UnityEngine.EventSystems
 
         public GameObject currentSelectedGameObject
         {
-            get { return m_CurrentSelected != null ? m_CurrentSelected : null; }
-        }
-
-        public void SetSelectedGameObject(GameObject selected)
-        {
-            m_CurrentSelected = selected;
-        }
-
-        public bool IsPointerOverGameObject()
-        {
-            return IsPointerOverGameObject(-1);
+            get { return null; }
         }
 
         public bool IsPointerOverGameObject(int pointerId)
@@ -60,70 +47,24 @@ namespace UnityEngine.EventSystems
         }
     }
 
-    public class BaseEventData
+    public class PointerEventData
     {
-        public BaseEventData(EventSystem eventSystem)
+        public PointerEventData(EventSystem eventSystem)
         {
         }
     }
 
-    public class PointerEventData : BaseEventData
-    {
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
-        {
-        }
-    }
-
-    public interface IEventSystemHandler
-    {
-    }
-
-    public interface IPointerClickHandler : IEventSystemHandler
+    public interface IPointerClickHandler
     {
         void OnPointerClick(PointerEventData eventData);
     }
 
-    public enum EventTriggerType
-    {
-        PointerClick = 4
-    }
-
-    // Calls the callbacks of its entries whose eventID matches the event received; subclasses
-    // override the On* methods.
+    // The game only subclasses it and overrides OnPointerClick (EventTriggerListener), so it keeps
+    // no entries of its own.
     public class EventTrigger : MonoBehaviour, IPointerClickHandler
     {
-        public class TriggerEvent : UnityEvent<BaseEventData>
-        {
-        }
-
-        public class Entry
-        {
-            public EventTriggerType eventID = EventTriggerType.PointerClick;
-            public TriggerEvent callback = new TriggerEvent();
-        }
-
-        private List<Entry> m_Delegates;
-
-        public List<Entry> triggers
-        {
-            get { if (m_Delegates == null) m_Delegates = new List<Entry>(); return m_Delegates; }
-            set { m_Delegates = value; }
-        }
-
-        private void Execute(EventTriggerType id, BaseEventData eventData)
-        {
-            foreach (Entry entry in triggers.ToArray())
-            {
-                if (entry.eventID == id && entry.callback != null)
-                {
-                    entry.callback.Invoke(eventData);
-                }
-            }
-        }
-
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            Execute(EventTriggerType.PointerClick, eventData);
         }
     }
 }

@@ -70,11 +70,8 @@ public static class FeedbackServer
         }
         Console.Out.Flush();
 
-        byte[] reply = Encoding.UTF8.GetBytes("{\"status\":\"ok\"}");
-        byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: application/json\r\nContent-Length: "
-            + reply.Length + "\r\nConnection: close\r\n\r\n");
+        byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
         stream.Write(head, 0, head.Length);
-        stream.Write(reply, 0, reply.Length);
     }
 
     // One header line in ASCII, without its CR LF.

@@ -1,8 +1,9 @@
 // Stand-in for the FingerGestures input plugin: the finger events the game receives and the
 // detector components that raise them. Each detector reads Input every frame (touches; the mouse
-// as finger 0 when there are none) and sends its message ("OnFingerDown", "OnFingerUp",
-// "OnFingerHover") with the event to its own GameObject. Selection is the object hit by a ray
-// from Camera.main through the finger's position.
+// as finger 0 when there are none) and sends its message ("OnFingerDown", "OnFingerUp") with the
+// event to its own GameObject. Selection is the object hit by a ray from Camera.main through the
+// finger's position. FingerHoverEvent is only the type of HelpManager's (empty) OnFingerHover;
+// no scene has a hover detector.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -10,7 +11,6 @@ public class FingerGestures
 {
     public class Finger
     {
-        public int Index { get; internal set; }
         public Vector2 Position { get; internal set; }
     }
 }
@@ -29,7 +29,6 @@ public class FingerUpEvent : FingerEvent
 {
 }
 
-// Sent when the object under a finger changes; Selection is the new one (null: nothing).
 public class FingerHoverEvent : FingerEvent
 {
 }
@@ -38,7 +37,7 @@ public abstract class FingerEventDetector : MonoBehaviour
 {
     private readonly Dictionary<int, FingerGestures.Finger> down = new Dictionary<int, FingerGestures.Finger>();
 
-    protected virtual void Update()
+    private void Update()
     {
         if (Input.touchCount > 0)
         {
@@ -53,10 +52,6 @@ public abstract class FingerEventDetector : MonoBehaviour
                 {
                     Release(touch.fingerId, touch.position);
                 }
-                else
-                {
-                    Move(touch.fingerId, touch.position);
-                }
             }
         }
         else if (Input.GetMouseButtonDown(0))
@@ -67,10 +62,6 @@ public abstract class FingerEventDetector : MonoBehaviour
         {
             Release(0, Input.mousePosition);
         }
-        else if (Input.GetMouseButton(0))
-        {
-            Move(0, Input.mousePosition);
-        }
     }
 
     private void Press(int id, Vector2 position)
@@ -80,20 +71,9 @@ public abstract class FingerEventDetector : MonoBehaviour
             return;
         }
         FingerGestures.Finger finger = new FingerGestures.Finger();
-        finger.Index = id;
         finger.Position = position;
         down[id] = finger;
         OnFingerPressed(finger);
-    }
-
-    private void Move(int id, Vector2 position)
-    {
-        FingerGestures.Finger finger;
-        if (down.TryGetValue(id, out finger))
-        {
-            finger.Position = position;
-            OnFingerMoved(finger);
-        }
     }
 
     private void Release(int id, Vector2 position)
@@ -108,7 +88,6 @@ public abstract class FingerEventDetector : MonoBehaviour
     }
 
     protected virtual void OnFingerPressed(FingerGestures.Finger finger) { }
-    protected virtual void OnFingerMoved(FingerGestures.Finger finger) { }
     protected virtual void OnFingerReleased(FingerGestures.Finger finger) { }
 
     protected static GameObject PickObject(Vector2 position)
@@ -147,33 +126,5 @@ public class FingerUpDetector : FingerEventDetector
     protected override void OnFingerReleased(FingerGestures.Finger finger)
     {
         Send("OnFingerUp", new FingerUpEvent(), finger);
-    }
-}
-
-public class FingerHoverDetector : FingerEventDetector
-{
-    private readonly Dictionary<int, GameObject> hovered = new Dictionary<int, GameObject>();
-
-    protected override void OnFingerPressed(FingerGestures.Finger finger)
-    {
-        hovered[finger.Index] = null;
-        OnFingerMoved(finger);
-    }
-
-    protected override void OnFingerMoved(FingerGestures.Finger finger)
-    {
-        GameObject under = PickObject(finger.Position);
-        GameObject before;
-        hovered.TryGetValue(finger.Index, out before);
-        if (under != before)
-        {
-            hovered[finger.Index] = under;
-            Send("OnFingerHover", new FingerHoverEvent(), finger);
-        }
-    }
-
-    protected override void OnFingerReleased(FingerGestures.Finger finger)
-    {
-        hovered.Remove(finger.Index);
     }
 }

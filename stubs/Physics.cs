@@ -124,17 +124,13 @@ namespace UnityEngine
             m_Direction = direction.normalized;
         }
 
-        public Vector3 origin { get { return m_Origin; } set { m_Origin = value; } }
-        public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
-        public Vector3 GetPoint(float distance) { return m_Origin + m_Direction * distance; }
+        public Vector3 origin { get { return m_Origin; } }
+        public Vector3 direction { get { return m_Direction; } }
     }
 
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
     public static class Physics
@@ -153,14 +149,9 @@ namespace UnityEngine
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
-            return Raycast(ray, out hitInfo, float.PositiveInfinity);
-        }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-        {
             hitInfo = new RaycastHit();
             bool found = false;
-            float best = maxDistance;
+            float best = float.PositiveInfinity;
             foreach (Collider c in ActiveColliders())
             {
                 float d;
@@ -168,7 +159,7 @@ namespace UnityEngine
                 {
                     best = d;
                     found = true;
-                    hitInfo = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) };
+                    hitInfo = new RaycastHit { collider = c };
                 }
             }
             return found;

@@ -10,8 +10,7 @@ namespace UnityEngine
     public enum TextureFormat
     {
         RGB24 = 3,
-        RGBA32 = 4,
-        ARGB32 = 5
+        RGBA32 = 4
     }
 
     public class Texture : Object
@@ -19,8 +18,8 @@ namespace UnityEngine
         protected int m_Width = 2;
         protected int m_Height = 2;
 
-        public virtual int width { get { return m_Width; } set { m_Width = value; } }
-        public virtual int height { get { return m_Height; } set { m_Height = value; } }
+        public int width { get { return m_Width; } }
+        public int height { get { return m_Height; } }
     }
 
     public class Texture2D : Texture
@@ -42,25 +41,7 @@ namespace UnityEngine
             pixels = new Color32[m_Width * m_Height];
         }
 
-        public override int width { get { return m_Width; } set { } }
-        public override int height { get { return m_Height; } set { } }
-
-        public Color GetPixel(int x, int y)
-        {
-            x = Mathf.Clamp(x, 0, m_Width - 1);
-            y = Mathf.Clamp(y, 0, m_Height - 1);
-            return pixels[y * m_Width + x];
-        }
-
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (x < 0 || y < 0 || x >= m_Width || y >= m_Height) return;
-            pixels[y * m_Width + x] = color;
-        }
-
         public void Apply() { }
-
-        public void Apply(bool updateMipmaps) { }
 
         // Reads from the screen (or RenderTexture.active). Nothing is ever drawn, so what is read
         // is the cleared frame: opaque black.
@@ -178,23 +159,19 @@ namespace UnityEngine
     public class Sprite : Object
     {
         Texture2D m_Texture;
-        Rect m_Rect;
 
         // A blank placeholder (what Resources.Load hands out for art).
         public Sprite()
         {
             m_Texture = new Texture2D();
-            m_Rect = new Rect(0, 0, m_Texture.width, m_Texture.height);
         }
 
         public Texture2D texture { get { return m_Texture; } }
-        public Rect rect { get { return m_Rect; } }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
             Sprite s = new Sprite();
             s.m_Texture = texture;
-            s.m_Rect = rect;
             return s;
         }
     }
@@ -220,7 +197,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isDone { get { return true; } }
         public string error { get { return m_Error; } }
 
         // A new texture on every read, like Unity; data that is not an image gives an 8x8 one.

@@ -55,8 +55,6 @@ namespace UnityEngine
         }
 
         public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -76,7 +74,6 @@ namespace UnityEngine
         // --- moving ---
 
         public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
         public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
 
         public void Translate(Vector3 translation, Space relativeTo)
@@ -85,7 +82,6 @@ namespace UnityEngine
         }
 
         public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self); }
-        public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
 
         public void Rotate(Vector3 eulerAngles, Space relativeTo)
         {
@@ -102,7 +98,6 @@ namespace UnityEngine
         }
 
         public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-        public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
 
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {
@@ -145,8 +140,6 @@ namespace UnityEngine
             if (parent != null) parent.children.Add(this);
         }
 
-        public int childCount { get { return children.Count; } }
-
         public Transform GetChild(int index) { return children[index]; }
 
         public Transform Find(string name)
@@ -171,9 +164,6 @@ namespace UnityEngine
     {
         Vector2 m_sizeDelta = new Vector2(100f, 100f);
 
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 sizeDelta { get { return m_sizeDelta; } set { m_sizeDelta = value; } }
 
         public Vector2 anchoredPosition
@@ -188,17 +178,10 @@ namespace UnityEngine
             set { localPosition = value; }
         }
 
-        // size: sizeDelta plus the parent's size spanned by the anchors
+        // anchors and pivot are centred (nothing changes them), so the size is sizeDelta
         public Rect rect
         {
-            get
-            {
-                RectTransform p = parent as RectTransform;
-                float pw = p != null ? p.rect.width : 0f, ph = p != null ? p.rect.height : 0f;
-                float w = m_sizeDelta.x + (anchorMax.x - anchorMin.x) * pw;
-                float h = m_sizeDelta.y + (anchorMax.y - anchorMin.y) * ph;
-                return new Rect(-pivot.x * w, -pivot.y * h, w, h);
-            }
+            get { return new Rect(-0.5f * m_sizeDelta.x, -0.5f * m_sizeDelta.y, m_sizeDelta.x, m_sizeDelta.y); }
         }
 
         internal override void CopyLocal(Transform src)
@@ -207,9 +190,6 @@ namespace UnityEngine
             RectTransform r = src as RectTransform;
             if (r == null) return;
             m_sizeDelta = r.m_sizeDelta;
-            anchorMin = r.anchorMin;
-            anchorMax = r.anchorMax;
-            pivot = r.pivot;
         }
     }
 

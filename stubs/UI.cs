@@ -9,15 +9,12 @@ using UnityEngine.EventSystems;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     public class UnityEvent
     {
         private readonly List<UnityAction> listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
 
         public void Invoke()
         {
@@ -27,50 +24,20 @@ namespace UnityEngine.Events
             }
         }
     }
-
-    public abstract class UnityEvent<T0>
-    {
-        private readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
-
-        public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
-
-        public void Invoke(T0 arg0)
-        {
-            foreach (UnityAction<T0> call in listeners.ToArray())
-            {
-                call(arg0);
-            }
-        }
-    }
 }
 
 namespace UnityEngine
 {
     public enum TextAnchor
     {
-        UpperLeft, UpperCenter, UpperRight,
-        MiddleLeft, MiddleCenter, MiddleRight,
-        LowerLeft, LowerCenter, LowerRight
-    }
-
-    public enum RenderMode
-    {
-        ScreenSpaceOverlay
+        UpperLeft = 0,
+        MiddleLeft = 3
     }
 
     // Root of a UI hierarchy; lays out and draws nothing.
     [RequireComponent(typeof(RectTransform))]
     public sealed class Canvas : Behaviour
     {
-        private RenderMode m_RenderMode = RenderMode.ScreenSpaceOverlay;
-
-        public RenderMode renderMode
-        {
-            get { return m_RenderMode; }
-            set { m_RenderMode = value; }
-        }
     }
 }
 
@@ -126,10 +93,9 @@ namespace UnityEngine.UI
             set { m_Sprite = value; }
         }
 
-        // Reads back the sprite shown: the override when one is set, else sprite.
         public Sprite overrideSprite
         {
-            get { return m_OverrideSprite != null ? m_OverrideSprite : m_Sprite; }
+            get { return m_OverrideSprite; }
             set { m_OverrideSprite = value; }
         }
     }
@@ -148,7 +114,6 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour
     {
         private bool m_Interactable = true;
-        private Graphic m_TargetGraphic;
 
         public bool interactable
         {
@@ -156,12 +121,11 @@ namespace UnityEngine.UI
             set { m_Interactable = value; }
         }
 
-        // The target graphic as an Image; without one set, the Graphic on this object (what the
-        // editor assigns when the component is added).
+        // The target graphic as an Image: the Graphic on this object (what the editor assigns when
+        // the component is added).
         public Image image
         {
-            get { return (m_TargetGraphic != null ? m_TargetGraphic : GetComponent<Graphic>()) as Image; }
-            set { m_TargetGraphic = value; }
+            get { return GetComponent<Graphic>() as Image; }
         }
     }
 
@@ -176,7 +140,6 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick
         {
             get { return m_OnClick; }
-            set { m_OnClick = value; }
         }
     }
 
