@@ -19,7 +19,6 @@ public static class BTool
     {
         GameObject go = new GameObject("Canvas");
         Canvas canvas = go.AddComponent<Canvas>();
-        canvas.renderMode = RenderMode.ScreenSpaceOverlay;
         CanvasScaler scaler = go.AddComponent<CanvasScaler>();
         scaler.uiScaleMode = CanvasScaler.ScaleMode.ScaleWithScreenSize;
         scaler.referenceResolution = new Vector2(width, height);
@@ -186,7 +185,6 @@ public class BTween : MonoBehaviour
         if (!instance)
         {
             GameObject go = new GameObject("BTween");
-            go.hideFlags = HideFlags.HideInHierarchy;
             DontDestroyOnLoad(go);
             instance = go.AddComponent<BTween>();
         }

@@ -19,7 +19,7 @@ namespace Vuforia
         /// <summary>
         /// Registration needs a TrackableBehaviour on the same object.
         /// </summary>
-        protected virtual void Start()
+        protected void Start()
         {
             mTrackableBehaviour = GetComponent<TrackableBehaviour>();
             if (mTrackableBehaviour)
@@ -28,7 +28,7 @@ namespace Vuforia
             }
         }
 
-        protected virtual void OnDestroy()
+        void OnDestroy()
         {
             if (mTrackableBehaviour)
             {
@@ -56,7 +56,7 @@ namespace Vuforia
             }
         }
 
-        protected virtual void OnTrackingFound()
+        protected void OnTrackingFound()
         {
             SetChildrenEnabled(true);
 
@@ -78,7 +78,7 @@ namespace Vuforia
         /// PSceneManager is told first, so the character it takes out from under the target for
         /// free viewing is not hidden with the target's renderers.
         /// </summary>
-        protected virtual void OnTrackingLost()
+        protected void OnTrackingLost()
         {
             PSceneManager psceneManager = PSceneManager.GetInstance();
             if (psceneManager != null)

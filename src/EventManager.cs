@@ -43,10 +43,6 @@ public static class EventManager
         // A copy, because a listener may add or remove listeners while it runs.
         foreach (EventHandler handler in list.ToArray())
         {
-            // Skips a listener whose object was destroyed without unregistering.
-            UnityEngine.Object target = handler.Target as UnityEngine.Object;
-            if (handler.Target is UnityEngine.Object && !target)
-                continue;
             handler(objs);
         }
     }
