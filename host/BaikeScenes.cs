@@ -2,6 +2,7 @@
 // prefabs held): the objects under the names the code looks them up by, with their components and
 // every serialized reference filled. Art is blank placeholders named after what they stand for.
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -57,25 +58,11 @@ namespace Host
 
 		// ---------- building blocks ----------
 
-		static GameObject UI(string name, GameObject parent, params Type[] components)
-		{
-			GameObject go = Obj(name, parent, typeof(RectTransform));
-			foreach (Type t in components) go.AddComponent(t);
-			return go;
-		}
-
 		static Button Btn(string name, GameObject parent, UnityAction onClick)
 		{
 			Button b = UI(name, parent, typeof(Image), typeof(Button)).GetComponent<Button>();
 			if (onClick != null) b.onClick.AddListener(onClick);
 			return b;
-		}
-
-		static Text Txt(string name, GameObject parent, string text = "")
-		{
-			Text t = UI(name, parent, typeof(Text)).GetComponent<Text>();
-			t.text = text;
-			return t;
 		}
 
 		static Image Img(string name, GameObject parent)
@@ -98,23 +85,6 @@ namespace Host
 		static Texture2D Tex(string name) { return Art<Texture2D>(name); }
 		static GameObject Prefab(string path) { return Resources.Load<GameObject>(path); }
 
-		static GameObject MakeCanvas()
-		{
-			GameObject go = Obj("Canvas", null, typeof(RectTransform), typeof(Canvas), typeof(CanvasScaler), typeof(GraphicRaycaster));
-			CanvasScaler scaler = go.GetComponent<CanvasScaler>();
-			scaler.uiScaleMode = CanvasScaler.ScaleMode.ScaleWithScreenSize;
-			scaler.referenceResolution = new Vector2(1080f, 1920f);
-			return go;
-		}
-
-		static Camera MainCamera(string name, params Type[] more)
-		{
-			GameObject go = Obj(name, null, typeof(Camera));
-			go.tag = "MainCamera";
-			foreach (Type t in more) go.AddComponent(t);
-			return go.GetComponent<Camera>();
-		}
-
 		static void EventSys()
 		{
 			Obj("EventSystem", null, typeof(EventSystem));
@@ -123,9 +93,8 @@ namespace Host
 		// an image target named after its card (the trackable's name in the dataset)
 		static GameObject Target(string name, GameObject parent, params Type[] handlers)
 		{
-			GameObject go = Obj(name, parent, typeof(ImageTargetBehaviour));
+			GameObject go = Obj(name, parent, new[] { typeof(ImageTargetBehaviour) }.Concat(handlers).ToArray());
 			go.GetComponent<ImageTargetBehaviour>().TrackableName = name;
-			foreach (Type t in handlers) go.AddComponent(t);
 			return go;
 		}
 
@@ -261,7 +230,7 @@ namespace Host
 		{
 			MainCamera("Main Camera").transform.position = new Vector3(0f, 0f, -10f);
 			EventSys();
-			GameObject canvas = MakeCanvas();
+			GameObject canvas = MakeCanvas(1080f, 1920f);
 			MainMenuUI ui = canvas.AddComponent<MainMenuUI>();
 			canvas.AddComponent<ExitApp>();
 			ui.source = canvas.AddComponent<AudioSource>();
@@ -289,7 +258,7 @@ namespace Host
 		static void LoadingScene()
 		{
 			MainCamera("Main Camera");
-			GameObject canvas = MakeCanvas();
+			GameObject canvas = MakeCanvas(1080f, 1920f);
 			Loading l = canvas.AddComponent<Loading>();
 			l.bg = UI("Bg", canvas, typeof(RawImage)).GetComponent<RawImage>();
 			l.text = UI("Text", canvas, typeof(RawImage)).GetComponent<RawImage>();
@@ -308,7 +277,7 @@ namespace Host
 			MainPlayController controller = arCamera.GetComponent<MainPlayController>();
 			arCamera.GetComponent<OffCardModelController>().vCamera = cam;
 
-			GameObject canvas = MakeCanvas();
+			GameObject canvas = MakeCanvas(1080f, 1920f);
 			MainPlayUI ui = canvas.AddComponent<MainPlayUI>();
 			controller.mainPlayUI = ui;
 			ui.takePhotoPanelPrefab = Prefab("Prefabs/UI/TakePhotoPanel");
@@ -370,7 +339,7 @@ namespace Host
 			EventSys();
 			MainCamera("ARCamera", typeof(VuforiaBehaviour));
 			Obj("RiddleStore", null, typeof(RiddleStore));
-			GameObject canvas = MakeCanvas();
+			GameObject canvas = MakeCanvas(1080f, 1920f);
 			RiddlesLevel rl = canvas.AddComponent<RiddlesLevel>();
 			rl.audioPlayer = canvas.AddComponent<AudioSource>();
 			rl.maskLayer = UI("MaskLayer", canvas, typeof(Image));
@@ -411,7 +380,7 @@ namespace Host
 		{
 			EventSys();
 			MainCamera("ARCamera", typeof(VuforiaBehaviour));
-			GameObject canvas = MakeCanvas();
+			GameObject canvas = MakeCanvas(1080f, 1920f);
 			FindCardsControl fc = canvas.AddComponent<FindCardsControl>();
 			fc.audioS = canvas.AddComponent<AudioSource>();
 
@@ -504,7 +473,7 @@ namespace Host
 			bunny.hitEffect = Obj("hitEffect", bunnyGo, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
 			bunny.hitSound = Clip("hit");
 
-			GameObject canvas = MakeCanvas();
+			GameObject canvas = MakeCanvas(1080f, 1920f);
 			SceneRunningBunny scene = canvas.AddComponent<SceneRunningBunny>();
 			scene.roads = (float[])kRoads.Clone();
 			scene.bunny = bunny;
@@ -559,7 +528,7 @@ namespace Host
 		{
 			MainCamera("Main Camera");
 			EventSys();
-			GameObject canvas = MakeCanvas();
+			GameObject canvas = MakeCanvas(1080f, 1920f);
 			SceneParentsCenter pc = canvas.AddComponent<SceneParentsCenter>();
 			pc.btnSound = Clip("button");
 
@@ -661,7 +630,7 @@ namespace Host
 		{
 			MainCamera("Main Camera");
 			EventSys();
-			GameObject canvas = MakeCanvas();
+			GameObject canvas = MakeCanvas(1080f, 1920f);
 			global::LockScene ls = canvas.AddComponent<global::LockScene>();
 			ls.audioClip = Clip("lock_sound");
 			Btn("BtnParentsCenter", canvas, ls.OnBtnParentsCenterCli);

@@ -142,7 +142,7 @@ namespace Host
 				.Where(g => g.activeInHierarchy).OrderBy(PathOf, StringComparer.Ordinal).ToArray();
 		}
 
-		public static string PathOf(GameObject go)
+		static string PathOf(GameObject go)
 		{
 			string p = go.name;
 			for (Transform t = go.transform.parent; t != null; t = t.parent) p = t.name + "/" + p;
@@ -150,7 +150,7 @@ namespace Host
 		}
 
 		// the active object with this path, a path ending with it, or this name ("(Clone)" may be left out)
-		public static GameObject Find(string nameOrPath)
+		static GameObject Find(string nameOrPath)
 		{
 			GameObject[] all = Active();
 			Func<string, string> bare = s => s.Replace("(Clone)", "");
@@ -174,7 +174,7 @@ namespace Host
 		}
 
 		// a UI click: the Button's onClick when interactable, and every pointer-click handler
-		public static void Click(GameObject go)
+		static void Click(GameObject go)
 		{
 			Button b = go.GetComponent<Button>();
 			if (b != null && b.interactable)

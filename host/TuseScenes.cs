@@ -5,7 +5,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -49,7 +48,7 @@ namespace Host
 			foreach (string code in BookCodes)
 			{
 				string c = code;
-				Prefabs[BookPath(c)] = () => New("Book" + c, null, typeof(Book));
+				Prefabs[BookPath(c)] = () => Obj("Book" + c, null, typeof(Book));
 			}
 		}
 
@@ -62,44 +61,10 @@ namespace Host
 
 		// ---------------------------------------------------------------- common parts
 
-		// an object placed in its parent as a scene file places it: at the parent's origin, unscaled
-		static GameObject New(string name, GameObject parent = null, params Type[] components)
+		static void UICamera()
 		{
-			GameObject go = Obj(name, null, components);
-			if (parent != null) go.transform.SetParent(parent.transform, false);
-			return go;
-		}
-
-		static T NewComp<T>(string name, GameObject parent = null) where T : Component
-		{
-			return New(name, parent, typeof(T)).GetComponent<T>();
-		}
-
-		static GameObject UICamera()
-		{
-			GameObject cam = New("Main Camera", null, typeof(Camera));
-			cam.tag = "MainCamera";
-			cam.transform.position = new Vector3(0, 0, -10);
-			New("EventSystem", null, typeof(EventSystem));
-			return cam;
-		}
-
-		static GameObject UICanvas(string name = "Canvas")
-		{
-			GameObject canvas = UI(name, null, typeof(Canvas), typeof(CanvasScaler), typeof(GraphicRaycaster));
-			CanvasScaler scaler = canvas.GetComponent<CanvasScaler>();
-			scaler.uiScaleMode = CanvasScaler.ScaleMode.ScaleWithScreenSize;
-			scaler.referenceResolution = new Vector2(1920, 1080);
-			return canvas;
-		}
-
-		// a UI element: RectTransform plus the components
-		static GameObject UI(string name, GameObject parent, params Type[] components)
-		{
-			GameObject go = New(name, parent, typeof(RectTransform));
-			foreach (Type t in components)
-				if (go.GetComponent(t) == null) go.AddComponent(t);
-			return go;
+			MainCamera("Main Camera").transform.position = new Vector3(0, 0, -10);
+			Obj("EventSystem", null, typeof(EventSystem));
 		}
 
 		static GameObject Img(string name, GameObject parent, float x = 0, float y = 0)
@@ -107,13 +72,6 @@ namespace Host
 			GameObject go = UI(name, parent, typeof(Image));
 			go.transform.localPosition = new Vector3(x, y, 0);
 			return go;
-		}
-
-		static Text Txt(string name, GameObject parent, string text = "")
-		{
-			Text t = UI(name, parent, typeof(Text)).GetComponent<Text>();
-			t.text = text;
-			return t;
 		}
 
 		// a button whose onClick calls the handler with the button's name, as the scene's
@@ -129,10 +87,10 @@ namespace Host
 		// SoundManager registers its children marked with SoundLable by name
 		static SoundManager Sounds(params string[] names)
 		{
-			GameObject sm = New("SoundManager");
+			GameObject sm = Obj("SoundManager");
 			foreach (string n in names)
 			{
-				GameObject s = New(n, sm, typeof(SoundLable), typeof(AudioSource));
+				GameObject s = Obj(n, sm, typeof(SoundLable), typeof(AudioSource));
 				s.GetComponent<AudioSource>().clip = Art<AudioClip>(n);
 			}
 			return sm.AddComponent<SoundManager>();
@@ -140,14 +98,25 @@ namespace Host
 
 		static AudioSource Source(string name, GameObject parent)
 		{
-			AudioSource a = NewComp<AudioSource>(name, parent);
+			AudioSource a = Comp<AudioSource>(name, parent);
 			a.clip = Art<AudioClip>(name);
 			return a;
 		}
 
+		// the "quit?" panel of the menu and the lock scene, hidden until Escape
+		static GameObject QuitPanel(GameObject canvas, Action<string> click)
+		{
+			GameObject quit = Img("QuitAppPanel", canvas);
+			Txt("QuitText", quit, "确定退出吗？");
+			Btn("QuitYes", quit, click, -150, -100);
+			Btn("QuitNo", quit, click, 150, -100);
+			quit.SetActive(false);
+			return quit;
+		}
+
 		static GameObject FingerInput(string name)
 		{
-			return New(name, null, typeof(FingerDownDetector), typeof(FingerUpDetector));
+			return Obj(name, null, typeof(FingerDownDetector), typeof(FingerUpDetector));
 		}
 
 		// ---------------------------------------------------------------- tuse_MainMenuScene_v002
@@ -160,7 +129,7 @@ namespace Host
 			LanguageSelectionController lg = null;
 			Action<string> click = n => ui.OnButtonClick(n);
 
-			GameObject canvas = UICanvas();
+			GameObject canvas = MakeCanvas(1920, 1080);
 			GameObject bg = Img("UIBGPanel", canvas);
 			GameObject cloud = UI("cloud", bg, typeof(Image), typeof(CloudMoveController));
 			cloud.SetActive(false);
@@ -181,9 +150,7 @@ namespace Host
 			GameObject pc = Btn("btnPC", canvas, click, 720, 450);
 			GameObject rw = Btn("btnRW", canvas, click, 580, 450);
 			Btn("btnBack", canvas, click, -860, 450);
-			GameObject lgOpen = UI("btnLanguage", canvas, typeof(Image), typeof(Button));
-			lgOpen.transform.localPosition = new Vector3(-860, -450, 0);
-			lgOpen.GetComponent<Button>().onClick.AddListener(() => ui.LGSelectionFrame(true));
+			Btn("btnLanguage", canvas, n => ui.LGSelectionFrame(true), -860, -450);
 
 			GameObject lgPanel = Img("LGPanel", canvas);
 			GameObject lgSign = Img("LGSign", lgPanel, -300, 0);
@@ -191,19 +158,11 @@ namespace Host
 			for (int k = 1; k <= 3; k++)
 			{
 				int num = k;
-				lgButtons[k - 1] = UI("btnLG" + k, lgPanel, typeof(Image), typeof(Button));
-				lgButtons[k - 1].transform.localPosition = new Vector3(-300 + 300 * (k - 1), 0, 0);
-				lgButtons[k - 1].GetComponent<Button>().onClick.AddListener(() => lg.LGButtonClick(num));
+				lgButtons[k - 1] = Btn("btnLG" + k, lgPanel, n => lg.LGButtonClick(num), -300 + 300 * (k - 1), 0);
 			}
-			GameObject lgClose = UI("btnLGClose", lgPanel, typeof(Image), typeof(Button));
-			lgClose.transform.localPosition = new Vector3(450, 250, 0);
-			lgClose.GetComponent<Button>().onClick.AddListener(() => ui.LGSelectionFrame(false));
+			Btn("btnLGClose", lgPanel, n => ui.LGSelectionFrame(false), 450, 250);
 
-			GameObject quit = Img("QuitAppPanel", canvas);
-			Txt("QuitText", quit, "确定退出吗？");
-			Btn("QuitYes", quit, click, -150, -100);
-			Btn("QuitNo", quit, click, 150, -100);
-			quit.SetActive(false);
+			GameObject quit = QuitPanel(canvas, click);
 
 			GameObject mgr = FingerInput("UIManager");
 			ui = mgr.AddComponent<NMMUIManager>();
@@ -218,10 +177,10 @@ namespace Host
 			lg = mgr.AddComponent<LanguageSelectionController>();
 			lg.LGSelectUIGrp = new[] { lgSign, lgButtons[0], lgButtons[1], lgButtons[2] };
 
-			BGANManager bgan = NewComp<BGANManager>("BGANManager");
+			BGANManager bgan = Comp<BGANManager>("BGANManager");
 			bgan.UIBGPanel = bg;
 			bgan.cloudObj = cloud;
-			New("ChildLockTimeManager", null, typeof(ChildLockTimeManager));
+			Obj("ChildLockTimeManager", null, typeof(ChildLockTimeManager));
 		}
 
 		// ---------------------------------------------------------------- tuse_BookContent
@@ -232,7 +191,7 @@ namespace Host
 			Sounds("button");
 			BookContentManager bc = null;
 			Action<string> click = n => bc.OnButtonClick(n);
-			GameObject canvas = UICanvas();
+			GameObject canvas = MakeCanvas(1920, 1080);
 			GameObject pagesRoot = UI("BookPages", canvas);
 			GameObject[] pages = new GameObject[4];
 			for (int i = 0; i < 4; i++)
@@ -242,10 +201,10 @@ namespace Host
 			}
 			Btn("btnPlay", canvas, click, 0, -400);
 			Btn("btnBack", canvas, click, -860, 450);
-			bc = NewComp<BookContentManager>("BookContentManager");
+			bc = Comp<BookContentManager>("BookContentManager");
 			bc.bookPages = pages;
 			Fill(bc);
-			New("ChildLockTimeManager", null, typeof(ChildLockTimeManager));
+			Obj("ChildLockTimeManager", null, typeof(ChildLockTimeManager));
 		}
 
 		// ---------------------------------------------------------------- the play-scene loader
@@ -253,10 +212,9 @@ namespace Host
 		static void LoadPSScene()
 		{
 			UICamera();
-			GameObject canvas = UICanvas();
-			Img("LoadingBG", canvas);
+			GameObject canvas = MakeCanvas(1920, 1080);
 			Txt("LoadingText", canvas, "Loading...");
-			New("LoadPSSceneManager", null, typeof(LoadPSSceneManager));
+			Obj("LoadPSSceneManager", null, typeof(LoadPSSceneManager));
 		}
 
 		// ---------------------------------------------------------------- the four play scenes
@@ -270,7 +228,7 @@ namespace Host
 
 			// BookStore resolves a book index through NMMUIManager.allBooks; a play scene opened
 			// without the menu holds the same book list on a disabled NMMUIManager
-			GameObject shelf = New("BookShelf");
+			GameObject shelf = Obj("BookShelf");
 			NMMUIManager books = shelf.AddComponent<NMMUIManager>();
 			books.enabled = false;
 			books.allBooks = BookAssets();
@@ -278,23 +236,22 @@ namespace Host
 			Fill(books);
 
 			// the AR camera (Vuforia's) and the camera the page is captured from
-			GameObject arCamera = New("ARCamera", null, typeof(Camera), typeof(VuforiaBehaviour));
-			arCamera.tag = "MainCamera";
+			GameObject arCamera = MainCamera("ARCamera", typeof(VuforiaBehaviour)).gameObject;
 			PageOutOfView(arCamera.transform);
-			GameObject arpPos = New("ARPPos", arCamera);
+			GameObject arpPos = Obj("ARPPos", arCamera);
 			arpPos.transform.localPosition = new Vector3(0, 0, 135);
-			GameObject arpPosOffset = New("ARPPosOffset", arpPos);
-			Camera androidCamera = NewComp<Camera>("AndroidCamera", arCamera);
+			GameObject arpPosOffset = Obj("ARPPosOffset", arpPos);
+			Camera androidCamera = Comp<Camera>("AndroidCamera", arCamera);
 
 			// the region capture over the page: its four corners and the red check quad
-			GameObject region = New("RegionCapture", null, typeof(RegionCapture.Region_Capture));
+			GameObject region = Obj("RegionCapture", null, typeof(RegionCapture.Region_Capture));
 			GameObject[] corners = new GameObject[4];
-			for (int i = 0; i < 4; i++) corners[i] = New("TrackPoint" + (i + 1), region);
+			for (int i = 0; i < 4; i++) corners[i] = Obj("TrackPoint" + (i + 1), region);
 			corners[0].transform.localPosition = new Vector3(0.5f, 0, -0.32f);
 			corners[1].transform.localPosition = new Vector3(-0.5f, 0, -0.32f);
 			corners[2].transform.localPosition = new Vector3(0.5f, 0, 0.32f);
 			corners[3].transform.localPosition = new Vector3(-0.5f, 0, 0.32f);
-			New("CheckQuad", region, typeof(MeshRenderer));
+			Obj("CheckQuad", region, typeof(MeshRenderer));
 			FitPointHandle fitPoints = region.AddComponent<FitPointHandle>();
 			fitPoints.orientationObjGrp = new[] { arCamera };
 			fitPoints.pointGrp = corners;
@@ -303,43 +260,43 @@ namespace Host
 			// one image target per page of the book and one for the scene card
 			foreach (string target in models.Concat(new[] { code + "SceneAll" }))
 			{
-				GameObject it = New("ImageTarget_" + target, null, typeof(ImageTargetBehaviour),
+				GameObject it = Obj("ImageTarget_" + target, null, typeof(ImageTargetBehaviour),
 					typeof(DefaultTrackableEventHandler), typeof(TuseARCameraPose));
 				it.GetComponent<ImageTargetBehaviour>().TrackableName = "painting_" + target;
 			}
 
 			// the page's floor: points a tap can walk the character to (ProtagonistMoveManager
 			// scales their local position by 10 into the character's space, which is 1/10 of the page)
-			GameObject floor = New("FloorGrp");
-			New("Floor", floor, typeof(MeshRenderer));
-			GameObject floorPoints = New("FloorPointGrp", floor);
+			GameObject floor = Obj("FloorGrp");
+			Obj("Floor", floor, typeof(MeshRenderer));
+			GameObject floorPoints = Obj("FloorPointGrp", floor);
 			int p = 0;
 			for (int iz = -1; iz <= 1; iz++)
 				for (int ix = -2; ix <= 2; ix++)
 				{
-					GameObject pt = New("FloorPoint" + (++p), floorPoints, typeof(BoxCollider));
+					GameObject pt = Obj("FloorPoint" + (++p), floorPoints, typeof(BoxCollider));
 					pt.transform.localPosition = new Vector3(0.2f * ix, 0, 0.2133f * iz);
 					pt.GetComponent<BoxCollider>().size = new Vector3(0.2f, 0.01f, 0.2133f);
 				}
-			GameObject haicao = New("haicaoGrp");
+			GameObject haicao = Obj("haicaoGrp");
 			Decorations(sceneNum, floor, haicao);
 
 			// the characters, one per page
-			GameObject pGrp = New("ProtagonistObjGrp");
+			GameObject pGrp = Obj("ProtagonistObjGrp");
 			pGrp.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
-			GameObject pmr = New("ProtagonistMR", pGrp);
-			GameObject pOffset = New("PObjOffset", pmr);
+			GameObject pmr = Obj("ProtagonistMR", pGrp);
+			GameObject pOffset = Obj("PObjOffset", pmr);
 			pOffset.transform.localScale = new Vector3(0.75f, 0.75f, 0.75f);
-			GameObject rota = New("rotaObj", pGrp);
+			GameObject rota = Obj("rotaObj", pGrp);
 			rota.SetActive(false);
 			List<GameObject> paintMeshes = new List<GameObject>();
 			GameObject[] characters = models.Select(m => Character(m, pOffset, paintMeshes)).ToArray();
 
 			// the scene card's big scene
-			GameObject sceneAll = New("SceneAllGrp");
+			GameObject sceneAll = Obj("SceneAllGrp");
 			GameObject[] bigMods = BigScene(sceneNum, sceneAll);
 
-			PSceneManager ps = NewComp<PSceneManager>("PSceneManager");
+			PSceneManager ps = Comp<PSceneManager>("PSceneManager");
 			ps.sceneNum = sceneNum;
 			ps.FloorGrp = floor;
 			ps.RegionCaptureObj = region;
@@ -354,7 +311,7 @@ namespace Host
 			ps.trackPointGrp = trackPoints;
 			Fill(ps);
 
-			BigSceneShowModManager bs = NewComp<BigSceneShowModManager>("BigSceneShowModManager");
+			BigSceneShowModManager bs = Comp<BigSceneShowModManager>("BigSceneShowModManager");
 			bs.BigSceneSoundsGrp = new[] { Source("BigSceneSound", bs.gameObject) };
 			bs.BigSceneModGrp = bigMods;
 
@@ -362,16 +319,16 @@ namespace Host
 			pm.ProtagonistMRObj = pmr;
 			pm.rotaObj = rota;
 
-			TakeTextureManager tt = NewComp<TakeTextureManager>("TakeTextureManager");
+			TakeTextureManager tt = Comp<TakeTextureManager>("TakeTextureManager");
 			tt.AndroidCamera = androidCamera;
 			tt.RegionObjGrp = region;
-			tt.testMod = New("testMod", tt.gameObject, typeof(MeshRenderer));
+			tt.testMod = Obj("testMod", tt.gameObject, typeof(MeshRenderer));
 			tt.trackPointGrp = trackPoints;
 
 			// the play UI
 			PSUIManager psui = null;
 			Action<string> click = n => psui.OnButtonClick(n);
-			GameObject canvas = UICanvas();
+			GameObject canvas = MakeCanvas(1920, 1080);
 			GameObject top = UI("UIPanelTop", canvas);
 			GameObject frame = Img("ScanFrame", top);
 			GameObject scan = UI("UIPanelScan", canvas);
@@ -382,8 +339,7 @@ namespace Host
 			GameObject photo = Btn("btnTakePhoto", play, click, 822, -450);
 			GameObject reget = Btn("btnReGetTex", play, click, 822, 200);
 			GameObject read = Btn("btnReadName", play, click, 822, -200);
-			GameObject switchCam = UI("btnSwitchCamera", play, typeof(Image), typeof(Button));
-			switchCam.GetComponent<Button>().onClick.AddListener(() => psui.SwitchCamera());
+			Btn("btnSwitchCamera", play, n => psui.SwitchCamera());
 			Text sign = Txt("SignText", play);
 			GameObject share = UI("UIPanelShare", canvas);
 			GameObject photoImage = Img("PhotoImage", share);
@@ -394,7 +350,7 @@ namespace Host
 			Txt("NoActivateText", noAct, "本书尚未激活");
 			Btn("btnConfirm", noAct, click, 0, -200);
 
-			GameObject uiMgr = New("PSUIManager");
+			GameObject uiMgr = Obj("PSUIManager");
 			psui = uiMgr.AddComponent<PSUIManager>();
 			psui.UIPanelGrp = new[] { top, scan, play, share, noAct };
 			psui.UIPhotoImage = photoImage;
@@ -403,7 +359,7 @@ namespace Host
 			PSFitUIPosHandle fit = canvas.AddComponent<PSFitUIPosHandle>();
 			fit.UIScaleGrp = new[] { back1, frame, photo, reget, back2, read };
 
-			New("ChildLockTimeManager", null, typeof(ChildLockTimeManager));
+			Obj("ChildLockTimeManager", null, typeof(ChildLockTimeManager));
 		}
 
 		// the camera's pose while no page is before it: level, the page below and behind it
@@ -424,20 +380,20 @@ namespace Host
 		// events, the tappable <model>body and the painted <model>PaintMesh
 		static GameObject Character(string model, GameObject parent, List<GameObject> paintMeshes)
 		{
-			GameObject ch = New(model, parent);
-			GameObject an = New(model + "_AN", ch, typeof(Animator));
-			GameObject body = New(model + "body", an, typeof(MeshRenderer), typeof(BoxCollider));
+			GameObject ch = Obj(model, parent);
+			GameObject an = Obj(model + "_AN", ch, typeof(Animator));
+			GameObject body = Obj(model + "body", an, typeof(MeshRenderer), typeof(BoxCollider));
 			body.GetComponent<BoxCollider>().center = new Vector3(0, 1, 0);
 			body.GetComponent<BoxCollider>().size = new Vector3(2, 2, 2);
-			paintMeshes.Add(New(model + "PaintMesh", an, typeof(MeshRenderer)));
-			GameObject props = New("PropsGrp", an, typeof(Animation), typeof(MeshRenderer));
+			paintMeshes.Add(Obj(model + "PaintMesh", an, typeof(MeshRenderer)));
+			GameObject props = Obj("PropsGrp", an, typeof(Animation), typeof(MeshRenderer));
 			props.SetActive(false);
-			GameObject props1 = New("An1PropsGrp", an, typeof(Animation), typeof(MeshRenderer));
+			GameObject props1 = Obj("An1PropsGrp", an, typeof(Animation), typeof(MeshRenderer));
 			props1.SetActive(false);
 			AnEventController ev = an.AddComponent<AnEventController>();
 			ev.PropsGrp = props;
 			ev.An1PropsGrp = props1;
-			ev.FXCopyGrp = New("FXCopyGrp", an);
+			ev.FXCopyGrp = Obj("FXCopyGrp", an);
 			ev.AnFX1Grp = new[] { Effect("AnFX1", an) };
 			ev.AnFX2Grp = new[] { Effect("AnFX2", an) };
 			ev.AnFX3Grp = new[] { Effect("AnFX3", an) };
@@ -452,7 +408,7 @@ namespace Host
 		// an effect template: copies live DTime frames
 		static GameObject Effect(string name, GameObject parent)
 		{
-			GameObject fx = New(name, parent, typeof(FXController), typeof(MeshRenderer));
+			GameObject fx = Obj(name, parent, typeof(FXController), typeof(MeshRenderer));
 			fx.SetActive(false);
 			return fx;
 		}
@@ -462,14 +418,14 @@ namespace Host
 			if (sceneNum == 1)
 			{
 				// flowing water on the sea floor and swaying seaweed
-				GameObject water = New("water", floor, typeof(MeshRenderer));
+				GameObject water = Obj("water", floor, typeof(MeshRenderer));
 				TexOffsetController flow = water.AddComponent<TexOffsetController>();
 				flow.isFlow = true;
 				flow.isColFlow = true;
 				flow.flowSpeed = 0.05f;
 				for (int i = 1; i <= 3; i++)
 				{
-					GameObject weed = New("haicao" + i, haicao, typeof(MeshRenderer), typeof(Animation));
+					GameObject weed = Obj("haicao" + i, haicao, typeof(MeshRenderer), typeof(Animation));
 					weed.transform.localPosition = new Vector3(-0.4f + 0.4f * (i - 1), 0, 0.25f);
 					weed.AddComponent<haicaoAnimationSpeedController>().AnSpeed = 0.5f + 0.25f * i;
 				}
@@ -478,7 +434,7 @@ namespace Host
 			{
 				for (int i = 1; i <= 3; i++)
 				{
-					GameObject decor = New("decor" + i, haicao, typeof(MeshRenderer));
+					GameObject decor = Obj("decor" + i, haicao, typeof(MeshRenderer));
 					decor.transform.localPosition = new Vector3(-0.4f + 0.4f * (i - 1), 0, 0.25f);
 				}
 			}
@@ -491,22 +447,22 @@ namespace Host
 			GameObject[] mods = new GameObject[8];
 			for (int i = 0; i < 8; i++)
 			{
-				mods[i] = New("BS_" + models[i], sceneAll, typeof(MeshRenderer));
+				mods[i] = Obj("BS_" + models[i], sceneAll, typeof(MeshRenderer));
 				mods[i].transform.localPosition = new Vector3(-0.35f + 0.1f * i, 0, (i % 2 == 0) ? -0.15f : 0.15f);
 			}
 			if (sceneNum == 3)
 			{
 				// the pterosaur flies between waypoints; ATOGrp[0] is the heading probe
-				GameObject sky = New("PterosaurSky", sceneAll);
+				GameObject sky = Obj("PterosaurSky", sceneAll);
 				mods[6].transform.parent = sky.transform;
 				mods[6].transform.localPosition = new Vector3(0, 0.3f, 0);
 				pterosaurMoveController fly = mods[6].AddComponent<pterosaurMoveController>();
 				GameObject[] ato = new GameObject[8];
-				ato[0] = New("ATOProbe", sky);
+				ato[0] = Obj("ATOProbe", sky);
 				ato[0].SetActive(false);
 				for (int i = 1; i < 8; i++)
 				{
-					ato[i] = New("ATO" + i, sky);
+					ato[i] = Obj("ATO" + i, sky);
 					float a = i * Mathf.PI * 2 / 7;
 					ato[i].transform.localPosition = new Vector3(0.4f * Mathf.Cos(a), 0.3f + 0.05f * (i % 3), 0.25f * Mathf.Sin(a));
 				}
@@ -515,17 +471,17 @@ namespace Host
 			if (sceneNum == 4)
 			{
 				// the airplane circles and rolls
-				GameObject airplaneAn = New("airplaneAn", mods[3], typeof(MeshRenderer));
+				GameObject airplaneAn = Obj("airplaneAn", mods[3], typeof(MeshRenderer));
 				mods[3].AddComponent<airplaneController>().airplaneAnObj = airplaneAn;
 
 				// road cars of the flags btnTTPic1, 2, 3 and 5
-				GameObject road = New("Road", sceneAll);
+				GameObject road = Obj("Road", sceneAll);
 				int[] carSlots = { 0, 1, 2, 4 };
 				RndCreateTTManager cars = road.AddComponent<RndCreateTTManager>();
 				cars.RoadCarGrp = carSlots.Select(s => Template("RoadCar_" + models[s], road, typeof(RoadCarMoveController))).ToArray();
-				GameObject rail = New("Rail", sceneAll);
+				GameObject rail = Obj("Rail", sceneAll);
 				rail.AddComponent<RndCreatTrainManager>().TrainMoveObj = Template("TrainMove", rail, typeof(TrainMoveController));
-				GameObject sea = New("Sea", sceneAll);
+				GameObject sea = Obj("Sea", sceneAll);
 				sea.AddComponent<RndCteateShipManager>().MoveObj = Template("ShipMove", sea, typeof(ShipMoveController));
 			}
 			return mods;
@@ -533,7 +489,7 @@ namespace Host
 
 		static GameObject Template(string name, GameObject parent, Type mover)
 		{
-			GameObject t = New(name, parent, typeof(MeshRenderer), mover);
+			GameObject t = Obj(name, parent, typeof(MeshRenderer), mover);
 			t.SetActive(false);
 			return t;
 		}
@@ -546,7 +502,7 @@ namespace Host
 			Sounds("button");
 			HelpUIManager hu = null;
 			Action<string> click = n => hu.OnButtonClick(n);
-			GameObject canvas = UICanvas();
+			GameObject canvas = MakeCanvas(1920, 1080);
 			GameObject helpBG = Img("HelpBG", canvas);
 			GameObject pages = UI("HelpPages", canvas);
 			Img("HelpPage1", pages, 0, 0);
@@ -562,7 +518,7 @@ namespace Host
 			GameObject left = Btn("btnLeft", canvas, click, -900, 0);
 			GameObject right = Btn("btnRight", canvas, click, 900, 0);
 
-			GameObject mgr = New("HelpUIManager");
+			GameObject mgr = Obj("HelpUIManager");
 			hu = mgr.AddComponent<HelpUIManager>();
 			hu.UIGrp = new[] { helpBG, pages };
 			hu.UIsignGrp = dot;
@@ -574,8 +530,8 @@ namespace Host
 			HelpFitUIPosHandle fit = canvas.AddComponent<HelpFitUIPosHandle>();
 			fit.UIScaleGrp = new[] { topBar, title, bottomBar, version.gameObject, back, left, right };
 			HelpManager hm = FingerInput("HelpManager").AddComponent<HelpManager>();
-			typeof(HelpManager).GetField("versionText", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(hm, version);
-			New("ChildLockTimeManager", null, typeof(ChildLockTimeManager));
+			Set(hm, "versionText", version);
+			Obj("ChildLockTimeManager", null, typeof(ChildLockTimeManager));
 		}
 
 		// ---------------------------------------------------------------- tuse_RewardWall_v002
@@ -588,7 +544,7 @@ namespace Host
 			Action<string> click = n => rw.OnButtonClick(n);
 			// groups in NRWUIManager's order: 1 SW, 2 AC, 3 LA, 4 TT
 			string[] groups = { "SW", "AC", "LA", "TT" };
-			GameObject canvas = UICanvas();
+			GameObject canvas = MakeCanvas(1920, 1080);
 			GameObject bg = Img("RWBG", canvas);
 			GameObject back = Btn("btnBack", canvas, click, -860, 450);
 			GameObject names = UI("Names", canvas);
@@ -625,7 +581,7 @@ namespace Host
 			GameObject btfx = UI("BTFX", tabs, typeof(Image), typeof(BTFXContorller));
 			btfx.SetActive(false);
 
-			GameObject mgr = New("NRWUIManager");
+			GameObject mgr = Obj("NRWUIManager");
 			rw = mgr.AddComponent<NRWUIManager>();
 			rw.BtnSignObj = btnSign;
 			rw.EPFX = epfx;
@@ -638,7 +594,7 @@ namespace Host
 			rw.ElementPartsBtnGrp = tabButtons;
 			NRWFitUIPosHandle fit = canvas.AddComponent<NRWFitUIPosHandle>();
 			fit.UIScaleGrp = new[] { bg, back, names, tabs, title, parts };
-			New("ChildLockTimeManager", null, typeof(ChildLockTimeManager));
+			Obj("ChildLockTimeManager", null, typeof(ChildLockTimeManager));
 		}
 
 		// ---------------------------------------------------------------- tuse_ParentsCenter_v001
@@ -649,7 +605,7 @@ namespace Host
 			Sounds("button");
 			PCUIManager pc = null;
 			Action<string> click = n => pc.OnButtonClick(n);
-			GameObject canvas = UICanvas();
+			GameObject canvas = MakeCanvas(1920, 1080);
 
 			// panel 0: the gate
 			GameObject unlock = Img("UnlockPanel", canvas);
@@ -689,7 +645,6 @@ namespace Host
 			GameObject srBack = Btn("btnSRBack", rest, click, -750, 450);
 
 			GameObject about = Img("About", area);
-			Txt("AboutText", about, "");
 			Btn("btnCall", about, click, 0, -200);
 			GameObject auBack = Btn("btnAUBack", about, click, -750, 450);
 
@@ -726,7 +681,7 @@ namespace Host
 			Btn("btnNo", callConfirm, click, 150, -100);
 			GameObject msg = Img("MessageBox", callPanel);
 
-			GameObject mgr = New("PCUIManager");
+			GameObject mgr = Obj("PCUIManager");
 			pc = mgr.AddComponent<PCUIManager>();
 			pc.content = content;
 			pc.contact = contact;
@@ -765,8 +720,7 @@ namespace Host
 			UICamera();
 			LockSceneUIManager ls = null;
 			Action<string> click = n => ls.OnButtonClick(n);
-			GameObject canvas = UICanvas();
-			Img("LSBG", canvas);
+			GameObject canvas = MakeCanvas(1920, 1080);
 			GameObject stars = UI("StarFXGrp", canvas);
 			GameObject star = UI("LSStarFX", stars, typeof(Image), typeof(LSStarFXController));
 			star.SetActive(false);
@@ -774,18 +728,14 @@ namespace Host
 			trail.SetActive(false);
 			Txt("LockText", canvas, "休息一下吧");
 			GameObject back = Btn("btnBackParenCenter", canvas, click, 650, 450);
-			GameObject quit = Img("QuitAppPanel", canvas);
-			Txt("QuitText", quit, "确定退出吗？");
-			Btn("QuitYes", quit, click, -150, -100);
-			Btn("QuitNo", quit, click, 150, -100);
-			quit.SetActive(false);
+			GameObject quit = QuitPanel(canvas, click);
 
-			GameObject mgr = New("LockSceneUIManager");
+			GameObject mgr = Obj("LockSceneUIManager");
 			ls = mgr.AddComponent<LockSceneUIManager>();
 			ls.QuitAppPanel = quit;
 			LSFitUIPosHandle fit = canvas.AddComponent<LSFitUIPosHandle>();
 			fit.UIScaleGrp = new[] { back };
-			LSStarFXManager fx = NewComp<LSStarFXManager>("LSStarFXManager");
+			LSStarFXManager fx = Comp<LSStarFXManager>("LSStarFXManager");
 			fx.LSStarFX = star;
 			fx.LSStarFXii = trail;
 			fx.DelegateObj = stars;

@@ -2,20 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 // Issue 10: the baike parents' area, the play-time lock and its lock scene, feedback.
 public class Issue10ParentsTests
 {
-    public Issue10ParentsTests()
-    {
-        // the lock's flags are statics that outlive Engine.Reset (a real restart clears them)
-        foreach (string f in new[] { "currSceneIsParentscenterOrLock", "isPlayingGame", "timeIsUp" })
-            typeof(ChildTimeLock).GetField(f, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-    }
-
     static bool Active(string name) { return Play.Find(name) != null; }
 
     // the parents' area opened with the gate passed

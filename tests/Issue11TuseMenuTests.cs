@@ -81,7 +81,7 @@ public class Issue11TuseMenuTests
             AssertHighlighted("btnLA");
             Assert.Equal(1f, Scale("btnLA"), 3);
             p.Do("click btnRight", "wait 1");
-            Assert.Equal(2, p.Log.Count(l => l == "Sound: choosebook"));
+            Assert.Equal(2, p.Count("Sound: choosebook"));
             Assert.Equal("btnSW", Centred());
             AssertHighlighted("btnSW");
         }

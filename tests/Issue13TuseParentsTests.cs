@@ -70,19 +70,19 @@ public class Issue13TuseParentsTests
         }
     }
 
+    // the gate opens only for btnUnlock then a right swipe over 60 (GateOpensAreaAndBackReturnsToMenu)
     [Theory]
-    [InlineData(false, 100, false)]
-    [InlineData(true, 40, false)]
-    [InlineData(true, -100, false)]
-    [InlineData(true, 100, true)]
-    public void GateNeedsUnlockPressThenRightSwipeOver60(bool press, int dx, bool opens)
+    [InlineData(false, 100)]
+    [InlineData(true, 40)]
+    [InlineData(true, -100)]
+    public void GateStaysClosedWithoutUnlockPressOrRightSwipeOver60(bool press, int dx)
     {
         using (var p = new Play("tuse").Do("click btnPC"))
         {
             if (press) p.Do("click btnUnlock");
             p.Do("drag 900 200 " + (900 + dx) + " 200");
-            Assert.Equal(opens, Active("PCPanel"));
-            Assert.Equal(!opens, Active("UnlockPanel"));
+            Assert.False(Active("PCPanel"));
+            Assert.True(Active("UnlockPanel"));
         }
     }
 

@@ -10,8 +10,6 @@ public class Issue5MenuTests
 {
     static bool Active(string name) { return Play.Find(name) != null; }
 
-    static int Count(Play p, string line) { return p.Log.Count(l => l == line); }
-
     [Fact]
     public void StartPlaysKeptMenuMusicHidesGamesAndStartsTimeLock()
     {
@@ -64,8 +62,8 @@ public class Issue5MenuTests
             Assert.Equal("baike_MainMenu", Engine.CurrentScene);   // waits for the button sound (1 s; each command adds 3 frames)
             loading = Through(p, "wait 0.4") ?? loading;
             Assert.Equal("baike_MainPlay", Engine.CurrentScene);
-            Assert.Equal(1, Count(p, "Sound: button"));
-            Assert.Equal(1, Count(p, "Scene loaded: baike_Loading"));
+            Assert.Equal(1, p.Count("Sound: button"));
+            Assert.Equal(1, p.Count("Scene loaded: baike_Loading"));
             Assert.Equal("loading_camera", loading.text.texture.name);
             Assert.StartsWith("loading_bg", loading.bg.texture.name);
             Assert.Equal(350f, loading.quan.localEulerAngles.z, 1);   // spun while loading

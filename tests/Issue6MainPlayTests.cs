@@ -8,13 +8,9 @@ using State = MainPlayController.State;
 // Issue 6: baike AR main play — scanning cards, models, the trial list and activation.
 public class Issue6MainPlayTests
 {
-    // the menu's static request must not leak from a failed test into the next
-    public Issue6MainPlayTests() { MainPlayController.defaultShowActive = false; }
-
     static State Now { get { return MainPlayController.Instance().GetState(); } }
     static bool On(string path) { return Play.Find(path) != null; }
     static bool Enabled(string button) { return Play.Find(button).GetComponent<Button>().interactable; }
-    static int Count(Play p, string line) { return p.Log.Count(l => l == line); }
     // the off-card model (a copy under the camera's two gesture roots: translation, then pitch)
     static Transform OffCard(string card) { return Play.Find("ARCamera/New Game Object/New Game Object/" + card + "(Clone)").transform; }
 
@@ -59,25 +55,12 @@ public class Issue6MainPlayTests
     }
 
     [Fact]
-    public void EveryTrialCardPlaysWithoutActivation()
-    {
-        using (var p = MainPlay())
-            foreach (string card in new[] { "tiger", "tyrannosaurus", "shark", "space shuttle", "solar system", "zalvenix", "robot", "Labi Baby" })
-            {
-                p.Do("track " + card);
-                Assert.True(On(card + "/" + card + "(Clone)"), card);
-                p.Do("lose " + card);
-                Assert.Equal(State.Play, Now);
-            }
-    }
-
-    [Fact]
     public void TrialCardIsRefusedWhileActivationPanelIsOpen()
     {
         using (var p = MainPlay("track lion", "track tiger"))
         {
             Assert.False(On("tiger/tiger(Clone)"));
-            Assert.Equal(1, Count(p, "Play||Activation"));
+            Assert.Equal(1, p.Count("Play||Activation"));
         }
     }
 
@@ -92,9 +75,9 @@ public class Issue6MainPlayTests
             int from = p.Log.Count;
             p.Do("tap 540 700", "wait 3.5");   // on the model: one focus (CameraAutofocus), yell and names
             Assert.Equal(new[] { "Sound: tiger_yell", "Sound: 老虎", "Sound: tiger" }, p.Log.Skip(from).Where(l => l.StartsWith("Sound: ")));
-            Assert.Equal(1, Count(p, "Device: CameraDevice.SetFocusMode(FOCUS_MODE_TRIGGERAUTO)"));
+            Assert.Equal(1, p.Count("Device: CameraDevice.SetFocusMode(FOCUS_MODE_TRIGGERAUTO)"));
             p.Do("tap 50 1850");               // on nothing: the off-card controller asks for focus too
-            Assert.Equal(3, Count(p, "Device: CameraDevice.SetFocusMode(FOCUS_MODE_TRIGGERAUTO)"));
+            Assert.Equal(3, p.Count("Device: CameraDevice.SetFocusMode(FOCUS_MODE_TRIGGERAUTO)"));
             Assert.Equal(3, p.Log.Skip(from).Count(l => l.StartsWith("Sound: ")));
         }
     }

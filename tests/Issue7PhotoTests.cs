@@ -85,9 +85,9 @@ public class Issue7PhotoTests
             Shoot(p);
             p.Do("click BtnWechat", "click BtnMoments", "click BtnWechat");
             string file = Fancy.Screenshot.screenshotFilePath;
-            Assert.Equal(2, p.Log.Count(l => l == "Share: WeChat " + file + " title"));
+            Assert.Equal(2, p.Count("Share: WeChat " + file + " title"));
             Assert.True(p.Logged("Share: WeChatMoments " + file + " title"));
-            Assert.True(p.Log.Count(l => l == "Device: HandyShare.RegisterPlatform(Wechat, WECHAT_APP_ID)") <= 1);
+            Assert.True(p.Count("Device: HandyShare.RegisterPlatform(Wechat, WECHAT_APP_ID)") <= 1);
         }
     }
 

@@ -13,7 +13,6 @@ public class Issue8GamesTests
     static bool Shown(string panel) { return GameObject.Find(panel).transform.localPosition.y == 0f; }
     static bool Interactable(string name) { return GameObject.Find(name).GetComponent<Button>().interactable; }
     static bool MusicOn() { return Object.FindObjectOfType<MusicPlayer>().GetComponent<AudioSource>().isPlaying; }
-    static int Count(Play p, string line) { return p.Log.Count(l => l == line); }
 
     // ---------- riddles ----------
     static string Answer() { return RiddleStore.instance.riddles.First(r => r.riddleText == Txt("RiddleText")).answer; }
@@ -80,7 +79,7 @@ public class Issue8GamesTests
     {
         using (var p = Riddles())
         {
-            Assert.Equal(2, Count(p.Do("click BtnReplay"), "Sound: " + Answer() + "_r"));
+            Assert.Equal(2, p.Do("click BtnReplay").Count("Sound: " + Answer() + "_r"));
         }
     }
 
@@ -105,7 +104,7 @@ public class Issue8GamesTests
         {
             string w = Other(Answer()), riddle = Txt("RiddleText");
             for (int i = 0; i < 4; i++) p.Do("track " + w, "lose " + w);
-            Assert.Equal(4, Count(p, "Sound: wrong_try_again"));
+            Assert.Equal(4, p.Count("Sound: wrong_try_again"));
             Assert.Equal("不对，再试一次吧", Txt("ResultText"));
             p.Do("track " + w, "lose " + w);
             Assert.Equal("好可惜啊，没猜对", Txt("ResultText"));

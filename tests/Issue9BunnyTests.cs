@@ -17,7 +17,6 @@ public class Issue9BunnyTests
     static string UiText(string name) { return Play.Find(name).GetComponent<Text>().text; }
     static int Score() { return int.Parse(Text("CurrentRecord").TrimEnd('m')); }
     static bool[] Stars() { return new[] { "Star1", "Star2", "Star3" }.Select(s => Play.Find(s).GetComponent<Image>().enabled).ToArray(); }
-    static int Count(Play p, string line) { return p.Log.Count(l => l == line); }
 
     // first run: choose the difficulty (the panel opens by itself), then start with the button
     static Play Game(int difficulty = 0, bool start = true)
@@ -61,9 +60,9 @@ public class Issue9BunnyTests
     // runs into the next animal until it knocks the bunny down, then waits for the game-over panel
     static void HitNext(Play p)
     {
-        int hits = Count(p, "Sound: hit");
+        int hits = p.Count("Sound: hit");
         Meet(p, 2f);
-        for (int i = 0; i < 300 && Count(p, "Sound: hit") == hits; i++) Engine.Step();
+        for (int i = 0; i < 300 && p.Count("Sound: hit") == hits; i++) Engine.Step();
         p.Do("wait 1.5");
     }
 
@@ -78,7 +77,7 @@ public class Issue9BunnyTests
             Assert.Equal("Sound: running_bunny_music", p.Log.Last(l => l.StartsWith("Sound:")));
             p.Do("type Slider 2", "click PanelOption/BtnConfirm");
             Assert.Equal(2, PlayerPrefs.GetInt("Difficulty"));
-            Assert.Equal(2, Count(p, "Scene loaded: baike_RunningBunny"));
+            Assert.Equal(2, p.Count("Scene loaded: baike_RunningBunny"));
             Assert.Equal(1f, Time.timeScale);
         }
     }
@@ -120,14 +119,14 @@ public class Issue9BunnyTests
             Assert.Equal(0, Lane(Bunny));
             p.Do(Left);
             Assert.Equal(0, Lane(Bunny));
-            Assert.Equal(1, Count(p, "Sound: changeRoad"));
+            Assert.Equal(1, p.Count("Sound: changeRoad"));
             p.Do(Right);
             Assert.Equal(1, Lane(Bunny));
-            Assert.Equal(2, Count(p, "Sound: changeRoad"));
+            Assert.Equal(2, p.Count("Sound: changeRoad"));
             p.Do(Up);
             Assert.True(Bunny.position.y > 1f);
             p.Do(Up);
-            Assert.Equal(1, Count(p, "Sound: jump"));
+            Assert.Equal(1, p.Count("Sound: jump"));
         }
     }
 
@@ -229,7 +228,7 @@ public class Issue9BunnyTests
             p.Do("click Plate/BtnSetup");
             Assert.NotNull(Play.Find("PanelOption"));
             p.Do("click PanelOption/BtnCancel", "click Plate/BtnAgain");
-            Assert.Equal(3, Count(p, "Scene loaded: baike_RunningBunny"));
+            Assert.Equal(3, p.Count("Scene loaded: baike_RunningBunny"));
             p.Do("click BtnStart");
             HitNext(p);
             Assert.True(Score() < best);
@@ -237,7 +236,7 @@ public class Issue9BunnyTests
             Assert.Equal(best + "m", Text("MaxRecord/Text"));
             Assert.Null(Play.Find("NewRecord"));
             Assert.NotNull(Play.Find("DifficultyTip"));
-            Assert.Equal(1, Count(p, "Sound: high_score"));
+            Assert.Equal(1, p.Count("Sound: high_score"));
             Assert.Equal(new[] { false, false, false }, Stars());
         }
     }

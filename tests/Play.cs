@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Host;
 using UnityEngine;
 using UnityEngine.UI;
@@ -14,6 +15,10 @@ public sealed class Play : IDisposable
 
     public Play(string app = "baike", string dataDir = null)
     {
+        // the game's statics outlive Engine.Reset; a real start begins with them cleared
+        foreach (string f in new[] { "currSceneIsParentscenterOrLock", "isPlayingGame", "timeIsUp" })
+            typeof(ChildTimeLock).GetField(f, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        MainPlayController.defaultShowActive = false;
         handler = Log.Add;
         Engine.Logged += handler;
         Commands.Start(app, dataDir ?? Directory.CreateTempSubdirectory().FullName);
@@ -27,6 +32,8 @@ public sealed class Play : IDisposable
     }
 
     public bool Logged(string text) { return Log.Any(l => l.Contains(text)); }
+
+    public int Count(string line) { return Log.Count(l => l == line); }
 
     public IEnumerable<string> Errors { get { return Log.Where(l => l.StartsWith("Error:")); } }
 
