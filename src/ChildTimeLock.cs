@@ -117,6 +117,7 @@ public class ChildTimeLock : MonoBehaviour
 		timeIsUp = false;
 		LoadLockState ();
 		if (_locked) {
+			timeIsUp = true;
 			Lock();
 			// Lock resets the lock timer, so the stored start time is applied after it to credit
 			// time already spent locked.

@@ -151,7 +151,7 @@ public class Issue10ParentsTests
     }
 
     [Fact]
-    public void RestartWhileLockedStaysLockedAndCountsTheRest()
+    public void RestartWhileLockedStaysLockedThroughTheParentsAreaAndCountsTheRest()
     {
         string dir = Directory.CreateTempSubdirectory().FullName;
         using (new Play("baike", dir).Do("wait 901")) { }
@@ -160,6 +160,8 @@ public class Issue10ParentsTests
         PlayerPrefs.Save();
         using (var p = new Play("baike", dir))
         {
+            Assert.Equal("baike_Lock", Engine.CurrentScene);
+            p.Do("click BtnParentsCenter", "click PanelUnlock/BtnBack");   // the gate's back, no swipe
             Assert.Equal("baike_Lock", Engine.CurrentScene);
             p.Do("wait 50");
             Assert.Equal("baike_Lock", Engine.CurrentScene);
