@@ -205,7 +205,7 @@ public class Issue12PlaySceneTests
     [Fact]
     public void TakePhotoWritesJpegShownForSharingThenCancelReturnsToPlay()
     {
-        string[] before = Directory.GetFiles("/mnt/sdcard/DCIM/Camera");
+        string[] before = Play.Gallery();
         using (var p = Dolphin().Do("click btnTakePhoto", "wait 0.5"))
         {
             string gallery = p.Log.Where(l => l.Contains("scanPhotos(")).Select(l => l.Split('(', ')')[1]).Single();

@@ -173,9 +173,9 @@ public class Issue6MainPlayTests
             Assert.True(On("MainPanel") && !On("ActivationPanel"));
             p.Do("click BtnPhoto", "key Escape");
             Assert.Equal(State.Play, Now);                            // TakePhoto
-            string[] before = Directory.GetFiles("/mnt/sdcard/DCIM/Camera");
+            string[] before = Play.Gallery();
             p.Do("click BtnPhoto", "click BtnTakePhoto", "key Escape");
-            foreach (string f in Directory.GetFiles("/mnt/sdcard/DCIM/Camera").Except(before)) File.Delete(f);
+            foreach (string f in Play.Gallery().Except(before)) File.Delete(f);
             Assert.Equal(State.TakePhoto, Now);                       // PhotoPreview
             p.Do("key Escape", "key Escape");
             Assert.Equal("baike_MainMenu", Engine.CurrentScene);       // Play

@@ -25,7 +25,7 @@ public class Issue7PhotoTests
     // takes a photo; the gallery copy it made (named in the device's scan call) is read and deleted
     static byte[] Shoot(Play p)
     {
-        string[] before = Directory.GetFiles("/mnt/sdcard/DCIM/Camera");
+        string[] before = Play.Gallery();
         byte[] copy = null;
         try { p.Do("click BtnTakePhoto"); }
         finally
