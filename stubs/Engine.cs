@@ -1,5 +1,5 @@
 // Stand-in for the Unity player loop: the frame driver, the object registry, scene loading and the
-// log. The host and the tests drive the game through this class (see notes/CONTRACT.md).
+// log. The host and the tests drive the game through this class (see host/Program.cs).
 using System;
 using System.Collections.Generic;
 

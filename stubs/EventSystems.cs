@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine.EventSystems (4.6/5.x): EventSystem.current, pointer event data,
 // the click handler interface and EventTrigger. No input module runs: the host delivers UI clicks
-// itself (CONTRACT "UI click"), so nothing is ever selected, and nothing hit-tests UI rectangles,
+// itself (Click in host/Program.cs), so nothing is ever selected, and nothing hit-tests UI rectangles,
 // so IsPointerOverGameObject answers false.
 
 namespace UnityEngine.EventSystems

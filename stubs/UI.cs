@@ -2,7 +2,7 @@
 // game reads and writes (Text, Image, RawImage, Button, InputField, Slider, Canvas, CanvasScaler,
 // BaseVertexEffect) and UnityEvent. They hold their values and draw nothing.
 // Button does not implement IPointerClickHandler here: the host invokes onClick itself
-// (see CONTRACT "UI click"), so a click reaches the listeners once.
+// (see Click in host/Program.cs), so a click reaches the listeners once.
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 

@@ -1,6 +1,6 @@
 // Stand-in for the Vuforia AR SDK (namespace Vuforia): image targets, their event handlers,
 // VuforiaBehaviour, the camera device and the object tracker. There is no camera picture: the
-// host shows or hides a card with TrackableBehaviour.SetInView (CONTRACT "Vuforia"). A shown
+// host shows or hides a card with TrackableBehaviour.SetInView (its track and lose commands). A shown
 // card is TRACKED while the ObjectTracker runs and the VuforiaBehaviour (if any) is enabled,
 // else NOT_FOUND. Camera and tracker calls are logged as "Device: ...".
 using System.Collections.Generic;
