@@ -105,8 +105,8 @@ public class TakeTextureManager : MonoBehaviour
 		Texture2D screenShot = new Texture2D((int)size.width, (int)size.height, TextureFormat.RGB24, false);
 		screenShot.ReadPixels(size, 0, 0);
     	screenShot.Apply();
-
-        GUI.DrawTexture(new Rect(0, 0, 960, 512), screenShot);
+		AndroidCamera.targetTexture = null;
+		RenderTexture.active = null;
 		
 		PSceneManager.GetInstance().SetProtagonistObjTex(screenShot);
 		

@@ -69,12 +69,14 @@ namespace UnityEngine
                 foreach (MonoBehaviour b in behaviours.ToArray())
                     if (b.started && b.IsRunning) b.Call("LateUpdate");
                 Physics.Step();
+                inGUI = true;
                 foreach (MonoBehaviour b in behaviours.ToArray())
                     if (b.IsRunning) b.Call("OnGUI");
+                inGUI = false;
                 RunCoroutines(true);
                 RunDestroys();
             }
-            finally { inFrame = false; }
+            finally { inFrame = inGUI = false; }
             ApplyPendingLoad();
         }
 
@@ -159,6 +161,8 @@ namespace UnityEngine
         internal static int suspend;      // > 0 while life cycle calls are deferred (scene build, copying)
         internal static int assetMode;    // > 0 while a prefab is built: objects are assets
         internal static bool inFrame;
+        // true while OnGUI runs: the only place GUI calls are allowed
+        internal static bool inGUI;
         static string pendingLoad;
         static AsyncOperation pendingAsync;
         static bool applying;

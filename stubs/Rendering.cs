@@ -136,9 +136,15 @@ namespace UnityEngine
 
     public static class GUI
     {
-        public static void Label(Rect position, string text, GUIStyle style) { }
+        public static void Label(Rect position, string text, GUIStyle style) { OnlyInOnGUI(); }
 
-        public static void DrawTexture(Rect position, Texture image) { }
+        public static void DrawTexture(Rect position, Texture image) { OnlyInOnGUI(); }
+
+        // as in Unity, a GUI call outside OnGUI throws
+        static void OnlyInOnGUI()
+        {
+            if (!Engine.inGUI) throw new System.ArgumentException("You can only call GUI functions from inside OnGUI.");
+        }
     }
 
     public struct UIVertex

@@ -72,6 +72,8 @@ public class Issue12PlaySceneTests
             p.Do("wait 0.2");
             Texture captured = PageTex("dolphin");
             Assert.NotNull(captured);
+            Assert.Null(RenderTexture.active); // the capture hands the camera back to the display
+            Assert.Null(Play.Find("AndroidCamera").GetComponent<Camera>().targetTexture);
             Assert.NotNull(Play.Find("dolphin"));
             p.Do("lose painting_dolphin", "track painting_dolphin", "wait 1");
             Assert.Same(captured, PageTex("dolphin"));
