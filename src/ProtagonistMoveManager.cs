@@ -164,10 +164,8 @@ public class ProtagonistMoveManager : MonoBehaviour {
         if ( isPMRMove && isTrackingCard)
         {
             Vector3 oldPos = ProtagonistMRObj.transform.localPosition;
-            // dist is zero when the tap hits the model's own spot, and the step becomes NaN; the
-            // move only runs while a card is tracked.
-            float dist = Vector3.Distance(PMR_aimPos, PMR_curPos);
-            ProtagonistMRObj.transform.localPosition += 0.05f / dist * (PMR_aimPos - PMR_curPos) * runSpeed / 2.5f;
+            // The move only runs while a card is tracked; the last step ends on the aim.
+            ProtagonistMRObj.transform.localPosition = Vector3.MoveTowards(oldPos, PMR_aimPos, 0.05f * runSpeed / 2.5f);
             
             float dist1 = Vector3.Distance(ProtagonistMRObj.transform.localPosition, PMR_aimPos);
             if ( dist1 < 0.01f )

@@ -24,9 +24,10 @@ public class Issue12PlaySceneTests
         return Object.FindObjectOfType<PSceneManager>().PaintMeshGrp.Single(m => m.name == model + "PaintMesh").renderer.material.mainTexture;
     }
 
-    static string At(string name)
+    // on screen: the object's origin, or a point beside it in its own space
+    static string At(string name, float dx = 0, float dz = 0)
     {
-        Vector3 s = Camera.main.WorldToScreenPoint(GameObject.Find(name).transform.position);
+        Vector3 s = Camera.main.WorldToScreenPoint(GameObject.Find(name).transform.TransformPoint(new Vector3(dx, 0, dz)));
         return string.Format(CultureInfo.InvariantCulture, "{0} {1}", s.x, s.y);
     }
 
@@ -168,6 +169,22 @@ public class Issue12PlaySceneTests
             p.Do("wait 10");
             Assert.Equal(0, AnInt("dolphin"));
             Assert.True(Vector3.Distance(walker.localPosition, new Vector3(-4, 0, -2.133f)) < 0.05f);
+        }
+    }
+
+    [Fact]
+    public void WalkEndsOnTheTappedPointAlsoFromThatPointOrRunningFast()
+    {
+        using (var p = Dolphin().Do("send dolphin_AN PropsHide"))
+        {
+            Transform walker = GameObject.Find("ProtagonistMR").transform;
+            p.Do("tap " + At("FloorPoint8", 0.095f, 0.1f), "wait 1"); // the point it stands on, beside the body
+            Assert.Equal(0, AnInt("dolphin"));
+            Assert.Equal(Vector3.zero, walker.localPosition);
+            Play.Find("dolphin").GetComponent<CharController>().AnSpeed = 3; // a faster runner
+            p.Do("tap " + At("FloorPoint15"), "wait 5");
+            Assert.Equal(0, AnInt("dolphin"));
+            Assert.True(Vector3.Distance(walker.localPosition, new Vector3(4, 0, 2.133f)) < 0.05f);
         }
     }
 
