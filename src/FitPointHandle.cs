@@ -234,9 +234,9 @@ public class FitPointHandle : MonoBehaviour {
 		ARCF_VTx = ARCFloorPos.x;
 		ARCF_VTz = ARCFloorPos.z;
 		// Height over distance is the sine of the view angle; 0.85 maps to 0 and 1.0 (straight
-		// down) maps to 1, e.g. 0.925 gives 0.5. It is not clamped, so below 0.85 the corners move
-		// past DPos or BPos, and a camera at the origin divides by zero.
-		DistRate = (DistARCF_ARC / DistARC_IT - 0.85f) / 0.15f;
+		// down) maps to 1, e.g. 0.925 gives 0.5. It is clamped, so below 0.85 the corners stay at
+		// DPos or BPos; a camera at the origin divides by zero.
+		DistRate = Mathf.Clamp01((DistARCF_ARC / DistARC_IT - 0.85f) / 0.15f);
 
 		// Only the two corners on the far side from the camera are blended toward the VZP
 		// defaults; the near pair stays fixed.

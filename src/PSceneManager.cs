@@ -474,8 +474,8 @@ public class PSceneManager : MonoBehaviour {
                 // finger's delta; the change is the pinch amount.
                 Vector2 vect0 = touch1.position - touch1.deltaPosition - (touch2.position - touch2.deltaPosition);
                 d2 += (vect1.magnitude - vect0.magnitude) * 0.002f;
-                // The clamp keeps the scale 1+2.5·df in 1+2.5·(-0.9)=-1.25 .. 1+2.5·3=8.5.
-                float df = Mathf.Clamp(d2, -0.9f, 3f);
+                // The clamp keeps the scale 1+2.5·df in 1+2.5·(-0.3)=0.25 .. 1+2.5·3=8.5.
+                float df = Mathf.Clamp(d2, -0.3f, 3f);
 
                 RotaScaleObj.transform.localPosition = new Vector3(0.25f*(x21+x22), 0.25f*(y21+y22) , 135);
                 RotaScaleObj.transform.localScale = new Vector3(1 + 2.5f * df, 1 + 2.5f * df, 1 + 2.5f * df);

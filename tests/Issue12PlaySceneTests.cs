@@ -82,6 +82,21 @@ public class Issue12PlaySceneTests
         }
     }
 
+    [Fact]
+    public void CaptureCornersStayAtTheWideLayoutWhenTheViewIsShallower()
+    {
+        using (var p = new Play("tuse").Do("load tuse_PScene_SW"))
+        {
+            Transform cam = Camera.main.transform, corner = Play.Find("TrackPoint1").transform;
+            cam.position = new Vector3(0, 1, 1.2f); // height over distance 0.64, below 0.85
+            p.Do("wait 0.1");
+            Vector3 shallow = corner.localPosition;
+            cam.position = new Vector3(0, 1, 3);
+            p.Do("wait 0.1");
+            Assert.Equal(shallow, corner.localPosition);
+        }
+    }
+
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
@@ -148,6 +163,8 @@ public class Issue12PlaySceneTests
             Assert.Equal(new Vector3(25, 25, 135), view.localPosition);
             p.Do("pinch 960 540 100 300");
             Assert.True(view.localScale.x > 1.5f);
+            p.Do("pinch 960 540 600 20");
+            Assert.True(view.localScale.x > 0f);
         }
     }
 
