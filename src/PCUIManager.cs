@@ -432,6 +432,7 @@ public class PCUIManager : MonoBehaviour
     /// </summary>
     void BabyMenuConfirm()   //下方菜单的确认按钮操作
     {
+        isBabyMenuUp = false;
         isBabyMenuDown = true;
         switch (BabyMenuObj.name)
         {
@@ -615,6 +616,7 @@ public class PCUIManager : MonoBehaviour
 
              case "btnBICancel":        //宝宝信息菜单点击取消
                  {
+                     isBabyMenuUp = false;
                      isBabyMenuDown = true;
                  }
                  break;

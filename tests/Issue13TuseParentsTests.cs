@@ -103,6 +103,8 @@ public class Issue13TuseParentsTests
             p.Do("click btnBabyName", "wait 0.5", "type InputName Jerry", "click btnBICancel", "wait 0.5");
             Assert.Equal("Tom", Label("NameText"));
             Assert.Equal("Tom", PlayerPrefs.GetString("Name"));
+            p.Do("click btnBabyName", "click btnBICancel", "wait 0.5"); // cancelled while still rising
+            Assert.False(Active("BabyMenuPanel"));
 
             DateTime today = DateTime.Now;
             int y = today.Year - 2, d = Math.Min(today.Day, DateTime.DaysInMonth(y, today.Month));
