@@ -103,7 +103,7 @@ public class HelpUIManager : MonoBehaviour
             }
         }
 
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             MainAppManager.GetInstanse().LoadSceneAssetBundle("tuse_MainMenuScene_v002");//退回到主界面
         }

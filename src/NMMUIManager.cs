@@ -207,7 +207,7 @@ public class NMMUIManager : MonoBehaviour {
 			
 		}
 
-		if (Input.GetKey(KeyCode.Escape))
+		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			QuitPanelState(true);
 

@@ -145,7 +145,7 @@ public class NRWUIManager : MonoBehaviour
         {
             BTFXPlay(BtnNum);
         }
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             MainAppManager.GetInstanse().LoadSceneAssetBundle("tuse_MainMenuScene_v002");
         }

@@ -337,8 +337,8 @@ public class PCUIManager : MonoBehaviour
             }
         }
 
-       // GetKey is true every held frame, so holding Escape requests the scene load repeatedly.
-       if(Input.GetKey(KeyCode.Escape))
+       // GetKeyDown is true on the press frame only, so holding Escape requests the load once.
+       if(Input.GetKeyDown(KeyCode.Escape))
 	   {
 		   MainAppManager.GetInstanse().LoadSceneAssetBundle("tuse_MainMenuScene_v002");
 

@@ -271,7 +271,7 @@ public class PSUIManager : MonoBehaviour
 	// Update is called once per frame
 	void Update () {
 		//通过ESC键退出图书播放界面
-		if(Input.GetKey(KeyCode.Escape))
+		if(Input.GetKeyDown(KeyCode.Escape))
 		{
 			// Escape first leaves the share screen and restores the play panels; only outside
 			// sharing does it leave the book.
@@ -359,8 +359,16 @@ public class PSUIManager : MonoBehaviour
 		tex.Apply();
 		byte[] bytes = tex.EncodeToJPG();
 		
-		// The album copy is written before the share file, and both get the same JPG bytes.
-		SaveToPhotoLibrary(bytes);
+		// The album copy is written before the share file, and both get the same JPG bytes; where
+		// the album cannot be written (no device gallery), the share still goes on.
+		try
+		{
+			SaveToPhotoLibrary(bytes);
+		}
+		catch(Exception e)
+		{
+			Debug.LogWarning("Photo not saved to the album: " + e.Message);
+		}
 		
 		Destroy(tex);
 		//First, save the captured image into the phone's memory.

@@ -88,10 +88,12 @@ namespace UnityEngine
 
         // --- input feeding ---
 
-        public static void Key(KeyCode key)
+        // a press held for that many frames, as a finger holds a key for a moment
+        public static void Key(KeyCode key, int frames = 1)
         {
             Input.KeyEvent(key, true);
             Step();
+            for (int f = 1; f < frames; f++) { Input.ClearEdges(); Step(); }
             Input.KeyEvent(key, false);
             Step();
             Input.ClearEdges();

@@ -200,6 +200,17 @@ public class Issue11TuseMenuTests
         }
     }
 
+    [Fact]
+    public void BackHeldForSomeFramesLeavesHelpWithoutOpeningTheQuitPanel()
+    {
+        using (var p = new Play("tuse").Do("click btnHelp"))
+        {
+            Engine.Key(KeyCode.Escape, 4);
+            Assert.Equal("tuse_MainMenuScene_v002", Engine.CurrentScene);
+            Assert.Null(Play.Find("QuitAppPanel"));
+        }
+    }
+
     [Theory]
     [InlineData("btnPC", "tuse_ParentsCenter_v001")]
     [InlineData("btnRW", "tuse_RewardWall_v002")]

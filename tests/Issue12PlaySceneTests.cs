@@ -260,6 +260,42 @@ public class Issue12PlaySceneTests
         }
     }
 
+    [Fact]
+    public void BackHeldOnTheShareScreenLeavesOnlyTheShareScreen()
+    {
+        string[] before = Play.Gallery();
+        using (var p = Dolphin().Do("click btnTakePhoto", "wait 0.5"))
+        {
+            foreach (string f in Play.Gallery().Except(before)) File.Delete(f);
+            Engine.Key(KeyCode.Escape, 4);
+            Assert.Equal("tuse_PScene_SW", Engine.CurrentScene);
+            Assert.True(Shown("UIPanelPlay"));
+            Assert.False(Shown("UIPanelShare"));
+        }
+    }
+
+    [Fact]
+    public void PhotoIsSharedEvenWhereTheGalleryFolderCannotBeWritten()
+    {
+        const string gallery = "/mnt/sdcard/DCIM/Camera", kept = gallery + ".kept";
+        if (Directory.Exists(gallery)) Directory.Move(gallery, kept);
+        Directory.CreateDirectory("/mnt/sdcard/DCIM");
+        File.WriteAllText(gallery, ""); // a file where the folder should be
+        try
+        {
+            using (var p = Dolphin().Do("click btnTakePhoto", "wait 0.5"))
+            {
+                Assert.True(File.Exists(Fancy.Screenshot.screenshotFilePath));
+                Assert.True(Shown("UIPanelShare"));
+            }
+        }
+        finally
+        {
+            File.Delete(gallery);
+            if (Directory.Exists(kept)) Directory.Move(kept, gallery);
+        }
+    }
+
     [Theory]
     [InlineData("click btnBack1", false)]
     [InlineData("click btnBack2", true)]
