@@ -18,7 +18,6 @@ public class ProtagonistMoveManager : MonoBehaviour {
     private Dictionary<string, string> PNameDic = new Dictionary<string, string>();
 
     private float PMRRy;
-    private Vector3 PMR_curPos;
     private Vector3 PMR_aimPos;
     private float FloorPointGrpScaleRate;
     private Transform eSelectionTransform;
@@ -219,7 +218,6 @@ public class ProtagonistMoveManager : MonoBehaviour {
         PMRRy = objcut.transform.localRotation.eulerAngles.y+90;
         // Floor points are scaled by 10 into the model's local space and y is kept at 0.
         PMR_aimPos = new Vector3(FloorPointGrpScaleRate*eSelectionLocalPosition.x, 0, FloorPointGrpScaleRate*eSelectionLocalPosition.z);
-        PMR_curPos = ProtagonistMRObj.transform.localPosition;
         ProtagonistMRObj.transform.localRotation = Quaternion.Euler(new Vector3(0,PMRRy,0));
         
         
