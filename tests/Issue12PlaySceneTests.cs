@@ -277,9 +277,9 @@ public class Issue12PlaySceneTests
     [Fact]
     public void PhotoIsSharedEvenWhereTheGalleryFolderCannotBeWritten()
     {
-        const string gallery = "/mnt/sdcard/DCIM/Camera", kept = gallery + ".kept";
+        const string gallery = Play.GalleryDir, kept = gallery + ".kept";
         if (Directory.Exists(gallery)) Directory.Move(gallery, kept);
-        Directory.CreateDirectory("/mnt/sdcard/DCIM");
+        Directory.CreateDirectory(Path.GetDirectoryName(gallery));
         File.WriteAllText(gallery, ""); // a file where the folder should be
         try
         {

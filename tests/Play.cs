@@ -39,11 +39,13 @@ public sealed class Play : IDisposable
 
     public static GameObject Find(string name) { return GameObject.Find(name); }
 
-    // the files in the device's gallery folder; none where the game has never saved a photo
+    // the device's gallery folder, where the game copies its photos
+    public const string GalleryDir = "/mnt/sdcard/DCIM/Camera";
+
+    // the files in the gallery folder; none where the game has never saved a photo
     public static string[] Gallery()
     {
-        const string dir = "/mnt/sdcard/DCIM/Camera";
-        return Directory.Exists(dir) ? Directory.GetFiles(dir) : new string[0];
+        return Directory.Exists(GalleryDir) ? Directory.GetFiles(GalleryDir) : new string[0];
     }
 
     // the texts shown now (Text and BText), as the host's `texts` command lists them
