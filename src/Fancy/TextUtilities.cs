@@ -15,10 +15,10 @@ namespace Fancy {
 			float selfWidth = selfTransform.rect.width;
 			int fontSize = txt.fontSize;
 	
-			// Characters per line are estimated as width / fontSize. Width must be at least
-			// fontSize, or number is 0 and the next line divides by it. Example: width 300, size
-			// 30, 25 characters gives 3 lines, height (35*3)+18 = 123.
-			int number = (int)selfWidth / fontSize;
+			// Characters per line are estimated as width / fontSize, at least one (a width below
+			// fontSize, e.g. 0 before layout, still holds one). Example: width 300, size 30, 25
+			// characters gives 3 lines, height (35*3)+18 = 123.
+			int number = Mathf.Max(1, (int)selfWidth / fontSize);
 			
 			int height = txt.text.Length / number + 1;
 
