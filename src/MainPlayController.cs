@@ -92,7 +92,9 @@ public class MainPlayController : MonoBehaviour {
 
 	void OnDestroy () {
 		MusicPlayer.GetInstanc ().PlayMenuMusic ();
-		__instance = null;
+		if (__instance == this) {
+			__instance = null;
+		}
 	}
 
 	/// <summary>
