@@ -90,6 +90,6 @@ public class MusicPlayer : MonoBehaviour
 	
 	public void DestorySelf()
 	{
-		Destroy(instance.gameObject);
+		Destroy(gameObject);
 	}
 }
