@@ -87,20 +87,21 @@ public class OffCardModelController : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// _offCardModel must already be set. Start pose: 0.3 down, 1.5 ahead, pitch -15 and yaw 45.
+	/// _offCardModel must already be set. Start pose: 0.3 down, 1.5 ahead, pitch -15 and yaw 45;
+	/// in flipped mode, as SetUsingDefaultCamera leaves it: 0.5 higher, pitch 15 and roll 180.
 	/// </summary>
 	void ResetTransform()
 	{
 		Transform trans;
 		
 		trans = translationRoot;
-		trans.localPosition = new Vector3(0, -0.3f, _defaultZ);
+		trans.localPosition = new Vector3(0, _verticalRotationFlipped ? -0.3f + kFlippedOffsetY : -0.3f, _defaultZ);
 		trans.localRotation = Quaternion.identity;
 		trans.localScale = Vector3.one;
 		
 		trans = verticalRotationRoot;
 		trans.localPosition = Vector3.zero;
-		trans.localEulerAngles = new Vector3(-15, 0, 0);
+		trans.localEulerAngles = _verticalRotationFlipped ? new Vector3(15, 0, 180) : new Vector3(-15, 0, 0);
 		trans.localScale = Vector3.one;
 		
 		_offCardModel.localEulerAngles = new Vector3(0, 45, 0);

@@ -146,6 +146,24 @@ public class Issue7PhotoTests
         }
     }
 
+    [Fact]
+    public void ModelShownWhileTheFrontCameraIsOnTakesTheFlippedPoseAndKeepsItsPlaceBack()
+    {
+        // the activation page from photo mode leaves the front camera on; a card lost then shows its model
+        using (var p = PhotoMode().Do("click BtnSwitchCamera", "track lion", "key Escape", "lose lion", "lose tiger", "track tiger", "lose tiger"))
+        {
+            Assert.Equal(CameraDevice.CameraDirection.CAMERA_FRONT, CameraDevice.Instance.GetCameraDirection());
+            Transform pitch = Play.Find("tiger(Clone)").transform.parent;
+            Assert.Equal(15f, pitch.localEulerAngles.x, 3);
+            Assert.Equal(180f, pitch.localEulerAngles.z, 3);
+            Assert.Equal(0.2f, pitch.parent.localPosition.y, 3);
+            p.Do("click BtnPhoto", "click BtnBack");
+            Assert.Equal(345f, pitch.localEulerAngles.x, 3);
+            Assert.Equal(0f, pitch.localEulerAngles.z, 3);
+            Assert.Equal(-0.3f, pitch.parent.localPosition.y, 3);
+        }
+    }
+
     [Theory]
     [InlineData(State.Play, State.PhotoPreview)]
     [InlineData(State.TakePhoto, State.Init)]
