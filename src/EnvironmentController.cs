@@ -223,7 +223,9 @@ public class EnvironmentController : MonoBehaviour {
 
 	private void UpdateCurrentScenryParentIfNeeded(Transform target)
 	{
-		if(lastTargetParent != target)
+		// A cached scenery may still sit on an earlier target than the last one, so its own parent
+		// is compared too.
+		if(lastTargetParent != target || loadedSceneries[(int)currScenery].transform.parent != target)
 		{
 			lastTargetParent = target;
 			if(lastTargetParent){
