@@ -34,7 +34,8 @@ public class CheckTheCard : MonoBehaviour {
 			}
 
 		// TheCreatModel must name a prefab in a Resources folder.
-		cloneObject = Instantiate(Resources.Load(TheCreatModel))as GameObject;//抓取同名预制体并复制
+		Object prefab = Resources.Load(TheCreatModel);
+		cloneObject = prefab != null ? Instantiate(prefab)as GameObject : null;//抓取同名预制体并复制
 		if(cloneObject != null){
 			cloneObject.transform.parent = gameObject.transform;//给予其父对象
 			cloneObject.transform.localPosition = Vector3.zero;//设定在父对象内的位置

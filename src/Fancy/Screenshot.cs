@@ -64,6 +64,8 @@ namespace Fancy
 			if (spriteCallback != null) {
 				Sprite sprite = Sprite.Create(screenshot, new Rect(0.0f, 0.0f, screenshot.width, screenshot.height), new Vector2(0.5f, 0.5f));
 				spriteCallback(sprite);
+			} else {
+				Destroy(screenshot);
 			}
 			
 			if(!Application.isEditor)
