@@ -384,7 +384,8 @@ public class PSUIManager : MonoBehaviour
 		WWW www = new WWW("file://" + Fancy.Screenshot.screenshotFilePath);
 		yield return www;
 		//第三，把图片取出来，放到界面上显示
-		Sprite sp = Sprite.Create(www.texture,new Rect(0,0,www.texture.width,www.texture.height),Vector2.zero);
+		Texture2D tex = www.texture;
+		Sprite sp = Sprite.Create(tex,new Rect(0,0,tex.width,tex.height),Vector2.zero);
 		UIPhotoImage.GetComponent<Image>().sprite = sp;
 
 		//第四，显示分享界面，隐藏拍照界面
@@ -394,6 +395,7 @@ public class PSUIManager : MonoBehaviour
 		if(www.error == null)
 		{
 		}
+		www.Dispose();
 	}
 	
 	void SharePhotoToWechat()
@@ -522,6 +524,7 @@ public class PSUIManager : MonoBehaviour
 
 	public void ReadDCNStop()
 	{
+		CancelInvoke();
 		if(TrackName != "None")
 		{
 			StopSounds();

@@ -199,6 +199,8 @@ namespace UnityEngine
 
         public string error { get { return m_Error; } }
 
+        public void Dispose() { m_Bytes = null; }
+
         // A new texture on every read, like Unity; data that is not an image gives an 8x8 one.
         public Texture2D texture
         {
