@@ -214,8 +214,8 @@ public class ProtagonistMoveManager : MonoBehaviour {
         objcut.transform.localScale = Vector3.one;
         objcut.transform.LookAt(eSelectionTransform);
         // The copy of rotaObj only works out the heading; +90 matches the model's forward axis.
-        // The copy is never destroyed, so each tap leaves one more object.
         PMRRy = objcut.transform.localRotation.eulerAngles.y+90;
+        Destroy(objcut);
         // Floor points are scaled by 10 into the model's local space and y is kept at 0.
         PMR_aimPos = new Vector3(FloorPointGrpScaleRate*eSelectionLocalPosition.x, 0, FloorPointGrpScaleRate*eSelectionLocalPosition.z);
         ProtagonistMRObj.transform.localRotation = Quaternion.Euler(new Vector3(0,PMRRy,0));
@@ -238,8 +238,9 @@ public class ProtagonistMoveManager : MonoBehaviour {
   
     public void CancelInvokeToMove()
     {
+        // A walk still pending is cancelled here; the flag stops one that a later finger-down starts.
+        isClickBtn = !IsInvoking("ReSetMoveMessage");
         CancelInvoke();
-        isClickBtn = true;
     }
     private void OnFingerUp( FingerUpEvent e)
     {

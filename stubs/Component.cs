@@ -215,6 +215,11 @@ namespace UnityEngine
         {
             Engine.invokes.RemoveAll(e => ReferenceEquals(e.target, this));
         }
+
+        public bool IsInvoking(string methodName)
+        {
+            return Engine.invokes.Exists(e => ReferenceEquals(e.target, this) && e.method == methodName);
+        }
     }
 
     public class YieldInstruction { }
