@@ -40,7 +40,7 @@ public class LSStarFXController : MonoBehaviour
     {
         FXiiCreateSpeed = 0;
 
-        rotCur = new Vector3(0, 0, Time.deltaTime*500);
+        rotCur = new Vector3(0, 0, 500);
 	}
 
     // Update is called once per frame
@@ -108,9 +108,8 @@ public class LSStarFXController : MonoBehaviour
         }
 
         Vector3 rotView=this.gameObject.transform.localRotation.eulerAngles;
-        // Subtracting a fixed angle each frame spins the star at a rate set by the first frame's
-        // deltaTime, not by real time.
-        this.gameObject.transform.localRotation = Quaternion.Euler(rotView-rotCur);//旋轉
+        // The star spins 500 degrees per second.
+        this.gameObject.transform.localRotation = Quaternion.Euler(rotView-rotCur*Time.deltaTime);//旋轉
 
     }
 

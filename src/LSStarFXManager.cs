@@ -70,9 +70,7 @@ public class LSStarFXManager : MonoBehaviour {
         fsN=3;
         }
 
-        // Sets the sprite on the prefab, not the new copy, so the choice shows on the next star
-        // spawned.
-        LSStarFX.GetComponent<Image>().sprite=StarSprite[fsN];
+        LSstar.GetComponent<Image>().sprite=StarSprite[fsN];
 
         LSstar.transform.parent = DelegateObj.transform;
         // Starts at x -1000, the same left edge LSFXSetStart uses.

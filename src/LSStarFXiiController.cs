@@ -24,7 +24,7 @@ public class LSStarFXiiController : MonoBehaviour
     {
         cola = 1f;
 
-        rotCur = new Vector3(0, 0, Time.deltaTime*500);
+        rotCur = new Vector3(0, 0, 500);
 	}
 
     // Update is called once per frame
@@ -53,7 +53,7 @@ public class LSStarFXiiController : MonoBehaviour
         this.Die();
         }
         Vector3 rotView=this.gameObject.transform.localRotation.eulerAngles;
-        this.gameObject.transform.localRotation = Quaternion.Euler(rotView-rotCur);//旋轉
+        this.gameObject.transform.localRotation = Quaternion.Euler(rotView-rotCur*Time.deltaTime);//旋轉
 
 
     }
