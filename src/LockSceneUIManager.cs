@@ -9,12 +9,12 @@ public class LockSceneUIManager : MonoBehaviour
     
 
     // Class 01: UI_Manager GameObject Singleton 實例建構
-    private static PCUIManager instance;
-    public static PCUIManager GetInstance()
+    private static LockSceneUIManager instance;
+    public static LockSceneUIManager GetInstance()
     {
         if (!instance)
         {
-            instance = (PCUIManager)FindObjectOfType(typeof(PCUIManager));
+            instance = (LockSceneUIManager)FindObjectOfType(typeof(LockSceneUIManager));
         }
         return instance;
     }
