@@ -81,9 +81,9 @@ public class TexOffsetController : MonoBehaviour {
 
 			myTime += Time.deltaTime;
 
-			// With _framePerSecond 8, the column advances 7 times per second, e.g. after 0.5 s the
-			// index is floor(3.5) = 3.
-			_colIndex = Mathf.Floor(myTime * (_framePerSecond - 1));
+			// With _framePerSecond 8, the column advances 8 times per second, e.g. after 0.5 s the
+			// index is floor(4) = 4.
+			_colIndex = Mathf.Floor(myTime * _framePerSecond);
 
 			_colIndex = _colIndex % _columnCount;
 
