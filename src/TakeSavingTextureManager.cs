@@ -76,6 +76,11 @@ public class TakeSavingTextureManager : MonoBehaviour {
 		string filename = Application.persistentDataPath + "/" + PicName + ".png";
 		
 		File.WriteAllBytes(filename, bytes);
+
+		if(testObj == null) {
+
+			Destroy(screenShot);
+		}
 		
 	}
 }

@@ -107,6 +107,7 @@ public class TakeTextureManager : MonoBehaviour
     	screenShot.Apply();
 		AndroidCamera.targetTexture = null;
 		RenderTexture.active = null;
+		Destroy(rt);
 		
 		PSceneManager.GetInstance().SetProtagonistObjTex(screenShot);
 		
