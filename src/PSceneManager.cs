@@ -66,8 +66,7 @@ public class PSceneManager : MonoBehaviour {
         if ( RotaScaleObj != null )
         {
             RotaScaleObj.transform.localScale = Vector3.one;
-            Quaternion angle = Quaternion.Euler(0, -45, 0);
-            RotaScaleObj.transform.localRotation = angle;
+            RotaScaleObj.transform.localRotation = Quaternion.Euler(0, -45, 0);
         }        
       
         x1 = 0; y1 = 0;
@@ -451,8 +450,7 @@ public class PSceneManager : MonoBehaviour {
 
                 if ( x >= -160 && x <= 50 && y >= -60 && y <= 60)
                 {
-                    Quaternion angle = Quaternion.Euler(v3);
-                    RotaScaleObj.transform.localRotation = angle;
+                    RotaScaleObj.transform.localRotation = Quaternion.Euler(v3);
                 }             
             }
             else if (Input.touchCount == 2)
