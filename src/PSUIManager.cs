@@ -412,8 +412,7 @@ public class PSUIManager : MonoBehaviour
 	{
 		//保存图片到手机相册
 		string filename = "Screenshot" + DateTime.Now.ToString ("yyyyMMddHHmmss") + ".jpg";
-		string fileLocalPath=null;
-		fileLocalPath = "/mnt/sdcard/DCIM/Camera";
+		string fileLocalPath = "/mnt/sdcard/DCIM/Camera";
 		if(!Directory.Exists(fileLocalPath))
 			Directory.CreateDirectory( fileLocalPath );
 		fileLocalPath  = Path.Combine( fileLocalPath , filename);
