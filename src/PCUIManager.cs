@@ -55,15 +55,15 @@ public class PCUIManager : MonoBehaviour
     private string deafultSet = "未设置";
     /// <summary>
     /// Bottom menu rests at y -350 when shown and y -1200 when hidden; Update compares against
-    /// these same literals.
+    /// their y.
     /// </summary>
-    private Vector3 vsy = new Vector3(0, -350, 0);
-    private Vector3 vhy = new Vector3(0, -1200, 0);
+    private Vector3 menuShownPos = new Vector3(0, -350, 0);
+    private Vector3 menuHiddenPos = new Vector3(0, -1200, 0);
     /// <summary>
     /// Pages wait off-screen at x 2000 and slide left to 0; an outgoing page slides on to -2000 and
     /// is then parked back at x 2000.
     /// </summary>
-    private Vector3 vx = new Vector3(2000, 0, 0);
+    private Vector3 pageOffScreenPos = new Vector3(2000, 0, 0);
     private string phoneNum = "4000-0000-00";
 
 
@@ -123,17 +123,17 @@ public class PCUIManager : MonoBehaviour
          UIGrp[0].transform.localPosition = Vector3.zero;
          for (int i = 1; i < UIGrp.Length; i++)
          {
-             UIGrp[i].transform.localPosition = vx;
+             UIGrp[i].transform.localPosition = pageOffScreenPos;
          }
          
          for (int i = 0; i < UIBabyMenuGrp.Length; i++)
          {
-             UIBabyMenuGrp[i].transform.localPosition = vhy;
+             UIBabyMenuGrp[i].transform.localPosition = menuHiddenPos;
          }
 
          for (int i = 0; i < UIConfirmGrp.Length; i++)
          {
-             UIConfirmGrp[i].transform.localPosition = vhy;
+             UIConfirmGrp[i].transform.localPosition = menuHiddenPos;
          }
       
          ShowMessageText.GetComponent<Text>().text = string.Empty;
@@ -259,7 +259,7 @@ public class PCUIManager : MonoBehaviour
                     // x is within 133 of -2000 the page is parked.
                     if (temp + 2000.0f <= Time.deltaTime * moveSpeed)
                     {
-                        OldImageObj.transform.localPosition = vx;
+                        OldImageObj.transform.localPosition = pageOffScreenPos;
                         isOIMove = false;
                     }
                     else
@@ -270,7 +270,7 @@ public class PCUIManager : MonoBehaviour
                 else if (OldImageObj.transform.localPosition.x <= -2000.0f)
                 {
                     isOIMove = false;
-                    OldImageObj.transform.localPosition = vx;
+                    OldImageObj.transform.localPosition = pageOffScreenPos;
                 }
             }
             if (isCIMove)       //当前界面
@@ -307,21 +307,21 @@ public class PCUIManager : MonoBehaviour
         // units between -1200 and -350.
         if (isBabyMenuUp)
         {
-            if (UIBabyMenuGrp[0].transform.localPosition.y < -350.0f)
+            if (UIBabyMenuGrp[0].transform.localPosition.y < menuShownPos.y)
             {
                 float temp = UIBabyMenuGrp[0].transform.localPosition.y;
                 UIBabyMenuGrp[0].transform.localPosition = new Vector3(0.0f, temp + Time.deltaTime * moveSpeed * 0.5f, 0.0f);
             }
             else
             {
-                UIBabyMenuGrp[0].transform.localPosition = vsy;
+                UIBabyMenuGrp[0].transform.localPosition = menuShownPos;
                 isBabyMenuUp = false;
             }
         }
          /*隐藏*/
         if (isBabyMenuDown)
         {
-            if (UIBabyMenuGrp[0].transform.localPosition.y > -1200.0f)
+            if (UIBabyMenuGrp[0].transform.localPosition.y > menuHiddenPos.y)
             {
                 float temp = UIBabyMenuGrp[0].transform.localPosition.y;
                 UIBabyMenuGrp[0].transform.localPosition = new Vector3(0.0f, temp - Time.deltaTime * moveSpeed * 0.5f, 0.0f);
@@ -331,7 +331,7 @@ public class PCUIManager : MonoBehaviour
                 // The overlay panel is hidden only once the menu is fully down, and the chosen
                 // sub-menu is parked with it.
                 UIPanelHide(2);
-                UIBabyMenuGrp[0].transform.localPosition = vhy;
+                UIBabyMenuGrp[0].transform.localPosition = menuHiddenPos;
                 BabyMenuObj.transform.localPosition = UIBabyMenuGrp[0].transform.localPosition;
                 isBabyMenuDown = false;
             }
@@ -462,7 +462,7 @@ public class PCUIManager : MonoBehaviour
     void CallConfirm(string st)    //打电话确认框div
     {
         UIPanelHide(3);
-        UIConfirmGrp[0].transform.localPosition = vhy;
+        UIConfirmGrp[0].transform.localPosition = menuHiddenPos;
         if (st == "YES")
         {
             Application.OpenURL("tel://" + phoneNum);
