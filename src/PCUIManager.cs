@@ -85,9 +85,6 @@ public class PCUIManager : MonoBehaviour
 
  
 
-    static  Dictionary<string, int> db = null;
-    static Dictionary<string, int> dc = null;
-
     void Awake()
     {
         UIInitialize();
@@ -396,14 +393,13 @@ public class PCUIManager : MonoBehaviour
         babyName = babyName.Replace("\n", string.Empty);
         babyName = babyName.Replace("\t", string.Empty);
         babyName = babyName.Replace(" ", string.Empty);
-        string text = babyName;
-        if (text == string.Empty)
+        if (babyName == string.Empty)
         {
-            text = deafultSet;
+            babyName = deafultSet;
         }
 
-        UITextObjGrp[0].GetComponent<Text>().text = text;
-        PlayerPrefs.SetString("Name", text);
+        UITextObjGrp[0].GetComponent<Text>().text = babyName;
+        PlayerPrefs.SetString("Name", babyName);
     }
     void saveBabyBirthday()      //修改生日div
     {
@@ -420,9 +416,6 @@ public class PCUIManager : MonoBehaviour
     }
     void saveBabyGender()     //修改性别div
     {
-        string babyGender = this.babyGender;
-
-
         UITextObjGrp[2].GetComponent<Text>().text = babyGender;
         PlayerPrefs.SetString("Gender", babyGender);
     }
@@ -485,11 +478,11 @@ public class PCUIManager : MonoBehaviour
         // with the same culture.
         string tempRest = System.DateTime.Now.ToString();
 
-        int _tim = 900 * tim;       //900为15分种的秒数
+        int restSeconds = 900 * tim;       //900为15分种的秒数
 
-        if (_tim != 0)
+        if (restSeconds != 0)
         {
-            ResetTimeText.GetComponent<Text>().text = "每隔" + (_tim / 60.0f) + "分钟休息一次";
+            ResetTimeText.GetComponent<Text>().text = "每隔" + (restSeconds / 60.0f) + "分钟休息一次";
         }
         else
         {
@@ -497,7 +490,7 @@ public class PCUIManager : MonoBehaviour
         }
 
         PlayerPrefs.SetString("DateTime", tempRest);
-        PlayerPrefs.SetInt("DateTimeAdd", _tim);   
+        PlayerPrefs.SetInt("DateTimeAdd", restSeconds);   
 
     }
 
