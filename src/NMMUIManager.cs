@@ -324,27 +324,25 @@ public class NMMUIManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// index is the book chosen in BookStore. Its content scene opens only when nn equals the
-	/// centred slot plus one, so tapping a book that is not in the centre only plays the sound.
+	/// index is the book chosen in BookStore. Its content scene opens only when slot equals the
+	/// centred index plus one, so tapping a book that is not in the centre only plays the sound.
 	/// </summary>
-	void InsideBook(int index, int nn){
+	void InsideBook(int index, int slot){
 		
 		SoundManager.GetInstance().Play("choose");
 		BookStore.Instance.currentBookIndex = index;
-		int cx = CycleNum;
+		int centreIndex = CycleNum;
 
-		if(cx<0){
+		if(centreIndex<0){
 			
-			cx+=bookMaxNum;
+			centreIndex+=bookMaxNum;
 		}
-		if ( nn==(cx+1))
+		if ( slot==(centreIndex+1))
 		{
 			MainAppManager.GetInstanse().LoadSceneAssetBundle("tuse_BookContent");
 		}
 
 	}
-
-	private static Dictionary <string, int> cx;
 
 	public void LGSelectionFrame(bool isShow){
 
