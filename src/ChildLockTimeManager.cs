@@ -29,8 +29,6 @@ public class ChildLockTimeManager : MonoBehaviour {
 
             double dValueLast = dValueTime - dateTimeAdd; 
 
-            string lastStr=dValueLast.ToString();
-
             if (dValueLast > 0)
             {
 
