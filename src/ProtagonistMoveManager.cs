@@ -186,12 +186,12 @@ public class ProtagonistMoveManager : MonoBehaviour {
         {
             // A tap on a body mesh plays animation 1; a tap on anything else is taken as a place
             // to walk to.
-            bool p = PNameDic.ContainsValue(e.Selection.name);
-            if ( p  && !isAnStartPlay && !isAn1Play && !isPSShare && !isPMRMove)
+            bool isBody = PNameDic.ContainsValue(e.Selection.name);
+            if ( isBody  && !isAnStartPlay && !isAn1Play && !isPSShare && !isPMRMove)
             {
                 PSceneManager.GetInstance().ProtagonistAnChange(1);
             }
-            else if ( !p && !isAnStartPlay && !isAn1Play && isTrackingCard)
+            else if ( !isBody && !isAnStartPlay && !isAn1Play && isTrackingCard)
             {
                 eSelectionLocalPosition = e.Selection.transform.localPosition;
                 eSelectionTransform = e.Selection.transform;
@@ -206,16 +206,16 @@ public class ProtagonistMoveManager : MonoBehaviour {
     {
         CharState(2);
         PSceneManager.GetInstance().ProtagonistAnChange(2);
-        GameObject objcut = (GameObject)GameObject.Instantiate(rotaObj);        
-        objcut.SetActive(true);
-        objcut.transform.parent = rotaObj.transform.parent;
-        objcut.transform.localPosition = ProtagonistMRObj.transform.localPosition;
-        objcut.transform.localRotation = Quaternion.Euler(Vector3.zero);
-        objcut.transform.localScale = Vector3.one;
-        objcut.transform.LookAt(eSelectionTransform);
+        GameObject rotaCopy = (GameObject)GameObject.Instantiate(rotaObj);        
+        rotaCopy.SetActive(true);
+        rotaCopy.transform.parent = rotaObj.transform.parent;
+        rotaCopy.transform.localPosition = ProtagonistMRObj.transform.localPosition;
+        rotaCopy.transform.localRotation = Quaternion.Euler(Vector3.zero);
+        rotaCopy.transform.localScale = Vector3.one;
+        rotaCopy.transform.LookAt(eSelectionTransform);
         // The copy of rotaObj only works out the heading; +90 matches the model's forward axis.
-        PMRRy = objcut.transform.localRotation.eulerAngles.y+90;
-        Destroy(objcut);
+        PMRRy = rotaCopy.transform.localRotation.eulerAngles.y+90;
+        Destroy(rotaCopy);
         // Floor points are scaled by 10 into the model's local space and y is kept at 0.
         PMR_aimPos = new Vector3(FloorPointGrpScaleRate*eSelectionLocalPosition.x, 0, FloorPointGrpScaleRate*eSelectionLocalPosition.z);
         ProtagonistMRObj.transform.localRotation = Quaternion.Euler(new Vector3(0,PMRRy,0));
