@@ -9,7 +9,6 @@ public class HelpUIManager : MonoBehaviour
     public GameObject[] UIBtnGrp;
     public Sprite[] signSpriteGrp;//样式数组
 
-    private Vector3 Ssy=new Vector3(1,0,1);
     private bool isStarIPlay;
 
     //userGuide翻转
@@ -82,8 +81,8 @@ public class HelpUIManager : MonoBehaviour
             // stops exactly on a page boundary.
             if (UIGrp[1].transform.localPosition.x > MoveTx)
             {
-                float tempY = UIGrp[1].transform.localPosition.x;
-                UIGrp[1].transform.localPosition = new Vector3(tempY - Time.deltaTime * moveSpeed, 0, 0);
+                float curX = UIGrp[1].transform.localPosition.x;
+                UIGrp[1].transform.localPosition = new Vector3(curX - Time.deltaTime * moveSpeed, 0, 0);
             }
             else
             {
@@ -94,8 +93,8 @@ public class HelpUIManager : MonoBehaviour
         {
             if (UIGrp[1].transform.localPosition.x < MoveTx)
             {
-                float tempY = UIGrp[1].transform.localPosition.x;
-                UIGrp[1].transform.localPosition = new Vector3(tempY + Time.deltaTime * moveSpeed, 0, 0);
+                float curX = UIGrp[1].transform.localPosition.x;
+                UIGrp[1].transform.localPosition = new Vector3(curX + Time.deltaTime * moveSpeed, 0, 0);
             }
             else
             {
