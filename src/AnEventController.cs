@@ -11,22 +11,22 @@ public class AnEventController : MonoBehaviour
     public GameObject PropsGrp;
     public GameObject An1PropsGrp;
     public GameObject FXCopyGrp;
-    bool isTC;
-    bool isFT;
+    bool isTrackCard;
+    bool isFirstAnFinish;
     string ObjName;
     Animator anim;
     string AnInt;
     public GameObject[] AnFX1Grp;
     public int CreateSpeed1=3;
-    int AnFX1PlaySpeed;
+    int AnFX1FrameCount;
     bool isAnFX1Play;
     public GameObject[] AnFX2Grp;
     public int CreateSpeed2=2;
-    int AnFX2PlaySpeed;
+    int AnFX2FrameCount;
     bool isAnFX2Play;
     public GameObject[] AnFX3Grp;
     public int CreateSpeed3 = 2;
-    int AnFX3PlaySpeed;
+    int AnFX3FrameCount;
     bool isAnFX3Play;
     public GameObject[] OnePlayFXGrp;
     public AudioSource[] AudioSourceGrp;
@@ -45,8 +45,7 @@ public class AnEventController : MonoBehaviour
     /// </summary>
     public void AnAudioSourcePlay(int num)//动画播放声音
     {
-        bool IsShareState = PSUIManager.GetInstance().isShareState;
-        if (!IsShareState)
+        if (!PSUIManager.GetInstance().isShareState)
         {
             AudioSourceGrp[num].Play();
         }
@@ -87,11 +86,11 @@ public class AnEventController : MonoBehaviour
     }
     public void CheckIsTrackCard()
     {
-        isTC = PSceneManager.GetInstance().isTrackCard;
-		isFT = ProtagonistMoveManager.GetInstance ().isFirstAnFinish;
+        isTrackCard = PSceneManager.GetInstance().isTrackCard;
+		isFirstAnFinish = ProtagonistMoveManager.GetInstance ().isFirstAnFinish;
         // Forces idle only once the first animation has finished and the card is no longer
         // tracked.
-        if (!isTC && isFT)
+        if (!isTrackCard && isFirstAnFinish)
         {
             anim.Play(ObjName + "Idle");
         }
@@ -105,8 +104,8 @@ public class AnEventController : MonoBehaviour
         {
             // Counts frames while the effect is on. A new batch is spawned every CreateSpeed1
             // frames. CreateSpeed1 must be at least 2, otherwise the remainder is never 1.
-            AnFX1PlaySpeed++;
-            if (AnFX1PlaySpeed % CreateSpeed1 == 1)
+            AnFX1FrameCount++;
+            if (AnFX1FrameCount % CreateSpeed1 == 1)
             {
                for (int i = 0; i < AnFX1Grp.Length;i++ )
                {
@@ -123,8 +122,8 @@ public class AnEventController : MonoBehaviour
         }
         if (isAnFX2Play)
         {
-            AnFX2PlaySpeed++; 
-            if (AnFX2PlaySpeed % CreateSpeed2 == 1)
+            AnFX2FrameCount++; 
+            if (AnFX2FrameCount % CreateSpeed2 == 1)
             {
                 for (int i = 0; i < AnFX2Grp.Length; i++)
                 {
@@ -138,8 +137,8 @@ public class AnEventController : MonoBehaviour
         }
         if (isAnFX3Play)
         {
-            AnFX3PlaySpeed++;
-            if (AnFX3PlaySpeed % CreateSpeed3 == 1)
+            AnFX3FrameCount++;
+            if (AnFX3FrameCount % CreateSpeed3 == 1)
             {
                 for (int i = 0; i < AnFX3Grp.Length; i++)
                 {
