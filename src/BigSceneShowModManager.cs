@@ -11,7 +11,7 @@ public class BigSceneShowModManager : MonoBehaviour
     /// hides them.
     /// </summary>
     private Dictionary<int, int> BigSceneModMessageDic = new Dictionary<int, int>();
-    int sn;
+    int sceneNum;
     public AudioSource[] BigSceneSoundsGrp;
     public GameObject[] BigSceneModGrp;
     private static BigSceneShowModManager instance;
@@ -30,7 +30,7 @@ public class BigSceneShowModManager : MonoBehaviour
     private void Awake()
     {
         // The scene number is read once, in Awake, so PSceneManager must already exist.
-        sn = PSceneManager.GetInstance().sceneNum;
+        sceneNum = PSceneManager.GetInstance().sceneNum;
     }
 
     public void ReGetMessage()
@@ -43,7 +43,7 @@ public class BigSceneShowModManager : MonoBehaviour
         // Cleared first, because Add throws on keys that already exist.
         BigSceneModMessageDic.Clear();
         // Scene numbers other than 1 to 4 leave the map empty, so no objects change.
-        if (sn == 1)
+        if (sceneNum == 1)
         {
             BigSceneModMessageDic.Add(1, PlayerPrefs.GetInt("btnSWPic1"));
             BigSceneModMessageDic.Add(2, PlayerPrefs.GetInt("btnSWPic2"));
@@ -55,7 +55,7 @@ public class BigSceneShowModManager : MonoBehaviour
             BigSceneModMessageDic.Add(8, PlayerPrefs.GetInt("btnSWPic8"));
 
         }
-        else if (sn == 2)
+        else if (sceneNum == 2)
         {
             BigSceneModMessageDic.Add(1, PlayerPrefs.GetInt("btnLAPic1"));
             BigSceneModMessageDic.Add(2, PlayerPrefs.GetInt("btnLAPic2"));
@@ -67,7 +67,7 @@ public class BigSceneShowModManager : MonoBehaviour
             BigSceneModMessageDic.Add(8, PlayerPrefs.GetInt("btnLAPic8"));
 
         }
-        else if (sn == 3)
+        else if (sceneNum == 3)
         {
             BigSceneModMessageDic.Add(1, PlayerPrefs.GetInt("btnACPic1"));
             BigSceneModMessageDic.Add(2, PlayerPrefs.GetInt("btnACPic2"));
@@ -79,7 +79,7 @@ public class BigSceneShowModManager : MonoBehaviour
             BigSceneModMessageDic.Add(8, PlayerPrefs.GetInt("btnACPic8"));
 
         }
-        else if (sn == 4)
+        else if (sceneNum == 4)
         {
             BigSceneModMessageDic.Add(1, PlayerPrefs.GetInt("btnTTPic1"));
             BigSceneModMessageDic.Add(2, PlayerPrefs.GetInt("btnTTPic2"));
