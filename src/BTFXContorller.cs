@@ -13,7 +13,6 @@ public class BTFXContorller : MonoBehaviour
         EndTy = 70;
         Tx = this.gameObject.transform.localPosition.x;
         isFXPlay = true;
-        float randomx = Random.Range(0, 2.0f);
         speed = Random.Range(0.7f, 1.3f);
     }
 

@@ -15,7 +15,6 @@ public class EPFXController : MonoBehaviour
         EndTy = ty + 380;
         Tx = this.gameObject.transform.localPosition.x;
         isFXPlay = true;
-        float randomx = Random.Range(0, 2.0f);
         speed = Random.Range(0.7f, 1.3f);
     }
 
