@@ -38,8 +38,7 @@ public class RndCreateTTManager : MonoBehaviour {
 		for (int i = 0; i < 4; i++) {
 			if(BSCarNumDic[i] == 1)
 			{
-				bool __bs = RoadCarGrpList.Contains(i);
-				if(!__bs)
+				if(!RoadCarGrpList.Contains(i))
 				{
 					RoadCarGrpList.Add(i);
 				}
@@ -72,10 +71,9 @@ public class RndCreateTTManager : MonoBehaviour {
 				_index = 3;
 			}
 
-			bool _bs = RoadCarGrpList.Contains(_index);
 			// A locked slot leaves TimeNum unreset, so a new slot is drawn every frame until an
 			// unlocked one comes up.
-			if(_bs)
+			if(RoadCarGrpList.Contains(_index))
 			{
 				GameObject _obj = Instantiate(RoadCarGrp[_index])as GameObject;
 				_obj.SetActive(true);
