@@ -29,21 +29,21 @@ public class TrainMoveController : MonoBehaviour {
 	void Update () {
 		if(isRight)
 		{
-			float _ly =transform.localPosition.z;
-			if(_ly<0.51f)
+			float _lz =transform.localPosition.z;
+			if(_lz<0.51f)
 			{
 				// Crossing 1.02 units at 0.35 per second takes about 2.9 seconds.
-				_ly+=Time.deltaTime*0.35f;
-				transform.localPosition = new Vector3(0f,0f,_ly);
+				_lz+=Time.deltaTime*0.35f;
+				transform.localPosition = new Vector3(0f,0f,_lz);
 			}else{
 				Die();
 			}
 		}else{
-			float _ly =transform.localPosition.z;
-			if(_ly>-0.51f)
+			float _lz =transform.localPosition.z;
+			if(_lz>-0.51f)
 			{
-				_ly-=Time.deltaTime*0.35f;
-				transform.localPosition = new Vector3(0f,0f,_ly);
+				_lz-=Time.deltaTime*0.35f;
+				transform.localPosition = new Vector3(0f,0f,_lz);
 			}else{
 				Die();
 			}
