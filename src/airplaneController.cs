@@ -17,8 +17,7 @@ public class airplaneController : MonoBehaviour {
 	void Update () {
 		// Constant yaw of 50 degrees per second. ry keeps decreasing, and Euler wraps the angle.
 		ry-= Time.deltaTime*50f;
-		Vector3 _ratio = new Vector3(0f,ry,0f);
-		transform.localRotation = Quaternion.Euler(_ratio);
+		transform.localRotation = Quaternion.Euler(new Vector3(0f,ry,0f));
 
 		if(isUpper)
 		{
