@@ -12,7 +12,7 @@ public class LSStarFXManager : MonoBehaviour {
 
     private int SFXCreateSpeed;
     private int LSSFXID;
-    private int fsN;
+    private int spriteIndex;
     // Class 01:starFX GameObject Singleton 實例建構
     private static LSStarFXManager instance;
     public static LSStarFXManager GetInstance()
@@ -30,7 +30,7 @@ public class LSStarFXManager : MonoBehaviour {
     {
         SFXCreateSpeed = 0;
         LSSFXID = 0;
-        fsN = 0;
+        spriteIndex = 0;
     }
 
     // Update is called once per frame
@@ -44,42 +44,42 @@ public class LSStarFXManager : MonoBehaviour {
         {
         LSSFXID++;
 
-        // GSy is both the start height and the wander anchor; GSs is both the scale and the speed
-        // factor, so bigger stars move faster.
-        float GSy =Random.Range(-380f,380f);
-        float GSs =Random.Range(0.5f, 1.5f);
+        // starY is both the start height and the wander anchor; starScale is both the scale and the
+        // speed factor, so bigger stars move faster.
+        float starY =Random.Range(-380f,380f);
+        float starScale =Random.Range(0.5f, 1.5f);
         GameObject LSstar = Instantiate(LSStarFX) as GameObject;
         LSstar.SetActive(true);
         LSstar.name = "LSStarFX" + LSSFXID; 
 
 
-        // Values 5, 10 and 15 match no branch and keep the previous fsN, so sprite odds are not
-        // equal; fsN stays within 0..3, so StarSprite needs at least 4 entries.
-        int fsNN =(int) Random.Range(0f, 20f);
-        if(fsNN<5)
+        // Values 5, 10 and 15 match no branch and keep the previous spriteIndex, so sprite odds are
+        // not equal; spriteIndex stays within 0..3, so StarSprite needs at least 4 entries.
+        int spriteRoll =(int) Random.Range(0f, 20f);
+        if(spriteRoll<5)
         {
-        fsN=0;
-        }else if (fsNN>5 && fsNN<10)
+        spriteIndex=0;
+        }else if (spriteRoll>5 && spriteRoll<10)
         {
-        fsN=1;
-        }else if (fsNN>10 && fsNN<15)
+        spriteIndex=1;
+        }else if (spriteRoll>10 && spriteRoll<15)
         {
-        fsN=2;
-        }else if (fsNN>15 && fsNN<20)
+        spriteIndex=2;
+        }else if (spriteRoll>15 && spriteRoll<20)
         {
-        fsN=3;
+        spriteIndex=3;
         }
 
-        LSstar.GetComponent<Image>().sprite=StarSprite[fsN];
+        LSstar.GetComponent<Image>().sprite=StarSprite[spriteIndex];
 
         LSstar.transform.parent = DelegateObj.transform;
         // Starts at x -1000, the same left edge LSFXSetStart uses.
-        LSstar.transform.localPosition = new Vector3(-1000, GSy, 0);
-        LSstar.transform.localScale = new Vector3(GSs, GSs, GSs);
+        LSstar.transform.localPosition = new Vector3(-1000, starY, 0);
+        LSstar.transform.localScale = new Vector3(starScale, starScale, starScale);
 
 
 
-             LSstar.GetComponent<LSStarFXController>().LSFXSetStart(GSy,GSs,LSStarFXii);//將發光點位置data傳送到Child
+             LSstar.GetComponent<LSStarFXController>().LSFXSetStart(starY,starScale,LSStarFXii);//將發光點位置data傳送到Child
 
         }
 
