@@ -8,7 +8,7 @@ public class LSStarFXiiController : MonoBehaviour
 
 
 	private Vector3   rotCur;
-    private float    cola;
+    private float    alpha;
   
 
   
@@ -22,7 +22,7 @@ public class LSStarFXiiController : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        cola = 1f;
+        alpha = 1f;
 
         rotCur = new Vector3(0, 0, 500);
 	}
@@ -36,12 +36,11 @@ public class LSStarFXiiController : MonoBehaviour
         // An x scale of 0.1 or less, or a mirrored negative x, destroys the trail at once.
         if (this.gameObject.transform.localScale.x > 0.1f)
         {
-        if (cola > 0.1f) 
+        if (alpha > 0.1f) 
         {
-            cola=cola - Time.deltaTime*3;
+            alpha=alpha - Time.deltaTime*3;
 
-        Color LSstarc = new Color(1.0f, 1.0f, 1.0f, cola);
-        this.gameObject.GetComponent<Image>().color=LSstarc;//變更透明度
+        this.gameObject.GetComponent<Image>().color=new Color(1.0f, 1.0f, 1.0f, alpha);//變更透明度
 
         }else
         {
