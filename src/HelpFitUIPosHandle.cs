@@ -18,13 +18,13 @@ public class HelpFitUIPosHandle : MonoBehaviour
         float H = Screen.height;
         // Aspect ratio, e.g. 1920/1080 = 1.78 gives layout 1 (16:9), and 1024/768 = 1.33 gives
         // layout 2 (4:3). Any other ratio keeps the scene's layout.
-        float Rt = W / H;
+        float aspectRatio = W / H;
 
-        if (Rt > 1.7f && Rt < 1.8f)
+        if (aspectRatio > 1.7f && aspectRatio < 1.8f)
         {
             SetUIPos(1);
         }
-        else if(Rt > 1.3f && Rt < 1.4f)
+        else if(aspectRatio > 1.3f && aspectRatio < 1.4f)
         {
             SetUIPos(2);
         }

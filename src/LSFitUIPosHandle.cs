@@ -14,12 +14,12 @@ public class LSFitUIPosHandle : MonoBehaviour
         float Height = Screen.height;
         // Only about 16:9 (1.7–1.8) and 4:3 (1.3–1.4) are adjusted; other ratios keep the layout
         // as placed in the scene.
-        float Whr = Width / Height;
-        if (Whr > 1.7f && Whr < 1.8f)
+        float aspectRatio = Width / Height;
+        if (aspectRatio > 1.7f && aspectRatio < 1.8f)
         {
             SetUIPos(1);
         }
-        else if (Whr > 1.3f && Whr < 1.4f)
+        else if (aspectRatio > 1.3f && aspectRatio < 1.4f)
         {
             SetUIPos(2);
         }

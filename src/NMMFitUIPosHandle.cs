@@ -11,11 +11,11 @@ public class NMMFitUIPosHandle : MonoBehaviour
         float Width = Screen.width;
         float Height = Screen.height;
         // Same ratio bands as LSFitUIPosHandle; other ratios leave the layout untouched.
-        float Whr = Width / Height;
-        if (Whr > 1.7f && Whr < 1.8f)
+        float aspectRatio = Width / Height;
+        if (aspectRatio > 1.7f && aspectRatio < 1.8f)
         {
           SetUIPos(1);
-        }else if(Whr > 1.3f && Whr < 1.4f)
+        }else if(aspectRatio > 1.3f && aspectRatio < 1.4f)
         {
           SetUIPos(2);
         }

@@ -9,15 +9,15 @@ public class NRWFitUIPosHandle : MonoBehaviour {
     void Start () {
         float screenWidth = Screen.width*1f;
         float screenHeight = Screen.height*1f;
-        float wFitness = screenWidth / screenHeight;
+        float aspectRatio = screenWidth / screenHeight;
         // Only ratios near 16:9 (about 1.78) and 4:3 (about 1.33) are adjusted; every other ratio
         // keeps the layout as set in the editor.
-        if (wFitness > 1.7f && wFitness < 1.8f)
+        if (aspectRatio > 1.7f && aspectRatio < 1.8f)
         {
             //16:9
             SetUIPos(1);
         }
-        else if (wFitness > 1.3f && wFitness < 1.4f)
+        else if (aspectRatio > 1.3f && aspectRatio < 1.4f)
         {
             //4:3
             SetUIPos(2);

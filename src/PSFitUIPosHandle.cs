@@ -11,15 +11,15 @@ public class PSFitUIPosHandle : MonoBehaviour {
 	void Start () {
 		float DWidth = Screen.width;
 		float DHeight = Screen.height;
-		float DScale = DWidth / DHeight;
+		float aspectRatio = DWidth / DHeight;
 
 		// About 16:9 (1.78) picks layout 1; about 4:3 (1.33) picks layout 2. Portrait ratios are
 		// below 1 and never match.
-		if(DScale > 1.7f && DScale < 1.8f)
+		if(aspectRatio > 1.7f && aspectRatio < 1.8f)
 		{
 			SetUIPos(1);
 		}
-		else if(DScale > 1.3f && DScale < 1.4f)
+		else if(aspectRatio > 1.3f && aspectRatio < 1.4f)
 		{
 			SetUIPos(2);
 		}
