@@ -113,12 +113,12 @@ public class OffCardModelController : MonoBehaviour
 		
 		// This holds the previous "using default camera" state, so the correction runs only when
 		// the mode actually changes.
-		bool lastFlagValue = !_verticalRotationFlipped;
+		bool wasUsingDefaultCamera = !_verticalRotationFlipped;
 		
 		_verticalRotationFlipped = !usingDefaultCamera;
 		
 		if (_offCardModel != null &&
-			lastFlagValue != usingDefaultCamera)
+			wasUsingDefaultCamera != usingDefaultCamera)
 		{
 			Vector3 eulerAngles = verticalRotationRoot.localEulerAngles;
 			// Negates pitch and sets roll to 180 in flipped mode, 0 otherwise. For example, pitch
