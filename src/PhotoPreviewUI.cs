@@ -20,7 +20,7 @@ public class PhotoPreviewUI : MonoBehaviour {
 
 	private Vector2 GetScaledPreviewImageSize() {
 		// Example: a 1080x1920 screen gives 1920/1080*900 = 1600.
-		float height = (float)Screen.height / (float)Screen.width * kPreviewWidth;
+		float height = (float)Screen.height / Screen.width * kPreviewWidth;
 		return new Vector2(kPreviewWidth, height);
 	}
 
