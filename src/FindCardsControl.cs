@@ -305,7 +305,7 @@ public class FindCardsControl : MonoBehaviour {
         }
         for (int i = 0; i < 5; i++) {
             if (isSelect[i]) {
-                au = PlayAudio(i);
+                au = GetColorClip(i);
                 audioS.clip = au;
                 audioS.Play();
                 yield return new WaitForSeconds(au.length);
@@ -318,7 +318,7 @@ public class FindCardsControl : MonoBehaviour {
         audioS.Play();
     }
 
-    private AudioClip PlayAudio(int i) {
+    private AudioClip GetColorClip(int i) {
         AudioClip au = null;
         switch (i) {
             case 0: au = AudioClipRed; break;
@@ -377,20 +377,19 @@ public class FindCardsControl : MonoBehaviour {
     /// and then the same step advance as the Next button runs.
     /// </summary>
     public IEnumerator YesThisCard() {
-        DisableButtonNext(false);
+        EnableButtonNext(false);
         audioS.clip = AudioClipYes;
         audioS.Play();
         yield return new WaitForSeconds(AudioClipYes.length);
-        GameObject g = null;
-        ButtonNextClick(g);
+        ButtonNextClick(null);
     }
 
     /// <summary>
     /// true re-enables Next and card checking and resets tracking so the new card must be detected
     /// again. false blocks both while audio plays.
     /// </summary>
-    private void DisableButtonNext(bool disOrActive) {
-        if (disOrActive) {
+    private void EnableButtonNext(bool enable) {
+        if (enable) {
             ButtonNextScript.interactable = true;
             EventTriggerListener.Get(ButtonNext.gameObject).onClick = ButtonNextClick;
             ButtonNextButtonChange.enabled = true;
@@ -412,7 +411,7 @@ public class FindCardsControl : MonoBehaviour {
     /// </summary>
     private IEnumerator NextStep(int presentStep) {
         if (step < stepCount) {
-            DisableButtonNext(false);
+            EnableButtonNext(false);
             // Shows the step starting from 1, e.g. step 0 of 6 displays "1/6".
             textStep.text = (step + 1) + "/" + stepCount;
             Destroy(presentGameObj);
@@ -443,7 +442,7 @@ public class FindCardsControl : MonoBehaviour {
             // Fixed 3 s pause before Next and checking come back. This runs even when a newer step
             // made this coroutine stale.
             yield return new WaitForSeconds(3);
-            DisableButtonNext(true);
+            EnableButtonNext(true);
         } else {
             ChangeUIState((int)UIState.gameOver);
             audioS.clip = AudioClipGameOver;
