@@ -43,7 +43,7 @@ public class Bunny : MonoBehaviour
         }
     }
 
-    private float gv;
+    private float verticalSpeed;
     /// <summary>
     /// Lane index into SceneRunningBunny.roads, kept within 0..2; 1 is the middle lane.
     /// </summary>
@@ -114,9 +114,9 @@ public class Bunny : MonoBehaviour
         }
 
         // Gravity runs every frame even on the ground; the clamp below keeps y at 0, and a jump
-        // overwrites gv with its launch speed.
-        gv -= g * Time.deltaTime;
-        pos.y += gv * Time.deltaTime;
+        // overwrites verticalSpeed with its launch speed.
+        verticalSpeed -= g * Time.deltaTime;
+        pos.y += verticalSpeed * Time.deltaTime;
 
         if (pos.y < 0)
         {
@@ -247,7 +247,7 @@ public class Bunny : MonoBehaviour
                 {
                     // With g = 15, launch speed 8 gives a peak of about 2.1 units and about 1.07 s
                     // in the air.
-                    gv = 8;
+                    verticalSpeed = 8;
                     shadow.gameObject.SetActive(false);
 
                     SoundPlayer.Play(Resources.Load<AudioClip>("jump"));
