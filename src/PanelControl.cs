@@ -23,9 +23,6 @@ public class PanelControl : MonoBehaviour
     //对照字典
     Dictionary<string, string> ModelsNameMateDictinory = new Dictionary<string, string>();
 
-    //距离计时器
-    int disListen = 0;
-
     Vector3 downPos;
 
 	void Start()
@@ -131,9 +128,7 @@ public class PanelControl : MonoBehaviour
 
 	private void FadeOut()
 	{
-		float t = 1;
-
-		BTool.Alpha (go.transform, 0, t);
+		BTool.Alpha (go.transform, 0, 1);
 	}
 
 	internal void In()
