@@ -27,7 +27,7 @@ public class Fish : MonoBehaviour
 			this.trans.localPosition = localPosition;
 			// Unity's yaw turns opposite to this cos/sin path, hence the minus; at radian π/2 with
 			// offset -100, yaw is -190°.
-			this.trans.localEulerAngles = new Vector3(0f, this.angleOffset - this.radian * 180f / 3.1415927f, 0f);
+			this.trans.localEulerAngles = new Vector3(0f, this.angleOffset - this.radian * 180f / Mathf.PI, 0f);
 		}
 	}
 
