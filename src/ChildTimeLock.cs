@@ -224,9 +224,9 @@ public class ChildTimeLock : MonoBehaviour
 	
 		int minutes = PlayerPrefs.GetInt (kMaxPlayTime, PLAY_MINUTES1);
 
-		// Stored value is minutes; multiplying by PLAY_MINUTES3 (60) gives seconds, e.g. 15
+		// Stored value is minutes; multiplying by 60 gives seconds, e.g. 15
 		// minutes gives 900 seconds.
-		_playTimer.totalSeconds = minutes * PLAY_MINUTES3;
+		_playTimer.totalSeconds = minutes * 60;
 	}
 	
 	void LoadLockState() {
