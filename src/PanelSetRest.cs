@@ -28,7 +28,7 @@ public class PanelSetRest : MonoBehaviour {
 
         // Defaults to 15 when nothing has been saved yet, so the first visit shows the first clock
         // selected.
-        int MaxPlayTime = PlayerPrefs.GetInt("MaxPlayTime", 15);
+        int MaxPlayTime = PlayerPrefs.GetInt("MaxPlayTime", ChildTimeLock.PLAY_MINUTES1);
         SetClockImg(MaxPlayTime);
     }
 
@@ -53,21 +53,21 @@ public class PanelSetRest : MonoBehaviour {
     void SetClockImg(int interval)
     {
         Vector3 gouPos = gou.localPosition;
-        if(interval == 15)
+        if(interval == ChildTimeLock.PLAY_MINUTES1)
         {
             clock1.sprite = pic1_1;
             clock2.sprite = pic2_2;
             clock3.sprite = pic3_2;
             gouPos.x = clock1.transform.localPosition.x;
         }
-        else if(interval == 30)
+        else if(interval == ChildTimeLock.PLAY_MINUTES2)
         {
             clock1.sprite = pic1_2;
             clock2.sprite = pic2_1;
             clock3.sprite = pic3_2;
             gouPos.x = clock2.transform.localPosition.x;
         }
-        else if (interval == 60)
+        else if (interval == ChildTimeLock.PLAY_MINUTES3)
         {
             clock1.sprite = pic1_2;
             clock2.sprite = pic2_2;
@@ -97,16 +97,16 @@ public class PanelSetRest : MonoBehaviour {
         switch (num)
         {
             case 1:
-                PlayerPrefs.SetInt("MaxPlayTime", 15);
-                SetClockImg(15);
+                PlayerPrefs.SetInt("MaxPlayTime", ChildTimeLock.PLAY_MINUTES1);
+                SetClockImg(ChildTimeLock.PLAY_MINUTES1);
                 break;
             case 2:
-                PlayerPrefs.SetInt("MaxPlayTime", 30);
-                SetClockImg(30);
+                PlayerPrefs.SetInt("MaxPlayTime", ChildTimeLock.PLAY_MINUTES2);
+                SetClockImg(ChildTimeLock.PLAY_MINUTES2);
                 break;
             case 3:
-                PlayerPrefs.SetInt("MaxPlayTime", 60);
-                SetClockImg(60);
+                PlayerPrefs.SetInt("MaxPlayTime", ChildTimeLock.PLAY_MINUTES3);
+                SetClockImg(ChildTimeLock.PLAY_MINUTES3);
                 break;
         }
 
