@@ -19,8 +19,8 @@ public class DialogHelp : MonoBehaviour {
     {
         // Needs a prefab at Resources/Prefabs/UI/DialogHelp and an active Canvas; false keeps its
         // local layout under the canvas.
-        GameObject DialogHelp = Instantiate(Resources.Load("Prefabs/UI/DialogHelp"), Vector3.zero, Quaternion.identity) as GameObject;
-        DialogHelp.transform.SetParent(FindObjectOfType<Canvas>().transform, false);
+        GameObject dialog = Instantiate(Resources.Load("Prefabs/UI/DialogHelp"), Vector3.zero, Quaternion.identity) as GameObject;
+        dialog.transform.SetParent(FindObjectOfType<Canvas>().transform, false);
     }
 
     public void OpenURL()

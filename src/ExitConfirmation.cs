@@ -15,7 +15,7 @@ public class ExitConfirmation : MonoBehaviour
     internal static void Show(string targetLevelName)
     {
         levelName = targetLevelName;
-        var plate = (Instantiate(Resources.Load<GameObject>("GameExit")) as GameObject).GetComponent<ExitConfirmation>();
+        var confirmation = (Instantiate(Resources.Load<GameObject>("GameExit")) as GameObject).GetComponent<ExitConfirmation>();
 
         // If the scene has no canvas, one is created at a 1080x1920 reference size.
         Canvas canvas = FindObjectOfType<Canvas>();
@@ -23,12 +23,12 @@ public class ExitConfirmation : MonoBehaviour
         {
             canvas = BTool.CreateCanvas(1080f, 1920f);
         }
-        plate.transform.SetParent(canvas.transform);
-        plate.transform.localPosition = Vector3.zero;
-        plate.transform.localScale = Vector3.one;
-        plate.GetComponent<RectTransform>().sizeDelta = Vector2.zero;
+        confirmation.transform.SetParent(canvas.transform);
+        confirmation.transform.localPosition = Vector3.zero;
+        confirmation.transform.localScale = Vector3.one;
+        confirmation.GetComponent<RectTransform>().sizeDelta = Vector2.zero;
 
-        plate.In();
+        confirmation.In();
     }
 
     void In()
