@@ -6,8 +6,8 @@ using UnityEngine;
 public class AnEventPropsController : MonoBehaviour {
     string PropsAnName = "PropsAnStart";
     public GameObject PropsGrp;
-    bool isTC;
-    bool isFT;
+    bool isTrackCard;
+    bool isFirstAnFinish;
     string ObjName;
     Animator anim;
     string AnInt;
@@ -30,8 +30,7 @@ public class AnEventPropsController : MonoBehaviour {
 	}
     public void AnAudioSourcePlay(int num)//动画播放声音
     {
-        bool IsShareState = PSUIManager.GetInstance().isShareState;
-        if (!IsShareState)
+        if (!PSUIManager.GetInstance().isShareState)
         {
             AudioSourceGrp[num].Play();
         }
@@ -59,9 +58,9 @@ public class AnEventPropsController : MonoBehaviour {
     }
     public void CheckIsTrackCard()
     {
-        isTC = PSceneManager.GetInstance().isTrackCard;
-        isFT = ProtagonistMoveManager.GetInstance().isFirstAnFinish;
-        if (!isTC && isFT)
+        isTrackCard = PSceneManager.GetInstance().isTrackCard;
+        isFirstAnFinish = ProtagonistMoveManager.GetInstance().isFirstAnFinish;
+        if (!isTrackCard && isFirstAnFinish)
         {
             anim.Play(ObjName + "Idle");
         }
