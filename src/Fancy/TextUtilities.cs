@@ -18,13 +18,13 @@ namespace Fancy {
 			// Characters per line are estimated as width / fontSize, at least one (a width below
 			// fontSize, e.g. 0 before layout, still holds one). Example: width 300, size 30, 25
 			// characters gives 3 lines, height (35*3)+18 = 123.
-			int number = Mathf.Max(1, (int)selfWidth / fontSize);
+			int charsPerLine = Mathf.Max(1, (int)selfWidth / fontSize);
 			
-			int height = txt.text.Length / number + 1;
+			int lineCount = txt.text.Length / charsPerLine + 1;
 
-			float ss = (fontSize + 5) * height;
-			ss += fontSize * 0.6f;
-			selfTransform.sizeDelta = new Vector2(selfTransform.sizeDelta.x, ss);
+			float height = (fontSize + 5) * lineCount;
+			height += fontSize * 0.6f;
+			selfTransform.sizeDelta = new Vector2(selfTransform.sizeDelta.x, height);
 			
 			
 		}
