@@ -79,8 +79,7 @@ namespace Fancy
 				// The name has one-second resolution, so two saves within the same second write to
 				// the same file.
 				string FileName = "Screenshot" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".jpg";	
-				string path = null;			
-				path = "/mnt/sdcard/DCIM/Camera";
+				string path = "/mnt/sdcard/DCIM/Camera";
 				
 				if(!Directory.Exists(path))
 					{
