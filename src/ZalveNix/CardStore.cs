@@ -154,21 +154,20 @@ namespace ZalveNix
         }
 
         /// <summary>
-        /// The start is the red and blue counts written as literals (14+18 = 32). They must be
-        /// edited together with kRedCardCount and kBlueCardCount.
+        /// The start is the red and blue counts together (14+18 = 32).
         /// </summary>
         public Card[] GetGreenCards()
         {
-            int start = 14+18;
+            int start = kRedCardCount + kBlueCardCount;
             return GetSubCards(start, kGreenCardCount);
         }
 
         /// <summary>
-        /// Start = red + blue + green = 14+18+19 = 51, kept in sync by hand with the constants.
+        /// Start = red + blue + green = 14+18+19 = 51.
         /// </summary>
         public Card[] GetPurpleCards()
         {
-            int start = 14+18+19;
+            int start = kRedCardCount + kBlueCardCount + kGreenCardCount;
             return GetSubCards(start, kPurpleCardCount);
         }
 
@@ -177,7 +176,7 @@ namespace ZalveNix
         /// </summary>
         public Card[] GetYellowCards()
         {
-            int start = 14+18+19+20;
+            int start = kRedCardCount + kBlueCardCount + kGreenCardCount + kPurpleCardCount;
             return GetSubCards(start, kYellowCardCount);
         }
 
