@@ -5,11 +5,11 @@ using UnityEngine;
 /// </summary>
 public class DestroyObj : MonoBehaviour
 {
-    int tim;
+    int frameCount;
     void Update()
     {
-        tim++;
-        if (tim > 10)
+        frameCount++;
+        if (frameCount > 10)
         {
             Destroy(gameObject);
         }

@@ -33,23 +33,23 @@ public class firworkController : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		float _uh = transform.localPosition.y;
-		if(_uh<hightMax)
+		float height = transform.localPosition.y;
+		if(height<hightMax)
 		{
 			// Rises at 0.5 per second to a random height of 0.38..0.78, then bursts there.
-			_uh += Time.deltaTime*0.5f;
-			transform.localPosition = new Vector3(xx,_uh,zz);
+			height += Time.deltaTime*0.5f;
+			transform.localPosition = new Vector3(xx,height,zz);
 		}	else {
 			Die();
 		}
 	}
 	void Die()
 	{
-		GameObject _obj = Instantiate(firworkGrp[firworkNum])as GameObject;
-		_obj.SetActive(true);
+		GameObject burst = Instantiate(firworkGrp[firworkNum])as GameObject;
+		burst.SetActive(true);
 		// The burst is parented to the rocket's parent, so it survives the rocket being destroyed.
-		_obj.transform.parent = transform.parent;
-		_obj.transform.localPosition = transform.localPosition;
+		burst.transform.parent = transform.parent;
+		burst.transform.localPosition = transform.localPosition;
 		Destroy(gameObject);
 	}
 }
