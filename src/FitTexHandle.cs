@@ -80,7 +80,7 @@ public class FitTexHandle : MonoBehaviour {
 		transform.localScale = 0.75f * Vector3.one;
 		// Alpha 0.8 only shows as transparency if the material's shader blends alpha.
 		renderer.material.color = new Color(1,1,1,0.8f);
-		renderer.material.mainTexture = ScreenShotTex as Texture ;
+		renderer.material.mainTexture = ScreenShotTex;
 
 	}
 
