@@ -13,13 +13,13 @@ public class AnEventPropsController : MonoBehaviour {
     string AnInt;
     public GameObject[] FXGrp;
     public GameObject FXCopyGrp;
-    int An1FXPlaySpeed;
+    int An1FXFrameCount;
     bool isAn1FXPlay;
     public GameObject[] ASFXGrp;
-    int AnStartFXPlaySpeed;
+    int AnStartFXFrameCount;
     bool isAnStartFXPlay;
     public GameObject[] ASFX2Grp;
-    int AnStartFX2PlaySpeed;
+    int AnStartFX2FrameCount;
     bool isAnStartFX2Play;
     public AudioSource[] AudioSourceGrp;
 	// Use this for initialization
@@ -71,9 +71,9 @@ public class AnEventPropsController : MonoBehaviour {
         //特效随动画播放的
         if (isAn1FXPlay)
         {
-            An1FXPlaySpeed++;
+            An1FXFrameCount++;
             // Spawns a batch on frames 1, 4, 7 and so on while the effect is on.
-            if (An1FXPlaySpeed % 3 == 1)//调整特效播放速度
+            if (An1FXFrameCount % 3 == 1)//调整特效播放速度
             {
                 for (int i = 0; i < FXGrp.Length; i++)
                 {
@@ -88,9 +88,9 @@ public class AnEventPropsController : MonoBehaviour {
         }
         if (isAnStartFXPlay)
         {
-            AnStartFXPlaySpeed++;
+            AnStartFXFrameCount++;
             // Spawns a batch every other frame while the effect is on.
-            if (AnStartFXPlaySpeed % 2 == 1)//调整特效播放速度
+            if (AnStartFXFrameCount % 2 == 1)//调整特效播放速度
             {
                 for (int i = 0; i < ASFXGrp.Length; i++)
                 {
@@ -103,8 +103,8 @@ public class AnEventPropsController : MonoBehaviour {
         }
         if (isAnStartFX2Play)
         {
-            AnStartFX2PlaySpeed++;
-            if (AnStartFX2PlaySpeed % 2 == 1)
+            AnStartFX2FrameCount++;
+            if (AnStartFX2FrameCount % 2 == 1)
             {
                 for (int i = 0; i < ASFX2Grp.Length; i++)
                 {
