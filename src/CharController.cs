@@ -11,10 +11,10 @@ public class CharController : MonoBehaviour
     string AnInt;
     string ObjName;
     public float AnSpeed;
-    AnEventController AEPC;
+    AnEventController AnEventCtrl;
     void Awake()
     {
-        AEPC = AnObj.GetComponent<AnEventController>();
+        AnEventCtrl = AnObj.GetComponent<AnEventController>();
         Anim = AnObj.GetComponent<Animator>();
         ObjName = AnObj.name.Replace("_AN", string.Empty);
         AnFloat = ObjName + "AnFloat";
@@ -27,12 +27,12 @@ public class CharController : MonoBehaviour
     }
     public void AnChange(int num)
     {
-        if (AEPC != null)
+        if (AnEventCtrl != null)
         {
             // Stops every looping effect first, so none carries over into the new state.
-            AEPC.AnFXStop(1);
-            AEPC.AnFXStop(2);
-            AEPC.AnFXStop(3);
+            AnEventCtrl.AnFXStop(1);
+            AnEventCtrl.AnFXStop(2);
+            AnEventCtrl.AnFXStop(3);
             Anim.SetInteger(AnInt, num);
             // The speed is reset before the switch because state 3 may slow a "shark" to 0.65.
             Anim.speed = 1;
